@@ -1,0 +1,30 @@
+using Sfs2X.Entities.Data;
+
+namespace Api
+{
+    /// <summary>
+    /// Accepts every pending gift box entry at once, with no fields to send.
+    /// </summary>
+    public class AcceptAndSendGiftAllRequest : ApiBase
+    {
+        public AcceptAndSendGiftAllRequest(ISFSObject packObj) : base(packObj) {
+        }
+
+        public AcceptAndSendGiftAllRequest() : base() {
+        }
+
+        /// <summary>
+        /// Nothing to pack, because the command alone identifies the request.
+        /// </summary>
+        protected override void loadUp() {
+        }
+
+        public static new string getCmd() {
+            return "AcceptAndSendGiftAll";
+        }
+
+        public new string Cmd() {
+            return getCmd();
+        } 
+    }
+}
