@@ -5,8 +5,8 @@ using System.Collections.Generic;
 
 public class WebManager : MonoBehaviour 
 {
-    private static string SERVER_URL = "https://pmauth.example";//리얼
-    private static string SERVER_PORT = "10080";
+    private static string SERVER_URL = System.Environment.GetEnvironmentVariable("AUTH_SERVER_URL") ?? "https://pmauth.example";//리얼
+    private static string SERVER_PORT = System.Environment.GetEnvironmentVariable("AUTH_SERVER_PORT") ?? "10080";
 
     private static WebManager 					instance = null;
 

@@ -93,6 +93,7 @@ namespace Api
 			_putIntMem("my_round", this.my_round);
 			_put_dia_costs("dia_costs", this.dia_costs);
 			_put_rewards("rewards", this.rewards);
+			_putBoolMem("enable", this.enable);
 		}
 
 		/// <summary>

@@ -33,6 +33,7 @@ namespace Api
 			_putStrMem("sub_title", this.sub_title);
 			_putIntArrMem("max_seats", this.max_seats);
 			_put_stakes("stakes", this.stakes);
+			_putBoolMem("enable", this.enable);
 		}
 
 		/// <summary>

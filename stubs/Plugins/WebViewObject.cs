@@ -1,0 +1,46 @@
+// Stands in for the unity-webview plug-in's WebViewObject: keeps the URL it was told to load and its visibility; ReceivePageMessage plays the page sending a message.
+using UnityEngine;
+
+public class WebViewObject : MonoBehaviour
+{
+	public delegate void Callback(string msg);
+
+	Callback _callback;
+
+	// What the web view was told: the URL it loads, whether it shows, its margins and the "today" toggle.
+	public string url { get; private set; }
+	public bool visibility { get; private set; }
+	public bool todayToggle { get; private set; }
+	public int[] margins { get; private set; }
+
+	public void Init(Callback cb = null, bool transparent = false, string ua = "", Callback err = null, Callback ld = null, bool enableWKWebView = false)
+	{
+		_callback = cb;
+	}
+
+	public void SetMargins(int left, int top, int right, int bottom)
+	{
+		margins = new int[] { left, top, right, bottom };
+	}
+
+	public void SetVisibility(bool v)
+	{
+		visibility = v;
+	}
+
+	public void ShowTodayToggle(bool v)
+	{
+		todayToggle = v;
+	}
+
+	public void LoadURL(string url)
+	{
+		this.url = url;
+	}
+
+	// The page sends a message to the game (what its script posts to Unity).
+	public void ReceivePageMessage(string msg)
+	{
+		if (_callback != null) _callback(msg);
+	}
+}

@@ -1,0 +1,251 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>The table (job 5): one hand through Game and its seats, then the rules the table rests on.</summary>
+public class GameTests
+{
+	const int ME = 1;
+
+	static Api.TablePlayer P(int seat, int user, long chips, int status, string action = "", long bet = 0, long[] log = null, Api.Card[] hands = null)
+	{
+		return new Api.TablePlayer
+		{
+			seat_id = seat, user_id = user, nick = "P" + user, inhand_chip = chips, inhand_snapshot = chips, play_status = status,
+			last_bet_action = action, bet_amount = bet, bet_log = log ?? new long[0], hands = new List<Api.Card>(hands ?? new Api.Card[0]),
+		};
+	}
+
+	static Api.Card C(int rank, int suit) => new Api.Card { rank = rank, suit = suit };
+
+	static Api.GameInfo Info(string phase, int prev, int turn, long pot, Api.Card[] board, params Api.TablePlayer[] players)
+	{
+		Api.GameInfo info = new Api.GameInfo
+		{
+			game_type = "ring_table", seat_count = 5, dealer_seat = 1, phase = phase, prev_betting_seat = prev, betting_seat = turn, betting_time = 15000,
+			stake = new Api.Stake { small_blind = 100, big_blind = 200, buyin_min = 4000, buyin_max = 20000 },
+			players = new List<Api.TablePlayer>(players), community_cards = new List<Api.Card>(board ?? new Api.Card[0]),
+		};
+		if (pot > 0) info.pots.Add(new Api.BettingPot { bet_amount = pot });
+		return info;
+	}
+
+	/// <summary>A fresh engine, the local player signed in, scene "Game" loaded with its first info.</summary>
+	static Game Load(Api.GameInfo first)
+	{
+		EngineLoop.Reset();
+		PlayerManager.Instance._player = new Api.Player { user_id = ME, nick = "P1", chip = 50000 };
+		GameInfoManager._gameInfo = first;
+		EngineLoop.LoadScene("Game");
+		EngineLoop.Run(2);
+		Settle();
+		return Game._instance;
+	}
+
+	static void Feed(Api.GameInfo info)
+	{
+		GameInfoManager._gameInfo = info;
+		Game._instance.SetResponse(info);
+		Settle();
+	}
+
+	// Until every seat and card has played its queued jobs.
+	static void Settle()
+	{
+		Game g = Game._instance;
+		List<Player> seats = new List<Player>(g._seats5);
+		seats.AddRange(g._seats9);
+		seats.Add(g._me);
+		Assert.True(EngineLoop.RunUntil(() => !seats.Exists(p => p._isJobWorking) && !System.Array.Exists(g._cards, c => c._isJobWorking)));
+		// The turn and the show down glow follow the frame after.
+		EngineLoop.Run(2);
+	}
+
+	static string Money(long v) => "$" + PokerUtil.ConvertDisplayNumber(v);
+	static string Chips(Player p) => p._inhand_chip.GetComponentInChildren<UILabel>().text;
+	static string Bet(Player p) => p._betting.activeSelf ? p._betting.GetComponentInChildren<UILabel>().text : null;
+	static string Action(Player p) => p._playerPref._lastAction.activeSelf ? p._playerPref._lastAction.GetComponentInChildren<UILabel>().text : null;
+	static string Str(string key) => StringDataManager.GetString("INGAME", key);
+	static GameObject Button(string name) => new GameObject(name);
+
+	[Fact]
+	public void OneHand_DealBetFoldShowdownWinner()
+	{
+		Api.Card[] mine = { C(14, 3), C(13, 3) };
+		Api.Card[] flop = { C(2, 3), C(7, 3), C(12, 3) };
+		Api.Card[] turn = { C(2, 3), C(7, 3), C(12, 3), C(5, 1) };
+		Api.Card[] river = { C(2, 3), C(7, 3), C(12, 3), C(5, 1), C(10, 3) };
+		Game g = Load(Info("stand_by", 0, 0, 0, null, P(1, ME, 20000, 0), P(2, 2, 15000, 0), P(3, 3, 9000, 0)));
+		// Seated at seat 1, the player is drawn at its own seat; seat 2 and 3 follow round the table.
+		Player me = g._me, alice = g._seats5[0], bob = g._seats5[1];
+		Assert.Equal("P2", alice._nick.GetComponentInChildren<UILabel>().text);
+		Assert.Equal(Money(9000), Chips(bob));
+		Assert.Equal(Money(20000), Chips(me));
+		Assert.True(g._seats5[2]._playerPref._invite.activeSelf);
+
+		// Deal: the blinds post, the local player's cards are turned up.
+		Feed(Info("blind", 0, 0, 0, null, P(1, ME, 20000, 1, hands: mine), P(2, 2, 14900, 1, "s_blind", 100, new long[] { 100 }), P(3, 3, 8800, 1, "blind", 200, new long[] { 200 })));
+		Assert.Equal(Money(100), Bet(alice));
+		Assert.Equal(Str("BBLIND"), Action(bob));
+		Assert.Equal("s_01", me._sprCards[0].spriteName);
+		Assert.Equal("s_13", me._sprCards[1].spriteName);
+		Assert.Equal(Str("HIGH_CARD"), g._made._madeLabel.text);
+
+		// The local player's turn: buttons with the call amount; a call closes them.
+		Feed(Info("blind_bet", 3, 1, 0, null, P(1, ME, 20000, 1, hands: mine), P(2, 2, 14900, 1, "s_blind", 100, new long[] { 100 }), P(3, 3, 8800, 1, "blind", 200, new long[] { 200 })));
+		Assert.True(g._actionButtons.activeSelf);
+		Assert.True(g._btnCall.activeSelf);
+		Assert.Equal(Money(200), g._lbCall.text);
+		g.OnButton(Button("Call"));
+		Assert.False(g._actionButtons.activeSelf);
+		Feed(Info("blind_bet", 1, 2, 0, null, P(1, ME, 19800, 1, "call", 200, new long[] { 200 }, mine), P(2, 2, 14900, 1, "s_blind", 100, new long[] { 100 }), P(3, 3, 8800, 1, "blind", 200, new long[] { 200 })));
+		Assert.Equal(Money(200), Bet(me));
+		Assert.Equal(Str("CALL"), Action(me));
+		Assert.Equal(Money(19800), Chips(me));
+
+		// The flop: the street's bets go to the pot, three cards turn, the made hand is a flush.
+		Feed(Info("flop_bet", 2, 3, 600, flop, P(1, ME, 19800, 1, "call", 200, new long[] { 200 }, mine), P(2, 2, 14800, 1, "call", 200, new long[] { 100, 100 }), P(3, 3, 8800, 1, "blind", 200, new long[] { 200 })));
+		Assert.True(g._pot.activeSelf);
+		Assert.Equal(Money(600), g._pot.GetComponentInChildren<UILabel>().text);
+		Assert.Null(Bet(bob));
+		Assert.Equal("s_12", g._cards[2]._front.spriteName);
+		Assert.True(g._cards[2]._front.enabled);
+		Assert.Equal(Str("FLUSH"), g._made._madeLabel.text);
+
+		// Bob bets, Alice folds, the turn comes with the local player's call.
+		Feed(Info("flop_bet", 3, 2, 600, flop, P(1, ME, 19800, 1, hands: mine), P(2, 2, 14800, 1), P(3, 3, 8400, 1, "bet", 400, new long[] { 400 })));
+		Assert.Equal(Money(400), Bet(bob));
+		Feed(Info("flop_bet", 2, 1, 600, flop, P(1, ME, 19800, 1, hands: mine), P(2, 2, 14800, 2, "fold"), P(3, 3, 8400, 1, "bet", 400, new long[] { 400 })));
+		Assert.Equal(Str("FOLD"), Action(alice));
+		Assert.Equal(0.3f, alice._playerPref._profile.GetComponentInChildren<UITexture>().alpha);
+		Feed(Info("turn_bet", 1, 3, 1400, turn, P(1, ME, 19400, 1, "call", 400, new long[] { 400 }, mine), P(2, 2, 14800, 2, "fold"), P(3, 3, 8400, 1, "bet", 400, new long[] { 400 })));
+		Assert.Equal(Money(1400), g._pot.GetComponentInChildren<UILabel>().text);
+		Assert.Equal("h_05", g._cards[3]._front.spriteName);
+
+		// The river; Bob goes all in, the local player calls; show down and the winner.
+		Feed(Info("river_bet", 3, 1, 1400, river, P(1, ME, 19400, 1, hands: mine), P(2, 2, 14800, 2, "fold"), P(3, 3, 8400, 1, "check")));
+		Feed(Info("river_bet", 3, 1, 1400, river, P(1, ME, 19400, 1, hands: mine), P(2, 2, 14800, 2, "fold"), P(3, 3, 0, 1, "all_in", 8400, new long[] { 8400 })));
+		Assert.True(bob._playerPref._allin.activeSelf);
+		Assert.Equal(Str("ALLIN"), Action(bob));
+		Api.GameInfo sd = Info("show_down", 1, 0, 18200, river, P(1, ME, 11000, 1, "call", 8400, new long[] { 8400 }, mine), P(2, 2, 14800, 2, "fold"),
+			P(3, 3, 0, 1, "all_in", 8400, new long[] { 8400 }, new[] { C(12, 0), C(11, 1) }));
+		sd.pot_results.Add(new Api.PotResult { winners = new[] { 1 }, rank_name = "flush", won_chip_each = 18200, made_hand = new List<Api.Card> { mine[0], mine[1], river[2], river[4], river[1] } });
+		Feed(sd);
+		Assert.True(bob._playerPref._hand.activeSelf);
+		Assert.Equal("d_12", bob._playerPref._handCards[0].spriteName);
+		Assert.True(me._playerPref._winner.activeSelf);
+		Assert.Equal(Money(29200), Chips(me));
+		Assert.Equal(Money(18200), me._playerPref._moneyLabel.text);
+		// The made hand glows: both hole cards, and on the board the three spades in it; the rest dims.
+		Assert.True(me._playerPref._glowCards[0].gameObject.activeSelf && me._playerPref._glowCards[1].gameObject.activeSelf);
+		Assert.True(g._cards[2]._glow.activeSelf);
+		Assert.False(g._cards[0]._glow.activeSelf);
+		Assert.Equal((Color)new Color32(128, 128, 128, 255), g._cards[3]._front.color);
+
+		Feed(Info("end_match", 0, 0, 0, river, P(1, ME, 29200, 1, hands: mine), P(2, 2, 14800, 2), P(3, 3, 0, 1)));
+		Assert.False(me._playerPref._winner.activeSelf);
+		Assert.False(g._pot.activeSelf);
+		Assert.False(g._cards[0]._front.enabled);
+		Assert.Equal(Money(29200), Chips(me));
+	}
+
+	[Fact]
+	public void Seats_SitRoundTheLocalPlayer_AtTheLastPosition()
+	{
+		Api.GameInfo info = Info("stand_by", 0, 0, 0, null, P(7, ME, 1000, 1), P(8, 2, 1000, 0), P(6, 3, 1000, 0));
+		info.seat_count = 9;
+		Game g = Load(info);
+		Assert.True(g._seats9[0]._nick.activeSelf);
+		Assert.Equal("P2", g._seats9[0]._nick.GetComponentInChildren<UILabel>().text);
+		Assert.Equal("P3", g._seats9[7]._nick.GetComponentInChildren<UILabel>().text);
+		Assert.Equal(7, GameInfoManager._center_seat_id);
+		Assert.True(g._players9[0].transform.parent.gameObject.activeInHierarchy);
+		Assert.False(g._players5[0].transform.parent.gameObject.activeInHierarchy);
+		// The local player's place in the ring shows neither join nor invite.
+		Assert.False(g._seats9[8]._playerPref._join.activeSelf || g._seats9[8]._playerPref._invite.activeSelf);
+
+		// Standing up keeps the ring; the place left offers the join button, the others too.
+		info = Info("stand_by", 0, 0, 0, null, P(8, 2, 1000, 0), P(6, 3, 1000, 0));
+		info.seat_count = 9;
+		Feed(info);
+		Assert.True(g._seats9[8]._playerPref._join.activeSelf);
+		Assert.True(g._seats9[3]._playerPref._join.activeSelf);
+		Assert.Equal("P2", g._seats9[0]._nick.GetComponentInChildren<UILabel>().text);
+		// Its join asks for that seat.
+		Assert.Equal(7, PokerUtil.GetJoinPosition(g._seats9[8]._seat_id, 9));
+	}
+
+	[Fact]
+	public void Bets_ShowTheStepsOfTheBetLog_AndAStillBadgeForAnOlderAllIn()
+	{
+		Game g = Load(Info("blind_bet", 3, 2, 0, null, P(1, ME, 1000, 1), P(2, 2, 1000, 1), P(3, 3, 0, 1, "all_in", 500, new long[] { 500 })));
+		Feed(Info("blind_bet", 2, 1, 0, null, P(1, ME, 1000, 1), P(2, 2, 300, 1, "raise", 700, new long[] { 100, 200, 400 }), P(3, 3, 0, 1, "all_in", 500, new long[] { 500 })));
+		// The newest step on top of the earlier ones: 400 on 300 shows 700.
+		Assert.Equal(Money(700), Bet(g._seats5[0]));
+		Assert.Equal(Money(300), g._seats5[0]._bettingFloor.GetComponentInChildren<UILabel>().text);
+		Assert.Equal(Str("RAISE"), Action(g._seats5[0]));
+		// The all-in that was not the last action keeps a still badge.
+		Assert.True(g._seats5[1]._playerPref._allin.activeSelf);
+		Assert.False(g._seats5[1]._playerPref._allin.GetComponent<TweenRotation>().enabled);
+	}
+
+	[Fact]
+	public void ReservedFold_ChecksWhenFree_AndFoldsAgainstABet()
+	{
+		Game g = Load(Info("flop_bet", 2, 3, 600, null, P(1, ME, 1000, 1, hands: new[] { C(2, 0), C(9, 1) }), P(2, 2, 1000, 1), P(3, 3, 1000, 1)));
+		Assert.True(g._reserveButtons.activeSelf);
+		g.OnButton(Button("ReserveFold"));
+		Assert.True(g._markFold.activeSelf);
+		// Nothing to call: half a second into the turn the reservation checks and the turn ends.
+		Feed(Info("flop_bet", 3, 1, 600, null, P(1, ME, 1000, 1, hands: new[] { C(2, 0), C(9, 1) }), P(2, 2, 1000, 1), P(3, 3, 1000, 1, "check")));
+		EngineLoop.Run(20);
+		Assert.False(g._actionButtons.activeSelf);
+		Assert.False(g._markFold.activeSelf);
+		Assert.False(g._me._playerPref._gauge.activeSelf);
+	}
+
+	[Fact]
+	public void Chat_ShowsInTheSeatsBubble_AndEmoticonsAsEmoticons()
+	{
+		Game g = Load(Info("stand_by", 0, 0, 0, null, P(1, ME, 1000, 0), P(2, 2, 1000, 0)));
+		g.SetResponse(new Api.InGameChatResponse { seat_id = 2, nick = "P2", msg = "hello" });
+		EngineLoop.Step();
+		Assert.True(g._seats5[0]._playerPref._bubble.activeSelf);
+		Assert.Equal("hello", g._seats5[0]._playerPref._lbBubble.text);
+
+		g.SetResponse(new Api.InGameChatResponse { seat_id = 1, nick = "P1", msg = "&emo:smile" });
+		Assert.True(g._me._playerPref._emo.activeSelf);
+		Assert.False(g._me._playerPref._bubble.activeSelf);
+		// The bubble goes after its two seconds.
+		EngineLoop.Run(50);
+		Assert.False(g._seats5[0]._playerPref._bubble.activeSelf);
+	}
+
+	[Fact]
+	public void AtTheServersTable_TheTurnShowsTheButtons_AndTheCallGoesOut()
+	{
+		StandIn.Servers servers = ServerFixture.Servers;
+		EngineLoop.Reset();
+		StandIn.Account a = servers.Accounts.Add("g-" + System.Guid.NewGuid().ToString("N"), "Tester");
+		DBManager.Instance.SetAccessKey(a.access_key);
+		SFManager.Instance.Host = "127.0.0.1";
+		SFManager.Instance.TcpPort = servers.Game.Port;
+		SFManager.Instance.Connect();
+		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
+
+		// The join's game infos open the table; the deal ends on the local player's turn.
+		SFManager.Instance.JoinFoundRoom(101, true);
+		Assert.True(EngineLoop.RunUntil(() => Game._instance != null && Game._instance._actionButtons.activeSelf));
+		// The turn waits for the deal.
+		Game g = Game._instance;
+		Assert.Equal("Tester", g._me._nick.GetComponentInChildren<UILabel>().text);
+		Assert.Equal("s_01", g._me._sprCards[0].spriteName);
+
+		// The call goes to the server, whose answers play the round on to the flop and the next turn.
+		g.OnButton(Button("Call"));
+		Assert.True(EngineLoop.RunUntil(() => g._actionButtons.activeSelf && g._cards[2]._front.enabled));
+		Assert.Equal("s_12", g._cards[2]._front.spriteName);
+		Assert.Equal(Money(400), g._lbCall.text);
+	}
+}

@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Jobs 1-3 from scene "Loading" against the stand-in servers on loopback.</summary>
+public class LoadingTests
+{
+	static StandIn.Servers Servers => ServerFixture.Servers;
+
+	/// <summary>Scene "Loading" with the given stored key and version answer.</summary>
+	static Loading Start(string accessKey, string versionJson = null)
+	{
+		_ = Servers;
+		string file = null;
+		if (versionJson != null)
+		{
+			file = Path.GetTempFileName();
+			File.WriteAllText(file, versionJson);
+		}
+		Environment.SetEnvironmentVariable("VERSION_FILE", file);
+		EngineLoop.Reset();
+		Loading._isUpgrade = false;
+		DBManager.Instance.SetAccessKey(accessKey);
+		DBManager.Instance.SetAccountIsFB(0);
+		EngineLoop.LoadScene("Loading");
+		return Loading._instance;
+	}
+
+	static Loading StartToChooser()
+	{
+		Loading l = Start("");
+		Assert.True(EngineLoop.RunUntil(() => l._loginSelect.activeSelf));
+		return l;
+	}
+
+	/// <summary>A tap on the button of that name, then a second of frames.</summary>
+	static void Tap(Loading l, string button)
+	{
+		l.OnButton(new GameObject(button));
+		EngineLoop.Run(20);
+	}
+
+	static bool InLobby() => SceneManager.GetActiveScene().name == "Lobby";
+
+	static string Version(string version, string service) =>
+		File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "version.json"))
+			.Replace("\"latest\"", "\"" + version + "\"").Replace("\"live\"", "\"" + service + "\"");
+
+	[Fact]
+	public void Start_LatestAndLive_DownloadsAssetsAndOffersLogin()
+	{
+		_ = Servers;
+		foreach (string f in Directory.GetFiles(Application.persistentDataPath, "*.png")) File.Delete(f);
+		Loading l = StartToChooser();
+		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "event_bg.png")));
+		Assert.Equal("100%", l._percent.text);
+		Assert.Equal(Servers.Game.Port, SFManager.Instance.TcpPort);
+	}
+
+	[Fact]
+	public void Start_OtherVersionAnswers_OpenTheirPopups()
+	{
+		Start("", Version("recommend", "live"));
+		Assert.True(EngineLoop.RunUntil(() => VersionUpdate.instance != null && VersionUpdate.instance.gameObject.activeSelf));
+		VersionUpdate.instance.OnButton(VersionUpdate.instance._btnText[0].transform.parent.gameObject);
+		Assert.True(EngineLoop.RunUntil(() => Loading._instance._loginSelect.activeSelf));
+
+		Start("", Version("latest", "maintenance"));
+		Assert.True(EngineLoop.RunUntil(() => Maintenance.instance != null && Maintenance.instance.gameObject.activeSelf));
+
+		Start("", "<html>502 Bad Gateway</html>");
+		Assert.True(EngineLoop.RunUntil(() => ServerError.instance != null && ServerError.instance.gameObject.activeSelf));
+		Environment.SetEnvironmentVariable("VERSION_FILE", null);
+	}
+
+	[Fact]
+	public void Guest_ReachesLobbyWithKeyStored_AndTheKeyLogsInOnTheNextStart()
+	{
+		Tap(StartToChooser(), "Guest");
+		Assert.True(EngineLoop.RunUntil(InLobby));
+		string key = DBManager.Instance.GetAccessKey();
+		Assert.Equal(Servers.Accounts.FindByKey(key).account, "guest-" + SystemInfo.deviceUniqueIdentifier);
+
+		Start(key);
+		Assert.True(EngineLoop.RunUntil(InLobby));
+	}
+
+	[Fact]
+	public void EmailForms_RefuseBadInput_AndShowServerRefusals()
+	{
+		StandIn.Account a = Servers.Accounts.Add("known@example.com", "known");
+		a.email = a.account;
+		a.password = "password1";
+		Loading l = StartToChooser();
+		Tap(l, "Email");
+		l._email.value = "not-an-email";
+		l._password.value = "password1";
+		Tap(l, "OK");
+		Assert.Equal(StringDataManager.GetString("LOADING", "INVALID_EMAIL"), l._emailLoginMsg.text);
+		l._email.value = "known@example.com";
+		l._password.value = "short";
+		Tap(l, "OK");
+		Assert.Equal(StringDataManager.GetString("LOADING", "TOO_SHORT_PASSWORD"), l._emailLoginMsg.text);
+		l._password.value = "password2";
+		Tap(l, "OK");
+		Assert.True(EngineLoop.RunUntil(() => l._emailLoginMsg.text == "WRONG_PASSWORD The password is incorrect."));
+
+		Tap(l, "Create");
+		l._emailInput.value = "new@example.com";
+		l._passwordInput.value = "password1";
+		l._confirmInput.value = "password2";
+		Tap(l, "CreateOK");
+		Assert.Equal(StringDataManager.GetString("LOADING", "PLEASE_CONFIRM_PASSWORD"), l._emailCreateMsg.text);
+		l._emailInput.value = "known@example.com";
+		l._confirmInput.value = "password1";
+		Tap(l, "CreateOK");
+		Assert.True(EngineLoop.RunUntil(() => l._emailCreateMsg.text == "EMAIL_IN_USE This email already has an account."));
+	}
+
+	[Fact]
+	public void RefusedLogin_OpensLoginError_WhoseOkReturnsToTheChooser()
+	{
+		Start("not-a-key-the-server-issued");
+		Assert.True(EngineLoop.RunUntil(() => LoginError.instance != null && LoginError.instance.gameObject.activeSelf));
+		LoginError.instance.OnOK();
+		EngineLoop.Run(5);
+		Assert.True(Loading._instance._loginSelect.activeSelf);
+	}
+}
