@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The table (job 5): one hand through Game and its seats, then the rules the table rests on.</summary>
+/// <summary>The table (job 5): one hand through Game and its seats, then the rules the table rests on; the lobby's
+/// news and web commands (job 10) and the league scene (job 9).</summary>
 public class GameTests
 {
 	const int ME = 1;
@@ -60,6 +61,19 @@ public class GameTests
 		Assert.True(EngineLoop.RunUntil(() => !seats.Exists(p => p._isJobWorking) && !System.Array.Exists(g._cards, c => c._isJobWorking)));
 		// The turn and the show down glow follow the frame after.
 		EngineLoop.Run(2);
+	}
+
+	// Signed in to the game server stand-in with a new account.
+	static void SignedIn()
+	{
+		StandIn.Servers servers = ServerFixture.Servers;
+		EngineLoop.Reset();
+		StandIn.Account a = servers.Accounts.Add("g-" + System.Guid.NewGuid().ToString("N"), "Tester");
+		DBManager.Instance.SetAccessKey(a.access_key);
+		SFManager.Instance.Host = "127.0.0.1";
+		SFManager.Instance.TcpPort = servers.Game.Port;
+		SFManager.Instance.Connect();
+		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
 	}
 
 	static string Money(long v) => "$" + PokerUtil.ConvertDisplayNumber(v);
@@ -191,7 +205,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void ReservedFold_ChecksWhenFree_AndFoldsAgainstABet()
+	public void ReservedFold_ChecksWhenNothingIsToCall()
 	{
 		Game g = Load(Info("flop_bet", 2, 3, 600, null, P(1, ME, 1000, 1, hands: new[] { C(2, 0), C(9, 1) }), P(2, 2, 1000, 1), P(3, 3, 1000, 1)));
 		Assert.True(g._reserveButtons.activeSelf);
@@ -225,15 +239,7 @@ public class GameTests
 	[Fact]
 	public void AtTheServersTable_TheTurnShowsTheButtons_AndTheCallGoesOut()
 	{
-		StandIn.Servers servers = ServerFixture.Servers;
-		EngineLoop.Reset();
-		StandIn.Account a = servers.Accounts.Add("g-" + System.Guid.NewGuid().ToString("N"), "Tester");
-		DBManager.Instance.SetAccessKey(a.access_key);
-		SFManager.Instance.Host = "127.0.0.1";
-		SFManager.Instance.TcpPort = servers.Game.Port;
-		SFManager.Instance.Connect();
-		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
-
+		SignedIn();
 		// The join's game infos open the table; the deal ends on the local player's turn.
 		SFManager.Instance.JoinFoundRoom(101, true);
 		Assert.True(EngineLoop.RunUntil(() => Game._instance != null && Game._instance._actionButtons.activeSelf));
@@ -247,5 +253,72 @@ public class GameTests
 		Assert.True(EngineLoop.RunUntil(() => g._actionButtons.activeSelf && g._cards[2]._front.enabled));
 		Assert.Equal("s_12", g._cards[2]._front.spriteName);
 		Assert.Equal(Money(400), g._lbCall.text);
+	}
+
+	[Fact]
+	public void Possible_NamesTheHandOneCardAway()
+	{
+		Api.Card[] hands = { C(9, 1), C(8, 1) };
+		Game g = Load(Info("blind_bet", 0, 0, 0, null, P(1, ME, 1000, 1, hands: hands), P(2, 2, 1000, 1)));
+		// 9-8 on 7-6-2: a five or a ten makes the straight.
+		Feed(Info("flop_bet", 2, 3, 400, new[] { C(7, 2), C(6, 0), C(2, 1) }, P(1, ME, 1000, 1, hands: hands), P(2, 2, 1000, 1)));
+		Assert.True(g._possible.gameObject.activeSelf);
+		Assert.Equal(PokerUtil.GetMade("STRAIGHT"), g._possible._made.text);
+		Assert.Equal("5", g._possible._numberLeft.text);
+		Assert.Equal("10", g._possible._numberRight.text);
+		// Two more hearts on the turn: any heart makes the flush, the better hand.
+		Feed(Info("turn_bet", 2, 3, 400, new[] { C(7, 2), C(6, 0), C(2, 1), C(13, 1) }, P(1, ME, 1000, 1, hands: hands), P(2, 2, 1000, 1)));
+		Assert.Equal(PokerUtil.GetMade("FLUSH"), g._possible._made.text);
+		Assert.Equal("possible_heart", g._possible._iconCenter.spriteName);
+		Assert.Equal(Str("HIGH_CARD"), g._made._madeLabel.text);
+	}
+
+	[Fact]
+	public void Lobby_OpensTheNewsOncePerSignIn()
+	{
+		EngineLoop.Reset();
+		PlayerManager.Instance._player = new Api.Player { user_id = ME, nick = "P1", chip = 50000 };
+		PlayerManager.Instance._eventTableType = new Api.EventTableType { code = "weekend", help_url = "http://127.0.0.1/event", event_ends_in = 60 };
+		EngineLoop.LoadScene("Lobby");
+		EngineLoop.Run(2);
+		Assert.True(Lobby._instance._isPlaying);
+		Assert.StartsWith("http://127.0.0.1/event?&code=weekend", WebviewManager.Instance.webViewObject.url);
+		// Closing the page frees the lobby; coming back does not open it again.
+		WebviewManager.Instance.webViewObject.ReceivePageMessage("CLOSE");
+		Assert.False(Lobby._instance._isPlaying);
+		EngineLoop.LoadScene("Lobby");
+		EngineLoop.Run(2);
+		Assert.False(Lobby._instance._isPlaying);
+	}
+
+	[Fact]
+	public void Lobby_RingTableCommand_JoinsATableOfThatStake()
+	{
+		SignedIn();
+		SFManager.Instance.Welcome();
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby"));
+		// The page's command finds five-seat tables of stake 1 and joins the first with a free seat.
+		WebviewManager.Instance.Open("http://127.0.0.1/event", false, "weekend", 0, false, string.Empty);
+		WebviewManager.Instance.webViewObject.ReceivePageMessage("{\"action\":\"ring_table\",\"stake_id\":\"1\",\"people\":\"5\",\"speed\":\"any\"}");
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Game" && Game._instance != null && Game._instance._me._seat == 1));
+	}
+
+	[Fact]
+	public void League_ShowsTheRanks_AndTheLastRowAsksForTheNextPage()
+	{
+		SignedIn();
+		SFManager.Instance.LeagueInfo(false);
+		Assert.True(EngineLoop.RunUntil(() => League._instance != null && League._instance._rows.Count == 20));
+		League l = League._instance;
+		Assert.Equal("Alice", l._rows[0]._nick.text);
+		Assert.Equal("1", l._rows[0]._rank.text);
+		Assert.Equal("12", l._myRank.text);
+		Assert.False(l._rows[0]._BGMine.activeSelf);
+
+		// Scrolled to the end, the last row shows and asks for ranks 21 on; they are added below.
+		l._sv.SetDragAmount(0f, 1f, false);
+		Assert.True(EngineLoop.RunUntil(() => l._rows.Count > 20));
+		Assert.Equal(21, l._rows[20]._rankNum);
+		Assert.False(l._rows[19]._needRequest);
 	}
 }

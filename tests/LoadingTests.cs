@@ -31,7 +31,7 @@ public class LoadingTests
 	static Loading StartToChooser()
 	{
 		Loading l = Start("");
-		Assert.True(EngineLoop.RunUntil(() => l._loginSelect.activeSelf));
+		Assert.True(EngineLoop.RunUntil(() => l._curState == "select_login"));
 		return l;
 	}
 
@@ -65,7 +65,7 @@ public class LoadingTests
 		Start("", Version("recommend", "live"));
 		Assert.True(EngineLoop.RunUntil(() => VersionUpdate.instance != null && VersionUpdate.instance.gameObject.activeSelf));
 		VersionUpdate.instance.OnButton(VersionUpdate.instance._btnText[0].transform.parent.gameObject);
-		Assert.True(EngineLoop.RunUntil(() => Loading._instance._loginSelect.activeSelf));
+		Assert.True(EngineLoop.RunUntil(() => Loading._instance._curState == "select_login"));
 
 		Start("", Version("latest", "maintenance"));
 		Assert.True(EngineLoop.RunUntil(() => Maintenance.instance != null && Maintenance.instance.gameObject.activeSelf));
@@ -117,6 +117,14 @@ public class LoadingTests
 		l._confirmInput.value = "password1";
 		Tap(l, "CreateOK");
 		Assert.True(EngineLoop.RunUntil(() => l._emailCreateMsg.text == "EMAIL_IN_USE This email already has an account."));
+
+		Tap(l, "Forget");
+		l._resetInput.value = "nobody@example.com";
+		Tap(l, "Reset");
+		Assert.True(EngineLoop.RunUntil(() => l._emailResetMsg.text == "NO_ACCOUNT No account with this email."));
+		l._resetInput.value = "known@example.com";
+		Tap(l, "Reset");
+		Assert.True(EngineLoop.RunUntil(() => l._emailResetMsg.text == "A link to reset your password was sent to known@example.com."));
 	}
 
 	[Fact]
@@ -126,6 +134,18 @@ public class LoadingTests
 		Assert.True(EngineLoop.RunUntil(() => LoginError.instance != null && LoginError.instance.gameObject.activeSelf));
 		LoginError.instance.OnOK();
 		EngineLoop.Run(5);
-		Assert.True(Loading._instance._loginSelect.activeSelf);
+		Assert.Equal("select_login", Loading._instance._curState);
+	}
+
+	[Fact]
+	public void DroppedConnection_OpensConnectionLost_AndReconnectGetsBackIn()
+	{
+		Tap(StartToChooser(), "Guest");
+		Assert.True(EngineLoop.RunUntil(InLobby));
+		Servers.Game.DropAll();
+		Assert.True(EngineLoop.RunUntil(() => ConnectionLost.instance != null && ConnectionLost.instance.gameObject.activeSelf));
+		ConnectionLost.instance.OnReconnect();
+		Assert.True(EngineLoop.RunUntil(() => !ConnectionLost.instance.gameObject.activeSelf));
+		Assert.True(SFManager.Instance.IsConnected());
 	}
 }

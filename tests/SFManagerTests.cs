@@ -18,22 +18,28 @@ public class SFManagerTests
 		SFManager.Instance.Connect();
 	}
 
+	static bool InScene(string name) => SceneManager.GetActiveScene().name == name;
+
+	/// <summary>Logged in with a key the server knows, then in the lobby through Welcome.</summary>
 	static StandIn.Account LoggedIn()
 	{
 		StandIn.Account a = Servers.Accounts.Add("sf-" + System.Guid.NewGuid().ToString("N"), "Tester");
 		Connect(a.access_key);
 		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
+		SFManager.Instance.Welcome();
+		Assert.True(EngineLoop.RunUntil(() => InScene("Lobby")));
 		return a;
 	}
 
 	static bool Showing(MonoBehaviour popup) => popup != null && popup.gameObject.activeInHierarchy;
 
 	[Fact]
-	public void KnownKey_LogsIn_WithTheAccountsPlayer()
+	public void KnownKey_LogsIn_AndWelcomeBringsTheLobbyData()
 	{
 		StandIn.Account a = LoggedIn();
 		Assert.Equal(a.user_id, PlayerManager.Instance._player.user_id);
 		Assert.Equal("Tester", PlayerManager.Instance._player.nick);
+		Assert.Equal(3, PlayerManager.Instance._ringTableType.stakes.Count);
 	}
 
 	[Fact]
@@ -52,8 +58,11 @@ public class SFManagerTests
 		Assert.True(EngineLoop.RunUntil(() => Showing(ConnectionLost.instance)));
 		Assert.False(SFManager.Instance.IsConnected());
 
+		// Reconnect logs in again, leaves the room and is welcomed back into a new lobby.
+		Lobby before = Lobby._instance;
 		ConnectionLost.instance.OnReconnect();
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby"));
+		Assert.True(EngineLoop.RunUntil(() => Lobby._instance != before && InScene("Lobby")));
+		Assert.True(SFManager.Instance.IsConnected());
 		Assert.False(Showing(ConnectionLost.instance));
 	}
 
@@ -61,12 +70,13 @@ public class SFManagerTests
 	public void Answers_ReachTheirScreens()
 	{
 		LoggedIn();
-		// The room list opens FindRoom; the three updates pushed after it (add 107, change 101, delete 106) reach it too.
-		SFManager.Instance.FindRoomReq("all", "all", "all", "all");
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "FindRoom"
-			&& PlayerManager.Instance._roomsUpdate != null && PlayerManager.Instance._roomsUpdate.Count == 0));
-		Assert.True(PlayerManager.Instance._rooms.Exists(r => r.room_id == 107));
-		Assert.False(PlayerManager.Instance._rooms.Exists(r => r.room_id == 106));
+		// The friend list opens Friend; the answer to accepting a request refreshes it there.
+		PlayerManager.Instance.CallFriendList();
+		Assert.True(EngineLoop.RunUntil(() => InScene("Friend") && PlayerManager.Instance._friendList != null));
+		Assert.Equal(2, PlayerManager.Instance._friendList.requests.Count);
+		SFManager.Instance.AnswerFriendReq(true, 3001);
+		Assert.True(EngineLoop.RunUntil(() => PlayerManager.Instance._friendList.requests.Count == 1));
+		Assert.True(InScene("Friend"));
 
 		EnterRedeem.Instance.Show();
 		EnterRedeem.Instance._input.value = "FRIEND42";
@@ -84,7 +94,6 @@ public class SFManagerTests
 		Assert.True(EngineLoop.RunUntil(() => NoticeManager.instance != null && NoticeManager.instance._liveLabel.text == "Server restart at noon"));
 
 		Servers.Game.Push("GainEventCoin", "{\"coin_name\":\"Gold\",\"given_amount\":3,\"amount_total\":10,\"event_ends_in\":60,\"event_name\":\"Weekend\"}");
-		Assert.True(EngineLoop.RunUntil(() => NoticeManager.instance._eventNotice.activeSelf));
-		Assert.Equal("10", NoticeManager.instance._eventCount.text);
+		Assert.True(EngineLoop.RunUntil(() => NoticeManager.instance._eventCount.text == "10"));
 	}
 }

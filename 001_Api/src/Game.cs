@@ -83,6 +83,7 @@ public class Game : MonoBehaviour {
 			go.transform.parent = transform;
 			_cards[i] = go.AddComponent<AnimJob>();
 			_cards[i]._card_no = i;
+			// The card's own sprite is its face, which CardRotation hides while it is turned away.
 			_cards[i]._front = go.GetComponent<UISprite>();
 		}
 
@@ -514,7 +515,7 @@ public class Game : MonoBehaviour {
 
 	/// <summary>
 	/// Starts the timer of the seat to act (the local player's buttons come with it, PlayerPref) and
-	/// stops the others'. A new street waits for its cards first.
+	/// stops the others'. Out of the hand, a reserved action is dropped.
 	/// </summary>
 	void SetTurn( Api.GameInfo info, Api.GameInfo prev ) {
 		Player turn = null;
@@ -540,6 +541,8 @@ public class Game : MonoBehaviour {
 		_reserveButtons.SetActive(inHand && turn != null && turn != _me);
 		if( !inHand ) {
 			_reserved = string.Empty;
+			_markFold.SetActive(false);
+			_markCall.SetActive(false);
 		}
 
 		if( turn != null && (prev == null || prev.betting_seat != info.betting_seat || !prev.phase.Equals(info.phase)) ) {
@@ -557,7 +560,8 @@ public class Game : MonoBehaviour {
 			yield return null;
 			waited += Time.deltaTime;
 		}
-		if( _info == info ) {
+		// A later info may have passed the turn on meanwhile.
+		if( _info.betting_seat == info.betting_seat && _info.phase.Equals(info.phase) ) {
 			turn._playerPref.ShowBetTimer(info.betting_time - (long)(waited * 1000), info.betting_time);
 		}
 	}

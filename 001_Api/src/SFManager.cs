@@ -335,7 +335,7 @@ public class SFManager : MonoBehaviour
 
 	public void FriendList()
 	{
-		Send("FriendList", new SFSObject());
+		Send(FriendListResponse.getCmd(), new SFSObject());
 	}
 
 	public void FriendMsgList(int user_id, int last_msg_idx, int msg_count)
@@ -474,9 +474,9 @@ public class SFManager : MonoBehaviour
 			{
 				FindRoom._instance.SetData();
 			}
-			else if( scene.Equals("Lobby") && Lobby._instance._isPlaying )
+			else if( scene.Equals("Lobby") && Lobby._instance != null )
 			{
-				// A table search the lobby started joins a room itself.
+				// A table search the lobby started (a news page's command) joins a room itself.
 				Lobby._instance.SetResponse(res);
 			}
 			else
@@ -498,7 +498,7 @@ public class SFManager : MonoBehaviour
 				PlayerManager.Instance._roomsUpdate.Add(res.room);
 			}
 		}
-		else if( cmd.Equals("GameInfo") )
+		else if( cmd.Equals(GameInfo.getCmd()) )
 		{
 			GameInfo info = new GameInfo(p);
 			if( _gameInfoQueue != null )
@@ -547,14 +547,14 @@ public class SFManager : MonoBehaviour
 			SetPlayer(res.player);
 			PlayerManager.Instance._playSpinInfo = res;
 		}
-		else if( cmd.Equals("FriendList") || cmd.Equals("AnswerFriendReq") )
+		else if( cmd.Equals(FriendListResponse.getCmd()) || cmd.Equals("AnswerFriendReq") )
 		{
 			PlayerManager.Instance._friendList = new FriendListResponse(p);
 			if( scene.Equals("Friend") )
 			{
 				Friend._instance.SetData();
 			}
-			else if( cmd.Equals("FriendList") )
+			else if( cmd.Equals(FriendListResponse.getCmd()) )
 			{
 				SceneManager.LoadScene("Friend");
 			}
@@ -645,7 +645,7 @@ public class SFManager : MonoBehaviour
 			SetPlayer(res.player);
 			global::ChangeNick.Instance.SetResponse(res);
 		}
-		else if( cmd.Equals("ShopList") )
+		else if( cmd.Equals(ShopListRequest.getCmd()) )
 		{
 			PopupManager.Instance.SetPopup(PopupManager.PopupType.Store);
 		}

@@ -1,6 +1,7 @@
 // Stands in for the game's servers: one process serving the auth web server and the game server on this machine.
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace StandIn
@@ -38,6 +39,8 @@ namespace StandIn
 			Servers s = Start(auth, game, Path.Combine(AppContext.BaseDirectory, "data"));
 			Console.WriteLine("auth server: " + s.Auth.BaseUrl + "/auth/");
 			Console.WriteLine("game server: 127.0.0.1:" + s.Game.Port);
+			// `kill -USR1 <pid>` drops every game connection, as a lost network would.
+			using PosixSignalRegistration drop = PosixSignalRegistration.Create((PosixSignal)10, c => { c.Cancel = true; s.Game.DropAll(); });
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}

@@ -531,6 +531,9 @@ namespace UnityEngine
 			if (type == typeof(GameObject)) return new GameObject(name, parent);
 			if (typeof(Component).IsAssignableFrom(type))
 			{
+				// A widget sits in a group of its own, as in a scene, so that what the scripts do to its parent
+				// (switch it off, rename it) stays with that widget.
+				if (type.Assembly == typeof(EngineLoop).Assembly) parent = new GameObject(name + "_group", parent);
 				GameObject child = new GameObject(name, parent);
 				if (type == typeof(Transform)) return child._transform;
 				return CreateComponent(child, type, path);

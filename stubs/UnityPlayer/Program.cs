@@ -109,7 +109,7 @@ static class Program
 				if (l.gameObject.activeInHierarchy && !now.ContainsKey(l))
 				{
 					now[l] = l.text ?? "";
-					if (!_shown.TryGetValue(l, out string old) || old != now[l])
+					if (_shown.TryGetValue(l, out string old) ? old != now[l] : now[l] != "")
 						Console.WriteLine("  " + Path(l.transform) + ": " + now[l].Replace("\n", "\\n"));
 				}
 		_shown = now;
