@@ -236,23 +236,85 @@ public class GameTests
 		Assert.False(g._seats5[0]._playerPref._bubble.activeSelf);
 	}
 
+	// The actions the game server received from the `from`-th request on, as "type amount".
+	static List<string> Sent(int from)
+	{
+		List<string> sent = new List<string>();
+		List<string> lines = ServerFixture.Servers.Game.Received;
+		lock (lines)
+			for (int i = from; i < lines.Count; i++)
+				using (System.Text.Json.JsonDocument d = System.Text.Json.JsonDocument.Parse(lines[i]))
+					if (d.RootElement.GetProperty("cmd").GetString() == "BettingAction")
+						sent.Add(d.RootElement.GetProperty("params").GetProperty("bet_type").GetString() + " " + d.RootElement.GetProperty("params").GetProperty("bet_amount"));
+		return sent;
+	}
+
+	static void Tap(Game g, string button)
+	{
+		EngineLoop.Run(7);
+		g.OnButton(Button(button));
+	}
+
 	[Fact]
-	public void AtTheServersTable_TheTurnShowsTheButtons_AndTheCallGoesOut()
+	public void AtTheServersTable_TheLocalSeatsActionsGoOutOnce_AndPlayTheScriptedHand()
 	{
 		SignedIn();
+		int from = ServerFixture.Servers.Game.Received.Count;
 		// The join's game infos open the table; the deal ends on the local player's turn.
 		SFManager.Instance.JoinFoundRoom(101, true);
 		Assert.True(EngineLoop.RunUntil(() => Game._instance != null && Game._instance._actionButtons.activeSelf));
-		// The turn waits for the deal.
 		Game g = Game._instance;
 		Assert.Equal("Tester", g._me._nick.GetComponentInChildren<UILabel>().text);
 		Assert.Equal("s_01", g._me._sprCards[0].spriteName);
 
-		// The call goes to the server, whose answers play the round on to the flop and the next turn.
-		g.OnButton(Button("Call"));
+		// The call shows on the local seat at once and goes out from there; the answers play on to the flop and Bob's bet.
+		Tap(g, "Call");
+		EngineLoop.Step();
+		Assert.Equal(Money(200), Bet(g._me));
 		Assert.True(EngineLoop.RunUntil(() => g._actionButtons.activeSelf && g._cards[2]._front.enabled));
-		Assert.Equal("s_12", g._cards[2]._front.spriteName);
 		Assert.Equal(Money(400), g._lbCall.text);
+		// A raise to 1,200 (the popup runs from 600 to 19,800) goes out as the 800 above Bob's 400.
+		Tap(g, "Raise");
+		Raise.Instance._slider.value = 600f / 19200f;
+		EngineLoop.Run(7);
+		Raise.Instance.OnOK();
+		Assert.True(EngineLoop.RunUntil(() => g._actionButtons.activeSelf && g._cards[3]._front.enabled));
+		Tap(g, "Check");
+		Assert.True(EngineLoop.RunUntil(() => g._actionButtons.activeSelf && g._cards[4]._front.enabled));
+		Assert.Equal(Money(7600), g._lbCall.text);
+		Tap(g, "Call");
+		Assert.True(EngineLoop.RunUntil(() => Chips(g._me) == Money(29200) && !g._pot.activeSelf));
+		Assert.Equal(new[] { "call 200", "raise 800", "check 0", "call 7600" }, Sent(from));
+	}
+
+	[Fact]
+	public void LocalSeat_SendsTheChipsItAdds_AFoldAndAnAllIn()
+	{
+		SignedIn();
+		// The small blind's turn, 100 out, after Bob's raise to 600.
+		Api.GameInfo turn = Info("blind_bet", 3, 1, 0, null, P(1, PlayerManager.Instance._player.user_id, 9900, 1, "s_blind", 100, new long[] { 100 }, new[] { C(2, 0), C(9, 1) }),
+			P(2, 2001, 14800, 1, "blind", 200, new long[] { 200 }), P(3, 2002, 8400, 1, "raise", 600, new long[] { 600 }));
+		GameInfoManager._gameInfo = turn;
+		EngineLoop.LoadScene("Game");
+		EngineLoop.Run(2);
+		Game g = Game._instance;
+		int from = ServerFixture.Servers.Game.Received.Count;
+		foreach (string b in new[] { "Call", "AllIn", "Fold", "Raise" })
+		{
+			// Each from the same turn, once the answers to the one before have played.
+			Feed(turn);
+			int n = Sent(from).Count;
+			Tap(g, b);
+			if (b == "Raise")
+			{
+				EngineLoop.Run(7);
+				Raise.Instance.OnOK();
+			}
+			Assert.True(EngineLoop.RunUntil(() => Sent(from).Count > n && GameInfoManager._gameInfo != turn));
+			Settle();
+		}
+		// The call adds 500 to the 100 out, all in is the chips left; the smallest raise, to 800, is 200 above Bob's bet.
+		Assert.Equal(new[] { "call 500", "all_in 9900", "fold 0", "raise 200" }, Sent(from));
 	}
 
 	[Fact]

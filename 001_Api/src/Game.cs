@@ -938,30 +938,32 @@ public class Game : MonoBehaviour {
 		}
 	}
 
-	// Chips the local player adds to match the highest bet, at most all it holds.
-	long CallAmount() {
-		Api.TablePlayer me = GetMe(_info);
+	// The highest bet of the street.
+	long MaxBet() {
 		long max = 0;
 		for( int i=0; i<_info.players.Count; i++ ) {
 			if( _info.players[i].bet_amount > max ) {
 				max = _info.players[i].bet_amount;
 			}
 		}
-		long call = max - me.bet_amount;
+		return max;
+	}
+
+	// Chips the local player adds to match the highest bet, at most all it holds.
+	long CallAmount() {
+		Api.TablePlayer me = GetMe(_info);
+		long call = MaxBet() - me.bet_amount;
 		return (call > me.inhand_chip) ? me.inhand_chip : call;
 	}
 
 	/// <summary>
-	/// A check goes through the seat (Player.BetAnimation knocks and sends it); the rest go straight
-	/// to the server. The timer stops and the buttons go.
+	/// The action goes through the local seat: Player.BetAnimation knocks a check, or shows the
+	/// bet and sends it (Player.StartMyAction) from the seat's bet after it, the bet it already had
+	/// out and the highest bet. amount is the chips added. The timer stops and the buttons go.
 	/// </summary>
-	void SendAction( string type, long amount ) {
-		if( type.Equals(SFManager.BET_CHECK) ) {
-			_me.BetAnimation(type);
-		}
-		else {
-			SFManager.Instance.BettingAction(type, amount);
-		}
+	public void SendAction( string type, long amount ) {
+		long floor_amt = (amount > 0) ? GetMe(_info).bet_amount : 0;
+		_me.BetAnimation(type, floor_amt + amount, floor_amt, MaxBet(), _info.phase);
 		_me._playerPref.HideTimer();
 		FinishTurn();
 	}

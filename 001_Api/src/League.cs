@@ -16,6 +16,7 @@ public class League : MonoBehaviour {
 	public UILabel _myReward;
 	public UILabel _jackpot;
 	public UILabel _seasonEnds;
+	public LeagueObj _league;
 
 	public List<RankObj> _rows = new List<RankObj>();
 
@@ -69,6 +70,11 @@ public class League : MonoBehaviour {
 			}
 			_rows.Clear();
 			_pageSize = res.rankers.Count;
+
+			_league._icon.spriteName = PokerUtil.GetLeagueSpriteName( res.league );
+			_league._ring.spriteName = PokerUtil.GetRingName( res.league );
+			_league._lv.text = PokerUtil.GetLeagueName( res.league );
+			_league.Show();
 		}
 
 		for( int i=0; i<res.rankers.Count; i++ ) {

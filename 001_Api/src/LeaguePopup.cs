@@ -10,7 +10,8 @@ public class LeaguePopup : MonoBehaviour
 {
 	public static LeaguePopup instance;
 
-	private const int PAGE = 50;
+	// As many ranks as SFManager.LeagueInfo asks for the first page.
+	private const int PAGE = 20;
 
 	public UILabel _title;
 	public UISprite _ring;

@@ -98,8 +98,9 @@ public class Raise : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sent as Player.StartMyAction sends a bet: all of it when nobody has bet yet ("bet"), the part
-	/// above the highest bet for a raise, everything left for all-in. Then the turn ends.
+	/// The chips added go through the table's local seat (Game.SendAction), which sends them as
+	/// Player.StartMyAction does: all of them for a bet or an all-in, the part above the highest
+	/// bet for a raise. Then the turn ends.
 	/// </summary>
 	public void OnOK()
 	{
@@ -108,13 +109,12 @@ public class Raise : MonoBehaviour
 
 		long total = GetAmount();
 		if (total >= _max)
-			SFManager.Instance.BettingAction(SFManager.BET_ALL_IN, _max - _myBet);
+			Game._instance.SendAction(SFManager.BET_ALL_IN, _max - _myBet);
 		else if (_maxBet == 0)
-			SFManager.Instance.BettingAction(SFManager.BET_BET, total - _myBet);
+			Game._instance.SendAction(SFManager.BET_BET, total - _myBet);
 		else
-			SFManager.Instance.BettingAction(SFManager.BET_RAISE, total - _maxBet);
+			Game._instance.SendAction(SFManager.BET_RAISE, total - _myBet);
 
-		Game._instance.FinishTurn();
 		HideQuick();
 	}
 

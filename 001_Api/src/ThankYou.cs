@@ -37,7 +37,7 @@ public class ThankYou : MonoBehaviour
 	public void Show()
 	{
 		_title.text = StringDataManager.GetString("FRIEND", "THANK_YOU");
-		_content.text = StringDataManager.GetString("POPUP", "YOU_GOT");
+		_content.text = StringDataManager.GetString("POPUP", "YOU_GOT").Replace("{0}", "$" + PokerUtil.ConvertDisplayNumberForComma(_chip_reward));
 		_chip.text = "$" + PokerUtil.ConvertDisplayNumberForComma(_chip_reward);
 		_diamond.text = PokerUtil.ConvertDisplayNumberForComma(_diamond_reward) + " " + StringDataManager.GetString("FRIEND", "DIAMONDS");
 		_btnText[0].text = StringDataManager.GetString("POPUP", "OK");

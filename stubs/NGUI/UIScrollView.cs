@@ -106,6 +106,14 @@ public class UICenterOnChild : MonoBehaviour
 	public void CenterOn(Transform target)
 	{
 		UIScrollView sv = UIFind.InParents<UIScrollView>(transform);
+		// The stand-in's scenes put each field beside the others: then the scroll view of the same scene root.
+		if (sv == null)
+		{
+			Transform root = transform;
+			while (root.parent != null) root = root.parent;
+			UIScrollView[] all = root.GetComponentsInChildren<UIScrollView>(true);
+			if (all.Length > 0) sv = all[0];
+		}
 		if (target != null && sv != null)
 		{
 			Vector3 p = UIFind.PositionIn(target, sv.transform);

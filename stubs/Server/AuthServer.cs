@@ -220,6 +220,7 @@ namespace StandIn
 			if (!FbTokenValid(req.fid, req.fb_access_key)) return Refuse("FB_TOKEN", "The Facebook login could not be verified.");
 			if (_accounts.Find(x => x.fb_id == req.fid) != null) return Refuse("FB_IN_USE", "This Facebook account already has an account.");
 			a.fb_id = req.fid;
+			a.account = req.fid;
 			a.is_fb = true;
 			return new AuthConnectfacebookResponse { result_code = SUCCESS, fid = a.fb_id, access_key = a.access_key }.toJson();
 		}

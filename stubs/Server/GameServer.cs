@@ -16,6 +16,8 @@ namespace StandIn
 		readonly string _dataDir;
 		readonly int _port;
 		readonly List<Client> _clients = new List<Client>();
+		/// <summary>Every request served after a login, as its line came, oldest first.</summary>
+		public readonly List<string> Received = new List<string>();
 		TcpListener _listener;
 
 		class Client
@@ -146,6 +148,8 @@ namespace StandIn
 			// Requests before a login are not served.
 			if (c.Account == null)
 				return;
+			lock (Received)
+				Received.Add(line);
 			// The n-th request of a command on a connection is answered from <cmd>.<n>.json where
 			// there is one (a hand played on, the next page of a list), else from <cmd>.json.
 			int n;

@@ -41,6 +41,16 @@ namespace StandIn
 			Console.WriteLine("game server: 127.0.0.1:" + s.Game.Port);
 			// `kill -USR1 <pid>` drops every game connection, as a lost network would.
 			using PosixSignalRegistration drop = PosixSignalRegistration.Create((PosixSignal)10, c => { c.Cancel = true; s.Game.DropAll(); });
+			// A line `push <cmd> [params json]` on stdin (when it is a pipe or file) sends that message to every
+			// logged-in player; without json, data/push/<cmd>.json. $auth becomes this auth server's address.
+			string line;
+			while (Console.IsInputRedirected && (line = Console.ReadLine()) != null)
+			{
+				string[] w = line.Split(' ', 3);
+				if (w.Length < 2 || w[0] != "push") continue;
+				try { s.Game.Push(w[1], (w.Length == 3 ? w[2] : File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "push", w[1] + ".json"))).Replace("$auth", s.Auth.BaseUrl)); }
+				catch (Exception e) { Console.WriteLine(e.Message); }
+			}
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}

@@ -81,8 +81,12 @@ namespace UnityEngine
 			_playing = false;
 		}
 
+		// The clips the speaker has sounded as one-shots, in order.
+		public readonly System.Collections.Generic.List<AudioClip> PlayedOneShots = new System.Collections.Generic.List<AudioClip>();
+
 		public void PlayOneShot(AudioClip clip)
 		{
+			PlayedOneShots.Add(clip);
 		}
 	}
 

@@ -22,6 +22,24 @@ namespace UnityEngine
 
 		const int ArrayLength = 9;          // the largest table (nine seats)
 		const int AssetArrayLength = 32;    // blank sound and picture tables indexed by the scripts' enums (SoundManager has 19 sounds)
+		// Arrays whose prefab holds fewer: FindRoom's pool of five recycled room cards (its comments count slots 0 to 4)
+		// and a card's five-seat layout.
+		static readonly Dictionary<string, int> PrefabArrayLength = new Dictionary<string, int>
+		{
+			{ "FindRoom._rp", 5 }, { "RoomPref._playerObj5", 5 }, { "RoomPref._nick5", 5 },
+		};
+		// Fields whose prefab object sits inside another field's: the rank lists' one-column grid inside the scroll view
+		// (the popup's 330 below the panel's top, as LeaguePopupObj's comments place its rows); a room card's seat
+		// layouts, speed and event labels, and a seat's "play" label inside what the scripts switch off.
+		static readonly Dictionary<string, (string parent, float y, Action<Component> set)> PrefabPlace = new Dictionary<string, (string, float, Action<Component>)>
+		{
+			{ "League._grid", ("_sv", 0f, g => ((UIGrid)g).maxPerLine = 1) },
+			{ "LeaguePopup._grid", ("_scrollView", -330f, g => ((UIGrid)g).maxPerLine = 1) },
+			{ "RoomPref._playerObj5", ("_player5", 0f, null) }, { "RoomPref._nick5", ("_player5", 0f, null) },
+			{ "RoomPref._playerObj9", ("_player9", 0f, null) }, { "RoomPref._nick9", ("_player9", 0f, null) },
+			{ "RoomPref._lbSpeed", ("_speedBG", 0f, null) }, { "RoomPref._lbEvent", ("_event", 0f, null) },
+			{ "PlayerObj._lbPlay", ("_playBG", 0f, null) },
+		};
 		const int RequestWaitMs = 5000;     // real time the frames wait for one web answer
 
 		internal static int _frame;
@@ -513,15 +531,33 @@ namespace UnityEngine
 				if (f.Field.GetValue(c) != null) continue;
 				bool isComponent = typeof(Component).IsAssignableFrom(f.Element);
 				if (isComponent && path.Contains(f.Element)) continue;
+				GameObject owner = c._go;
+				(string parent, float y, Action<Component> set) place;
+				bool placed = PrefabPlace.TryGetValue(c.GetType().Name + "." + f.Field.Name, out place);
+				if (placed)
+				{
+					FieldInfo pf = c.GetType().GetField(place.parent);
+					if (pf.GetValue(c) == null) pf.SetValue(c, Make(c._go, pf.FieldType, pf.Name, path));
+					object p = pf.GetValue(c);
+					owner = p is GameObject pg ? pg : ((Component)p)._go;
+				}
 				if (!f.IsArray)
 				{
-					f.Field.SetValue(c, Make(c._go, f.Element, f.Field.Name, path));
+					Object made = Make(owner, f.Element, f.Field.Name, path);
+					if (placed && made is Component mc)
+					{
+						mc.transform.localPosition = new Vector3(0f, place.y, 0f);
+						if (place.set != null) place.set(mc);
+					}
+					f.Field.SetValue(c, made);
 					continue;
 				}
 				bool isAsset = !isComponent && f.Element != typeof(GameObject);
-				Array array = Array.CreateInstance(f.Element, isAsset ? AssetArrayLength : ArrayLength);
+				int length;
+				if (!PrefabArrayLength.TryGetValue(c.GetType().Name + "." + f.Field.Name, out length)) length = isAsset ? AssetArrayLength : ArrayLength;
+				Array array = Array.CreateInstance(f.Element, length);
 				for (int i = 0; i < array.Length; i++)
-					array.SetValue(Make(c._go, f.Element, f.Field.Name + i, path), i);
+					array.SetValue(Make(owner, f.Element, f.Field.Name + i, path), i);
 				f.Field.SetValue(c, array);
 			}
 		}

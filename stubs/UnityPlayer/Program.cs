@@ -12,6 +12,8 @@ using UnityEngine.SceneManagement;
 static class Program
 {
 	static Dictionary<UILabel, string> _shown = new Dictionary<UILabel, string>(ReferenceEqualityComparer.Instance);
+	static string _page = "";
+	static int _sharedCount;
 
 	static void Main()
 	{
@@ -55,6 +57,12 @@ static class Program
 		if (words[0] == "scene")
 		{
 			EngineLoop.LoadScene(words[1]);
+		}
+		else if (words[0] == "page")
+		{
+			// The open web page sends a message to the game.
+			if (WebviewManager.instance == null || WebviewManager.instance.webViewObject == null) throw new Exception("no open web page");
+			WebviewManager.instance.webViewObject.ReceivePageMessage(line.Substring(5));
 		}
 		else if (words[0] == "type")
 		{
@@ -105,18 +113,26 @@ static class Program
 		Console.WriteLine("[" + SceneManager.GetActiveScene().name + "]");
 		Dictionary<UILabel, string> now = new Dictionary<UILabel, string>(ReferenceEqualityComparer.Instance);
 		foreach (GameObject root in EngineLoop.AllObjects.Where(g => g.transform.parent == null).ToList())
-			foreach (UILabel l in root.GetComponentsInChildren<UILabel>(true))
-				if (l.gameObject.activeInHierarchy && !now.ContainsKey(l))
-				{
-					now[l] = l.text ?? "";
-					if (_shown.TryGetValue(l, out string old) ? old != now[l] : now[l] != "")
-						Console.WriteLine("  " + Path(l.transform) + ": " + now[l].Replace("\n", "\\n"));
-				}
+			foreach (UILabel l in root.GetComponentsInChildren<UILabel>())
+			{
+				now[l] = l.text ?? "";
+				if (_shown.TryGetValue(l, out string old) ? old != now[l] : now[l] != "")
+					Console.WriteLine("  " + Path(l.transform) + ": " + now[l].Replace("\n", "\\n"));
+			}
 		_shown = now;
+		string page = WebviewManager.instance != null && WebviewManager.instance.webViewObject != null ? WebviewManager.instance.webViewObject.url ?? "" : "";
+		if (page != _page)
+			Console.WriteLine(page == "" ? "  web page closed" : "  web page: " + page);
+		_page = page;
+		for (; _sharedCount < GeneralShare.SharedTexts.Count; _sharedCount++)
+			Console.WriteLine("  shared: " + GeneralShare.SharedTexts[_sharedCount].subject + ": " + GeneralShare.SharedTexts[_sharedCount].body);
 	}
 
+	// The names from the root down, less the groups the engine puts each widget in.
 	static string Path(Transform t)
 	{
-		return t.parent == null ? t.gameObject.name : t.parent.gameObject.name + "/" + t.gameObject.name;
+		string name = t.gameObject.name;
+		if (t.parent == null) return name;
+		return Path(t.parent) + (name.EndsWith("_group") ? "" : "/" + name);
 	}
 }
