@@ -275,15 +275,17 @@ public class GameTests
 		Assert.Equal(Money(400), g._lbCall.text);
 		// A raise to 1,200 (the popup runs from 600 to 19,800) goes out as the 800 above Bob's 400.
 		Tap(g, "Raise");
-		Raise.Instance._slider.value = 600f / 19200f;
 		EngineLoop.Run(7);
+		Raise.Instance._slider.value = 600f / 19200f;
 		Raise.Instance.OnOK();
 		Assert.True(EngineLoop.RunUntil(() => g._actionButtons.activeSelf && g._cards[3]._front.enabled));
 		Tap(g, "Check");
 		Assert.True(EngineLoop.RunUntil(() => g._actionButtons.activeSelf && g._cards[4]._front.enabled));
 		Assert.Equal(Money(7600), g._lbCall.text);
 		Tap(g, "Call");
+		// The hand ends once the show down has played: the pot, the board and the made hand go.
 		Assert.True(EngineLoop.RunUntil(() => Chips(g._me) == Money(29200) && !g._pot.activeSelf));
+		Assert.False(g._made.gameObject.activeSelf || g._cards[0]._front.enabled || g._me._playerPref._winner.activeSelf);
 		Assert.Equal(new[] { "call 200", "raise 800", "check 0", "call 7600" }, Sent(from));
 	}
 

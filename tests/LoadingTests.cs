@@ -128,6 +128,32 @@ public class LoadingTests
 	}
 
 	[Fact]
+	public void Upgrade_FromSettings_ConnectsTheGuestToAnEmail_ThenToFacebook()
+	{
+		Tap(StartToChooser(), "Guest");
+		Assert.True(EngineLoop.RunUntil(InLobby));
+		Settings.Instance.OnButton(new GameObject("Upgrade"));
+		Assert.True(EngineLoop.RunUntil(() => Loading._instance != null && Loading._instance._curState == "select_login"));
+		Loading l = Loading._instance;
+		Assert.Equal(StringDataManager.GetString("LOADING", "UPGRADE_EMAIL_ACCOUNT"), l._loginEmail.text);
+		Tap(l, "Email");
+		l._emailInput.value = "upgraded@example.com";
+		l._passwordInput.value = "password1";
+		l._confirmInput.value = "password1";
+		Tap(l, "CreateOK");
+		Assert.True(EngineLoop.RunUntil(InLobby));
+		Assert.Equal("upgraded@example.com", Servers.Accounts.FindByKey(DBManager.Instance.GetAccessKey()).email);
+
+		EngineLoop.Run(10);
+		Settings.Instance.OnButton(new GameObject("Upgrade"));
+		Assert.True(EngineLoop.RunUntil(() => Loading._instance != null && Loading._instance._curState == "select_login"));
+		Tap(Loading._instance, "FB");
+		Assert.True(EngineLoop.RunUntil(InLobby));
+		Assert.Equal(1, DBManager.Instance.GetAccountIsFB());
+		Assert.True(Servers.Accounts.FindByKey(DBManager.Instance.GetAccessKey()).is_fb);
+	}
+
+	[Fact]
 	public void RefusedLogin_OpensLoginError_WhoseOkReturnsToTheChooser()
 	{
 		Start("not-a-key-the-server-issued");

@@ -77,7 +77,8 @@ public class NoticeTests
 		Push("InviteFriendGame");
 		Assert.True(EngineLoop.RunUntil(() => n._isGameInviteShowing));
 		Push("InviteFriendGame", j => j.Replace("Alice", "Bob"));
-		EngineLoop.Run(20);
+		Push("LiveAnnounce");	// comes after Bob's invite
+		Assert.True(EngineLoop.RunUntil(() => n._liveLabel.text == "The server restarts at noon."));
 		Assert.Equal("Alice invited you to a game.", n._invitation.text);
 
 		Tap(n, "Reject");
@@ -112,8 +113,7 @@ public class NoticeTests
 			Assert.True(EngineLoop.RunUntil(() => n._isFriendInviteShowing));
 			if (how != "timeout") Tap(n, how);
 			Assert.True(EngineLoop.RunUntil(() => !n._isFriendInviteShowing, 9f));
-			EngineLoop.Run(20);
-			Assert.Equal(how == "RejectFriend", PlayerManager.Instance._friendList != null);
+			Assert.Equal(how == "RejectFriend", EngineLoop.RunUntil(() => PlayerManager.Instance._friendList != null, 5f));
 		}
 	}
 

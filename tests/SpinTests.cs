@@ -11,9 +11,9 @@ public class SpinTests
 	static bool Shown(GameObject go) => go != null && go.activeInHierarchy;
 
 	/// <summary>Asks for the spin (as the web page's "spin" command does) and waits until the scene has filled itself.</summary>
-	static SpinScene OpenSpin()
+	static SpinScene OpenSpin(System.Action ask)
 	{
-		SFManager.Instance.SpinInfo();
+		ask();
 		Assert.True(EngineLoop.RunUntil(() => SpinScene._instance != null && SpinScene._instance._listBoostObj != null));
 		EngineLoop.Run(2);
 		return SpinScene._instance;
@@ -29,7 +29,7 @@ public class SpinTests
 		SFManager.Instance.TcpPort = Servers.Game.Port;
 		SFManager.Instance.Connect();
 		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
-		return OpenSpin();
+		return OpenSpin(SFManager.Instance.SpinInfo);
 	}
 
 	/// <summary>A tap on the wheel's button, then until Congratulation shows.</summary>
@@ -55,7 +55,9 @@ public class SpinTests
 		Assert.True(EngineLoop.RunUntil(() => Loading._instance._curState == "select_login"));
 		Loading._instance.OnButton(new GameObject("Guest"));
 		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby"));
-		SpinScene s = OpenSpin();
+		// The lobby's news page sends the "spin" command.
+		Assert.True(EngineLoop.RunUntil(() => WebviewManager.instance != null && WebviewManager.instance.webViewObject != null));
+		SpinScene s = OpenSpin(() => WebviewManager.instance.webViewObject.ReceivePageMessage("{\"action\":\"spin\"}"));
 
 		Assert.Equal("250,000", s._money.text);
 		Assert.Equal(5, s._grid.GetComponentsInChildren<SpinObj>(true).Length);

@@ -210,7 +210,7 @@ public class Game : MonoBehaviour {
 					ShowDown(info);
 				}
 				else if( info.phase.Equals("end_match") && !prev.phase.Equals("end_match") ) {
-					EndMatch(info);
+					StartCoroutine(StartEndMatch(info));
 				}
 				else if( !gathered ) {
 					Act(info);
@@ -448,6 +448,18 @@ public class Game : MonoBehaviour {
 			}
 			_cards[i].SetJob(inHand ? AnimJob.AnimType.GLOW : AnimJob.AnimType.BLACK);
 		}
+	}
+
+	/// <summary>
+	/// The end comes once the seats have played the show down (the server may send both at once),
+	/// and a frame after, when the made hand has lit.
+	/// </summary>
+	IEnumerator StartEndMatch( Api.GameInfo info ) {
+		while( IsAnimating() ) {
+			yield return null;
+		}
+		yield return null;
+		EndMatch(info);
 	}
 
 	/// <summary>

@@ -90,6 +90,14 @@ public class Settings : MonoBehaviour
 
 		if (obj.name.Equals("Language"))
 			PopupManager.Instance.SetPopup(PopupManager.PopupType.ChangeLanguage);
+		else if (obj.name.Equals("Upgrade"))
+		{
+			// The guest's key goes with the upgrade request; the chooser shows the upgrade choices.
+			Loading._isUpgrade = true;
+			Loading._accessKeyUpgrade = DBManager.Instance.GetAccessKey();
+			DBManager.Instance.SetAccessKey(string.Empty);
+			UnityEngine.SceneManagement.SceneManager.LoadScene("Loading");
+		}
 		else if (obj.name.Equals("Close"))
 			Hide();
 	}

@@ -36,9 +36,10 @@ namespace UnityEngine
 			EngineLoop.QuitRequested = true;
 		}
 
+		// The player's own cache, inside its data folder (as each app has its own on the device).
 		public static string temporaryCachePath
 		{
-			get { return Folder(Path.Combine(Path.GetTempPath(), "unityplayer-cache")); }
+			get { return Folder(Path.Combine(persistentDataPath, "cache")); }
 		}
 
 		public static int targetFrameRate { get; set; }
