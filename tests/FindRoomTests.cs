@@ -96,7 +96,7 @@ public class FindRoomTests
 		EngineLoop.Run(7);
 		f.OnExit();
 		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby" && Lobby._instance != null));
-		Assert.Null(PlayerManager.Instance._rooms);
+		Assert.Empty(PlayerManager.Instance._rooms);
 	}
 
 	[Fact]

@@ -37,6 +37,8 @@ public class SpinTests
 	{
 		EngineLoop.Run(7);
 		s.OnButton(new GameObject("SpinBtn"));
+		// The end of the button's scale tween, wired in the scene.
+		s.OnSpinScaleFinish();
 		Assert.True(EngineLoop.RunUntil(() => Shown(Congratulation.instance?.gameObject)));
 		// The coins fly from the frame after.
 		EngineLoop.Run(2);
@@ -67,7 +69,10 @@ public class SpinTests
 		Assert.Equal(new[] { "", "10", "30" }, s._listBoostObj.ConvertAll(b => b._cost.text).ToArray());
 		Assert.Equal("+10%", s._vipBonus.text);
 		Assert.Equal("+5%", s._leagueBonus.text);
-		// The rows slide in one after another, down to the league row.
+		// The rows slide in one after another, down to the league row, as each slide's end calls the next.
+		s.OnDailyStreakFinish();
+		s.OnBoostSpinFinish();
+		s.OnVipFinish();
 		Assert.True(EngineLoop.RunUntil(() => s._leagueTP.enabled));
 
 		Congratulation c = SpinToResult(s);
@@ -98,6 +103,7 @@ public class SpinTests
 
 		// No free spin left: the limit message, no request.
 		s.OnButton(new GameObject("SpinBtn"));
+		s.OnSpinScaleFinish();
 		Assert.True(EngineLoop.RunUntil(() => s._msgTable.gameObject.activeSelf));
 		Assert.False(s._isSpinPlaying);
 		Assert.Null(PlayerManager.Instance._playSpinInfo);
@@ -127,6 +133,7 @@ public class SpinTests
 		s._listBoostObj[2].OnButton(new GameObject("Touch"));
 		EngineLoop.Run(7);
 		s.OnButton(new GameObject("SpinBtn"));
+		s.OnSpinScaleFinish();
 		Assert.True(EngineLoop.RunUntil(() => PopupManager.Instance._curPopupType == PopupManager.PopupType.Store));
 		Assert.False(s._isSpinPlaying);
 		Assert.Null(PlayerManager.Instance._playSpinInfo);

@@ -145,10 +145,6 @@ public class FindRoom : MonoBehaviour {
 		_centerSpeed.onCenter = OnCenterSpeed;
 		_centerSpeedAll.onCenter = OnCenterSpeedAll;
 
-		// Opened from the lobby before any search: no list yet, so "no table" until Find.
-		if( PlayerManager.Instance._rooms == null ) {
-			PlayerManager.Instance._rooms = new List<SimpleRoom>();
-		}
 		SetData();
 
 		WaitingManager.Instance.Hide();

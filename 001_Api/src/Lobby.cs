@@ -31,6 +31,8 @@ public class Lobby : MonoBehaviour {
 
 		ConnectionLost.Instance.Init();
 		WaitingManager.Instance.Hide();
+		// The find-room screen opened from here shows no table until its first search.
+		PlayerManager.Instance._rooms = new List<Api.SimpleRoom>();
 
 		if( _newsShownTo != PlayerManager.Instance ) {
 			_newsShownTo = PlayerManager.Instance;

@@ -164,11 +164,6 @@ public class SpinScene : MonoBehaviour {
 		// Save the inspector curve before Spin can replace it with the constant-speed waiting
 		// curve.
 		_oriCurve = _tr.animationCurve;
-		// The tween ends the scene wires: the button's scale starts the spin, the slide-ins follow each other.
-		_spinTS.onFinished.Add( new EventDelegate( this, "OnSpinScaleFinish" ) );
-		_dailyStreakTP.onFinished.Add( new EventDelegate( this, "OnDailyStreakFinish" ) );
-		_boostSpinTP.onFinished.Add( new EventDelegate( this, "OnBoostSpinFinish" ) );
-		_vipTP.onFinished.Add( new EventDelegate( this, "OnVipFinish" ) );
 		_lampInterval = 0.2f;
 		SetText();
 		StartCoroutine( StartSetData() );
