@@ -44,8 +44,8 @@ public class FindRoomTests
 		Find(f);
 
 		// Six rooms, 107 added, 106 deleted, 101 with one player left; five cards show the first five.
-		int[] ids = PlayerManager.Instance._rooms.Select(r => r.room_id).OrderBy(i => i).ToArray();
-		Assert.Equal(new[] { 101, 102, 103, 104, 105, 107 }, ids);
+		// The updates come after the answer, each when its line is in.
+		Assert.True(EngineLoop.RunUntil(() => PlayerManager.Instance._rooms.Select(r => r.room_id).OrderBy(i => i).SequenceEqual(new[] { 101, 102, 103, 104, 105, 107 })));
 		Assert.Single(PlayerManager.Instance._rooms.First(r => r.room_id == 101).players);
 		Assert.False(f._lbNoTable.gameObject.activeSelf);
 		Assert.Equal(5, f._curRpTotal);

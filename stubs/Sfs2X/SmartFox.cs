@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
+using System.Threading.Tasks;
 using Sfs2X.Core;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
@@ -20,6 +21,9 @@ namespace Sfs2X
 		TcpClient _client;
 		StreamWriter _writer;
 		volatile bool _connected;
+		// Requests sent and not yet followed by a line from the server: the frames wait a little for that line.
+		readonly List<TaskCompletionSource<bool>> _answers = new List<TaskCompletionSource<bool>>();
+		const int AnswerWaitMs = 1000;
 
 		public bool IsConnected { get { return _connected; } }
 
@@ -70,6 +74,19 @@ namespace Sfs2X
 				try { _writer.WriteLine(line); }
 				catch (IOException) { }
 				catch (ObjectDisposedException) { }
+			}
+			TaskCompletionSource<bool> answer = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+			lock (_answers)
+				_answers.Add(answer);
+			UnityEngine.EngineLoop.AddRequest(answer.Task, AnswerWaitMs);
+		}
+
+		void Answered()
+		{
+			lock (_answers)
+			{
+				foreach (TaskCompletionSource<bool> a in _answers) a.TrySetResult(true);
+				_answers.Clear();
 			}
 		}
 
@@ -139,11 +156,13 @@ namespace Sfs2X
 				{
 					if (line.Length > 0)
 						Enqueue(Read(line));
+					Answered();
 				}
 			}
 			catch (IOException) { }
 			catch (ObjectDisposedException) { }
 
+			Answered();
 			bool lost;
 			lock (_lock)
 			{

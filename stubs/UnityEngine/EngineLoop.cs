@@ -202,9 +202,9 @@ namespace UnityEngine
 			foreach (Request r in _requests) r.BudgetMs -= spent;
 		}
 
-		internal static void AddRequest(Task task)
+		internal static void AddRequest(Task task, int budgetMs = RequestWaitMs)
 		{
-			_requests.Add(new Request { Task = task });
+			_requests.Add(new Request { Task = task, BudgetMs = budgetMs });
 		}
 
 		// ---------------------------------------------------------------- finding
