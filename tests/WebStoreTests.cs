@@ -142,10 +142,11 @@ public class WebStoreTests
 		InLobby();
 		SFManager.Instance.ShopList();
 		Assert.True(EngineLoop.RunUntil(() => Showing(Store.instance)));
-		// A row of the store, as its prefab holds one per product.
-		StoreObj row = (Object.Instantiate(Resources.Load("Prefabs/Popup/StoreObj")) as GameObject).GetComponent<StoreObj>();
-		row.transform.parent = Store.instance.transform;
-		row._product_id = "chip_1000000";
+		// The server's products on the rows, the rest hidden.
+		StoreObj row = Store.instance._products[0];
+		Assert.Equal("chip_1000000", row._product_id);
+		Assert.Equal("$0.99", row._buyLabel.text);
+		Assert.False(Store.instance._products[3].gameObject.activeSelf);
 		IAPManager.Instance._testPaid = true;
 		row.OnBuy();
 		Assert.True(EngineLoop.RunUntil(() => Showing(IAPResult.instance)));

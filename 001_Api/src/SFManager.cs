@@ -647,6 +647,7 @@ public class SFManager : MonoBehaviour
 		}
 		else if( cmd.Equals(ShopListRequest.getCmd()) )
 		{
+			global::Store.Instance.SetResponse(p.GetSFSArray("products"));
 			PopupManager.Instance.SetPopup(PopupManager.PopupType.Store);
 		}
 		else if( cmd.Equals(LeagueUpdateResponse.getCmd()) )

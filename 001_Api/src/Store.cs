@@ -10,6 +10,7 @@ public class Store : MonoBehaviour
 
 	public UILabel _title;
 	public TweenPosition _tp;
+	public StoreObj[] _products;
 
 	public static Store Instance
 	{
@@ -33,6 +34,24 @@ public class Store : MonoBehaviour
 		_tp.onFinished = null;
 		_tp.ResetToBeginning();
 		_tp.PlayForward();
+	}
+
+	/// <summary>
+	/// The ShopList answer's products (product_id, name, price), one a row; the rows past them are hidden.
+	/// </summary>
+	public void SetResponse(Sfs2X.Entities.Data.ISFSArray products)
+	{
+		for (int i = 0; i < _products.Length; i++)
+		{
+			bool shown = products != null && i < products.Size();
+			_products[i].gameObject.SetActive(shown);
+			if (!shown)
+				continue;
+			Sfs2X.Entities.Data.ISFSObject product = products.GetSFSObject(i);
+			_products[i]._product_id = product.GetUtfString("product_id");
+			_products[i]._name.text = product.GetUtfString("name");
+			_products[i]._buyLabel.text = product.GetUtfString("price");
+		}
 	}
 
 	/// <summary>
