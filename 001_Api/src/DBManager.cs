@@ -139,4 +139,9 @@ public class DBManager : MonoBehaviour
 	{
 		return PlayerPrefs.GetInt(KEY_PREV_SEAT_SITNGO, 5);
 	}
+
+	public void SetPrevSeatSitNGo(int v)
+	{
+		SetInt(KEY_PREV_SEAT_SITNGO, v);
+	}
 }

@@ -105,6 +105,8 @@ public class Lobby : MonoBehaviour {
 
 	public void ClickSitNGo( int idx, int people ) {
 		_isPlaying = true;
+		// The seat count asked for is the one an "any" command asks for next time.
+		DBManager.Instance.SetPrevSeatSitNGo( people );
 		WaitingManager.Instance.Show();
 		SFManager.Instance.FindRoomReq( "sit_n_go", "" + idx, "all", "" + people );
 	}
