@@ -9,30 +9,25 @@ public class FindRoomTests
 {
 	static FindRoom Open()
 	{
-		StandIn.Servers servers = ServerFixture.Servers;
-		EngineLoop.Reset();
-		StandIn.Account a = servers.Accounts.Add("f-" + System.Guid.NewGuid().ToString("N"), "Tester");
-		DBManager.Instance.SetAccessKey(a.access_key);
-		SFManager.Instance.Host = "127.0.0.1";
-		SFManager.Instance.TcpPort = servers.Game.Port;
-		SFManager.Instance.Connect();
-		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
-		SFManager.Instance.Welcome();
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby" && Lobby._instance != null));
+		ServerFixture.InLobby();
 		SceneManager.LoadScene("FindRoom");
 		EngineLoop.Run(2);
 		return FindRoom._instance;
 	}
 
-	// Find, then every pushed update applied.
-	static void Find(FindRoom f)
+	// Find, then until the rooms held are those given: the answer and the updates after it, each applied when its line is in.
+	static void Find(FindRoom f, params int[] rooms)
 	{
 		System.Collections.Generic.List<Api.SimpleRoom> before = PlayerManager.Instance._rooms;
 		EngineLoop.Run(7);
 		f.OnButton(new GameObject("Find"));
-		Assert.True(EngineLoop.RunUntil(() => PlayerManager.Instance._rooms != before && (PlayerManager.Instance._roomsUpdate == null || PlayerManager.Instance._roomsUpdate.Count == 0)));
+		Assert.True(EngineLoop.RunUntil(() => PlayerManager.Instance._rooms != before && (PlayerManager.Instance._roomsUpdate == null || PlayerManager.Instance._roomsUpdate.Count == 0)
+			&& PlayerManager.Instance._rooms.Select(r => r.room_id).OrderBy(i => i).SequenceEqual(rooms)));
 		EngineLoop.Run(2);
 	}
+
+	// The first search: six rooms, then 107 added, 101 updated, 106 deleted.
+	static readonly int[] FirstRooms = { 101, 102, 103, 104, 105, 107 };
 
 	static RoomPref[] Shown(FindRoom f) => Enumerable.Range(0, f._curRpTotal).Select(i => f._rp[(f._curRpFirst + i) % f._rp.Length]).ToArray();
 
@@ -41,11 +36,9 @@ public class FindRoomTests
 	{
 		FindRoom f = Open();
 		Assert.True(f._lbNoTable.gameObject.activeSelf);
-		Find(f);
+		Find(f, FirstRooms);
 
-		// Six rooms, 107 added, 106 deleted, 101 with one player left; five cards show the first five.
-		// The updates come after the answer, each when its line is in.
-		Assert.True(EngineLoop.RunUntil(() => PlayerManager.Instance._rooms.Select(r => r.room_id).OrderBy(i => i).SequenceEqual(new[] { 101, 102, 103, 104, 105, 107 })));
+		// 101 has one player left; five cards show the first five.
 		Assert.Single(PlayerManager.Instance._rooms.First(r => r.room_id == 101).players);
 		Assert.False(f._lbNoTable.gameObject.activeSelf);
 		Assert.Equal(5, f._curRpTotal);
@@ -76,21 +69,19 @@ public class FindRoomTests
 	public void Pickers_FilterTheSearchAndUpdates_NoRoomsShowsNoTable_ExitReturnsToTheLobby()
 	{
 		FindRoom f = Open();
-		Find(f);
+		Find(f, FirstRooms);
 		f.OnCenterGameType(new GameObject("RingTable"));
 		f.OnCenterRingTable(f._lbRingTableOption[0].gameObject);
 		f.OnCenterPlayers(new GameObject("P5"));
 		f.OnCenterSpeed(new GameObject("Normal"));
 		Assert.Equal("$100/200", f._lbStakesSel.text);
 		// The second search: rooms 101 and 108; the sit-n-go room pushed after it doesn't pass the filter.
-		Find(f);
-		Assert.Equal(new[] { 101, 108 }, PlayerManager.Instance._rooms.Select(r => r.room_id).OrderBy(i => i).ToArray());
+		Find(f, 101, 108);
 		Assert.Equal(2, f._curRpTotal);
 
 		// The third: none.
-		EngineLoop.Run(7);
-		f.OnButton(new GameObject("Find"));
-		Assert.True(EngineLoop.RunUntil(() => f._curRpTotal == 0));
+		Find(f);
+		Assert.Equal(0, f._curRpTotal);
 		Assert.True(f._lbNoTable.gameObject.activeSelf);
 
 		EngineLoop.Run(7);
@@ -103,8 +94,7 @@ public class FindRoomTests
 	public void Cards_RecycleAtTheEdges_AndADeletedRoomShiftsTheCardsFromItsSlot()
 	{
 		FindRoom f = Open();
-		Find(f);
-		Assert.Equal(6, PlayerManager.Instance._rooms.Count);
+		Find(f, FirstRooms);
 		// The cards laid out afresh from the rooms held (the updates moved them at random places of the shuffled list).
 		f.SetData();
 		Assert.Equal(0, f._curRpFirst);

@@ -24,16 +24,7 @@ public class FriendTests
 	/// <summary>Guest sign-in from scene "Loading", then the friend list from the lobby.</summary>
 	static Friend OpenFriend()
 	{
-		_ = ServerFixture.Servers;
-		Environment.SetEnvironmentVariable("VERSION_FILE", null);
-		EngineLoop.Reset();
-		Loading._isUpgrade = false;
-		DBManager.Instance.SetAccessKey("");
-		DBManager.Instance.SetAccountIsFB(0);
-		EngineLoop.LoadScene("Loading");
-		Assert.True(EngineLoop.RunUntil(() => Loading._instance._curState == "select_login"));
-		Loading._instance.OnButton(Button("Guest"));
-		Assert.True(EngineLoop.RunUntil(() => Scene == "Lobby"));
+		ServerFixture.GuestInLobby();
 		PlayerManager.Instance.CallFriendList();
 		Assert.True(EngineLoop.RunUntil(() => Scene == "Friend" && Friend._instance._friendList != null && Friend._instance._friendList.Count > 0));
 		return Friend._instance;

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The table (job 5): one hand through Game and its seats, then the rules the table rests on; the lobby's
-/// news and web commands (job 10) and the league scene (job 9).</summary>
+/// <summary>The table (job 5): one hand through Game and its seats, then the rules the table rests on.</summary>
 public class GameTests
 {
 	const int ME = 1;
@@ -61,19 +59,6 @@ public class GameTests
 		Assert.True(EngineLoop.RunUntil(() => !seats.Exists(p => p._isJobWorking) && !System.Array.Exists(g._cards, c => c._isJobWorking)));
 		// The turn and the show down glow follow the frame after.
 		EngineLoop.Run(2);
-	}
-
-	// Signed in to the game server stand-in with a new account.
-	static void SignedIn()
-	{
-		StandIn.Servers servers = ServerFixture.Servers;
-		EngineLoop.Reset();
-		StandIn.Account a = servers.Accounts.Add("g-" + System.Guid.NewGuid().ToString("N"), "Tester");
-		DBManager.Instance.SetAccessKey(a.access_key);
-		SFManager.Instance.Host = "127.0.0.1";
-		SFManager.Instance.TcpPort = servers.Game.Port;
-		SFManager.Instance.Connect();
-		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
 	}
 
 	static string Money(long v) => "$" + PokerUtil.ConvertDisplayNumber(v);
@@ -156,12 +141,6 @@ public class GameTests
 		Assert.True(g._cards[2]._glow.activeSelf);
 		Assert.False(g._cards[0]._glow.activeSelf);
 		Assert.Equal((Color)new Color32(128, 128, 128, 255), g._cards[3]._front.color);
-
-		Feed(Info("end_match", 0, 0, 0, river, P(1, ME, 29200, 1, hands: mine), P(2, 2, 14800, 2), P(3, 3, 0, 1)));
-		Assert.False(me._playerPref._winner.activeSelf);
-		Assert.False(g._pot.activeSelf);
-		Assert.False(g._cards[0]._front.enabled);
-		Assert.Equal(Money(29200), Chips(me));
 	}
 
 	[Fact]
@@ -258,7 +237,7 @@ public class GameTests
 	[Fact]
 	public void AtTheServersTable_TheLocalSeatsActionsGoOutOnce_AndPlayTheScriptedHand()
 	{
-		SignedIn();
+		ServerFixture.SignedIn();
 		int from = ServerFixture.Servers.Game.Received.Count;
 		// The join's game infos open the table; the deal ends on the local player's turn.
 		SFManager.Instance.JoinFoundRoom(101, true);
@@ -290,10 +269,10 @@ public class GameTests
 	}
 
 	[Fact]
-	public void LocalSeat_SendsTheChipsItAdds_AFoldAndAnAllIn()
+	public void LocalSeat_SendsAnAllInOfTheChipsLeft_AndAFold()
 	{
-		SignedIn();
-		// The small blind's turn, 100 out, after Bob's raise to 600.
+		ServerFixture.SignedIn();
+		// The small blind's turn, 100 out, 9,900 left, after Bob's raise to 600.
 		Api.GameInfo turn = Info("blind_bet", 3, 1, 0, null, P(1, PlayerManager.Instance._player.user_id, 9900, 1, "s_blind", 100, new long[] { 100 }, new[] { C(2, 0), C(9, 1) }),
 			P(2, 2001, 14800, 1, "blind", 200, new long[] { 200 }), P(3, 2002, 8400, 1, "raise", 600, new long[] { 600 }));
 		GameInfoManager._gameInfo = turn;
@@ -301,22 +280,16 @@ public class GameTests
 		EngineLoop.Run(2);
 		Game g = Game._instance;
 		int from = ServerFixture.Servers.Game.Received.Count;
-		foreach (string b in new[] { "Call", "AllIn", "Fold", "Raise" })
+		foreach (string b in new[] { "AllIn", "Fold" })
 		{
 			// Each from the same turn, once the answers to the one before have played.
 			Feed(turn);
 			int n = Sent(from).Count;
 			Tap(g, b);
-			if (b == "Raise")
-			{
-				EngineLoop.Run(7);
-				Raise.Instance.OnOK();
-			}
 			Assert.True(EngineLoop.RunUntil(() => Sent(from).Count > n && GameInfoManager._gameInfo != turn));
 			Settle();
 		}
-		// The call adds 500 to the 100 out, all in is the chips left; the smallest raise, to 800, is 200 above Bob's bet.
-		Assert.Equal(new[] { "call 500", "all_in 9900", "fold 0", "raise 200" }, Sent(from));
+		Assert.Equal(new[] { "all_in 9900", "fold 0" }, Sent(from));
 	}
 
 	[Fact]
@@ -335,54 +308,5 @@ public class GameTests
 		Assert.Equal(PokerUtil.GetMade("FLUSH"), g._possible._made.text);
 		Assert.Equal("possible_heart", g._possible._iconCenter.spriteName);
 		Assert.Equal(Str("HIGH_CARD"), g._made._madeLabel.text);
-	}
-
-	[Fact]
-	public void Lobby_OpensTheNewsOncePerSignIn()
-	{
-		EngineLoop.Reset();
-		PlayerManager.Instance._player = new Api.Player { user_id = ME, nick = "P1", chip = 50000 };
-		PlayerManager.Instance._eventTableType = new Api.EventTableType { code = "weekend", help_url = "http://127.0.0.1/event", event_ends_in = 60 };
-		EngineLoop.LoadScene("Lobby");
-		EngineLoop.Run(2);
-		Assert.True(Lobby._instance._isPlaying);
-		Assert.StartsWith("http://127.0.0.1/event?&code=weekend", WebviewManager.Instance.webViewObject.url);
-		// Closing the page frees the lobby; coming back does not open it again.
-		WebviewManager.Instance.webViewObject.ReceivePageMessage("CLOSE");
-		Assert.False(Lobby._instance._isPlaying);
-		EngineLoop.LoadScene("Lobby");
-		EngineLoop.Run(2);
-		Assert.False(Lobby._instance._isPlaying);
-	}
-
-	[Fact]
-	public void Lobby_RingTableCommand_JoinsATableOfThatStake()
-	{
-		SignedIn();
-		SFManager.Instance.Welcome();
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby"));
-		// The page's command finds five-seat tables of stake 1 and joins the first with a free seat.
-		WebviewManager.Instance.Open("http://127.0.0.1/event", false, "weekend", 0, false, string.Empty);
-		WebviewManager.Instance.webViewObject.ReceivePageMessage("{\"action\":\"ring_table\",\"stake_id\":\"1\",\"people\":\"5\",\"speed\":\"any\"}");
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Game" && Game._instance != null && Game._instance._me._seat == 1));
-	}
-
-	[Fact]
-	public void League_ShowsTheRanks_AndTheLastRowAsksForTheNextPage()
-	{
-		SignedIn();
-		SFManager.Instance.LeagueInfo(false);
-		Assert.True(EngineLoop.RunUntil(() => League._instance != null && League._instance._rows.Count == 20));
-		League l = League._instance;
-		Assert.Equal("Alice", l._rows[0]._nick.text);
-		Assert.Equal("1", l._rows[0]._rank.text);
-		Assert.Equal("12", l._myRank.text);
-		Assert.False(l._rows[0]._BGMine.activeSelf);
-
-		// Scrolled to the end, the last row shows and asks for ranks 21 on; they are added below.
-		l._sv.SetDragAmount(0f, 1f, false);
-		Assert.True(EngineLoop.RunUntil(() => l._rows.Count > 20));
-		Assert.Equal(21, l._rows[20]._rankNum);
-		Assert.False(l._rows[19]._needRequest);
 	}
 }

@@ -1,32 +1,17 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>League (job 9): the ranks in LeaguePopup from the server's league (25 ranks, pages of 20), then the
-/// next-page rule the rows follow.</summary>
+/// <summary>League (job 9): the ranks in LeaguePopup and in scene "League" from the server's league (25 ranks, pages
+/// of 20), the next-page rule the rows follow, and the tap to the profile.</summary>
 public class LeagueTests
 {
-	static void SignedIn()
-	{
-		StandIn.Servers servers = ServerFixture.Servers;
-		EngineLoop.Reset();
-		StandIn.Account a = servers.Accounts.Add("l-" + System.Guid.NewGuid().ToString("N"), "Tester");
-		DBManager.Instance.SetAccessKey(a.access_key);
-		SFManager.Instance.Host = "127.0.0.1";
-		SFManager.Instance.TcpPort = servers.Game.Port;
-		SFManager.Instance.Connect();
-		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
-		SFManager.Instance.Welcome();
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby" && Lobby._instance != null));
-	}
-
 	static LeaguePopupObj[] Rows() => LeaguePopup.instance._grid.GetComponentsInChildren<LeaguePopupObj>(false);
 
 	[Fact]
-	public void LeagueInfo_OpensThePopup_ScrolledToTheEndAddsTheNextPage_ATapOpensTheProfile()
+	public void LeagueInfo_OpensThePopup_OnlyTheLastRowOfAFullPageAsksForTheNext_ATapOpensTheProfile()
 	{
-		SignedIn();
+		ServerFixture.InLobby();
 		SFManager.Instance.LeagueInfo(true);
 		Assert.True(EngineLoop.RunUntil(() => LeaguePopup.instance != null && LeaguePopup.instance.gameObject.activeInHierarchy && Rows().Length == 20));
 		LeaguePopup p = LeaguePopup.instance;
@@ -34,6 +19,8 @@ public class LeagueTests
 		Assert.Equal(PokerUtil.GetRingName(2), p._ring.spriteName);
 		Assert.Equal("Alice", Rows()[0]._nick.text);
 		Assert.Equal("1", Rows()[0]._rank.text);
+		Assert.True(Rows()[19]._needRequest);
+		Assert.False(Rows().Take(19).Any(r => r._needRequest));
 		EngineLoop.Run(3);
 		Assert.Equal(20, Rows().Length);
 
@@ -42,27 +29,8 @@ public class LeagueTests
 		Assert.True(EngineLoop.RunUntil(() => Rows().Length == 25));
 		Assert.Equal("Xena", Rows()[20]._nick.text);
 		Assert.Equal("25", Rows()[24]._rank.text);
-
-		EngineLoop.Run(7);
-		Rows()[1].OnClick();
-		Assert.False(p.gameObject.activeInHierarchy);
-		Assert.True(EngineLoop.RunUntil(() => Profile.instance != null && Profile.instance.gameObject.activeInHierarchy));
-	}
-
-	[Fact]
-	public void NextPage_OnlyTheLastRowOfAFullPageAsks_AndRankObjOnlyInTheLeagueScene()
-	{
-		SignedIn();
-		SFManager.Instance.LeagueInfo(true);
-		Assert.True(EngineLoop.RunUntil(() => LeaguePopup.instance != null && Rows().Length == 20));
-		LeaguePopupObj[] rows = Rows();
-		Assert.True(rows[19]._needRequest);
-		Assert.False(rows.Take(19).Any(r => r._needRequest));
-
-		LeaguePopup.instance._scrollView.SetDragAmount(0f, 1f, false);
-		Assert.True(EngineLoop.RunUntil(() => Rows().Length == 25));
-		EngineLoop.Run(3);
 		// Five ranks are a short page: the list has ended and no row asks again.
+		EngineLoop.Run(3);
 		Assert.False(Rows().Any(r => r._needRequest));
 		Assert.Equal(25, Rows().Length);
 
@@ -74,18 +42,32 @@ public class LeagueTests
 		Assert.False(row._needRequest);
 		EngineLoop.Run(5);
 		Assert.Equal(25, Rows().Length);
+
+		EngineLoop.Run(7);
+		Rows()[1].OnClick();
+		Assert.False(p.gameObject.activeInHierarchy);
+		Assert.True(EngineLoop.RunUntil(() => Profile.instance != null && Profile.instance.gameObject.activeInHierarchy));
 	}
 
 	[Fact]
-	public void LeagueScene_ShowsTheLeague_OnlyAPhotoTapOpensTheProfile()
+	public void LeagueScene_ShowsTheLeague_TheLastRowAsksForTheNextPage_OnlyAPhotoTapOpensTheProfile()
 	{
-		SignedIn();
+		ServerFixture.InLobby();
 		SFManager.Instance.LeagueInfo(false);
-		Assert.True(EngineLoop.RunUntil(() => League._instance != null && League._instance._rows.Count >= 20));
+		Assert.True(EngineLoop.RunUntil(() => League._instance != null && League._instance._rows.Count == 20));
 		League l = League._instance;
 		Assert.Equal(PokerUtil.GetLeagueName(2), l._league._lv.text);
 		Assert.Equal(PokerUtil.GetLeagueSpriteName(2), l._league._icon.spriteName);
-		Assert.Equal("Bob", l._rows[1]._nick.text);
+		Assert.Equal("Alice", l._rows[0]._nick.text);
+		Assert.Equal("1", l._rows[0]._rank.text);
+		Assert.Equal("12", l._myRank.text);
+		Assert.False(l._rows[0]._BGMine.activeSelf);
+
+		// Scrolled to the end, the last row shows and asks for ranks 21 on; they are added below.
+		l._sv.SetDragAmount(0f, 1f, false);
+		Assert.True(EngineLoop.RunUntil(() => l._rows.Count > 20));
+		Assert.Equal(21, l._rows[20]._rankNum);
+		Assert.False(l._rows[19]._needRequest);
 
 		EngineLoop.Run(7);
 		l._rows[1].OnButton(new GameObject("BG"));

@@ -9,7 +9,7 @@ public class LoadingTests
 {
 	static StandIn.Servers Servers => ServerFixture.Servers;
 
-	/// <summary>Scene "Loading" with the given stored key and version answer.</summary>
+	/// <summary>Scene "Loading" with the given stored key (null: the one stored before) and version answer.</summary>
 	static Loading Start(string accessKey, string versionJson = null)
 	{
 		_ = Servers;
@@ -22,7 +22,7 @@ public class LoadingTests
 		Environment.SetEnvironmentVariable("VERSION_FILE", file);
 		EngineLoop.Reset();
 		Loading._isUpgrade = false;
-		DBManager.Instance.SetAccessKey(accessKey);
+		if (accessKey != null) DBManager.Instance.SetAccessKey(accessKey);
 		DBManager.Instance.SetAccountIsFB(0);
 		EngineLoop.LoadScene("Loading");
 		return Loading._instance;
@@ -70,9 +70,13 @@ public class LoadingTests
 		Start("", Version("latest", "maintenance"));
 		Assert.True(EngineLoop.RunUntil(() => Maintenance.instance != null && Maintenance.instance.gameObject.activeSelf));
 
+		// An unreadable answer opens ServerError; once the server answers properly, its retry lets Loading go on.
 		Start("", "<html>502 Bad Gateway</html>");
 		Assert.True(EngineLoop.RunUntil(() => ServerError.instance != null && ServerError.instance.gameObject.activeSelf));
 		Environment.SetEnvironmentVariable("VERSION_FILE", null);
+		ServerError.instance.OnOK();
+		Assert.True(EngineLoop.RunUntil(() => Loading._instance._curState == "select_login"));
+		Assert.False(ServerError.instance.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -80,11 +84,16 @@ public class LoadingTests
 	{
 		Tap(StartToChooser(), "Guest");
 		Assert.True(EngineLoop.RunUntil(InLobby));
-		string key = DBManager.Instance.GetAccessKey();
-		Assert.Equal(Servers.Accounts.FindByKey(key).account, "guest-" + SystemInfo.deviceUniqueIdentifier);
+		StandIn.Account a = Servers.Accounts.FindByKey(DBManager.Instance.GetAccessKey());
+		Assert.Equal(a.account, "guest-" + SystemInfo.deviceUniqueIdentifier);
+		// The login and Welcome brought the player and the lobby data.
+		Assert.Equal(a.user_id, PlayerManager.Instance._player.user_id);
+		Assert.Equal(a.nick, PlayerManager.Instance._player.nick);
+		Assert.Equal(3, PlayerManager.Instance._ringTableType.stakes.Count);
 
-		Start(key);
+		Start(null);
 		Assert.True(EngineLoop.RunUntil(InLobby));
+		Assert.Equal(a.user_id, PlayerManager.Instance._player.user_id);
 	}
 
 	[Fact]
@@ -158,6 +167,7 @@ public class LoadingTests
 	{
 		Start("not-a-key-the-server-issued");
 		Assert.True(EngineLoop.RunUntil(() => LoginError.instance != null && LoginError.instance.gameObject.activeSelf));
+		Assert.False(SFManager.Instance.IsConnected());
 		LoginError.instance.OnOK();
 		EngineLoop.Run(5);
 		Assert.Equal("select_login", Loading._instance._curState);
@@ -170,8 +180,12 @@ public class LoadingTests
 		Assert.True(EngineLoop.RunUntil(InLobby));
 		Servers.Game.DropAll();
 		Assert.True(EngineLoop.RunUntil(() => ConnectionLost.instance != null && ConnectionLost.instance.gameObject.activeSelf));
+		Assert.False(SFManager.Instance.IsConnected());
+		// Reconnect logs in again and is welcomed back into a new lobby.
+		Lobby before = Lobby._instance;
 		ConnectionLost.instance.OnReconnect();
-		Assert.True(EngineLoop.RunUntil(() => !ConnectionLost.instance.gameObject.activeSelf));
+		Assert.True(EngineLoop.RunUntil(() => Lobby._instance != before && InLobby()));
 		Assert.True(SFManager.Instance.IsConnected());
+		Assert.False(ConnectionLost.instance.gameObject.activeSelf);
 	}
 }

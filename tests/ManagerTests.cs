@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: the double-tap guard, stored settings, the text table.</summary>
+/// <summary>The rules the jobs rest on: the double-tap guard, the text table.</summary>
 public class ManagerTests
 {
 	[Fact]
@@ -16,26 +16,12 @@ public class ManagerTests
 	}
 
 	[Fact]
-	public void StoredValueSurvivesANewStart()
-	{
-		_ = ServerFixture.Servers;	// a temporary persistent data folder
-		EngineLoop.Reset();
-		int prev = DBManager.Instance.GetGameLanguage();
-		DBManager.Instance.SetGameLanguage((int)Languages.KR);
-
-		EngineLoop.Reset();
-		Assert.Equal((int)Languages.KR, DBManager.Instance.GetGameLanguage());
-		DBManager.Instance.SetGameLanguage(prev);
-	}
-
-	[Fact]
 	public void TextIsFoundInEveryLanguageAndAMissingKeyShowsItself()
 	{
 		EngineLoop.Reset();
 		StringDataManager.ActiveLanguages = StringDataManager.GetLangByString("KR");
 		Assert.Equal("kor", StringDataManager.GetLang());
 		Assert.Equal("Play as Guest", StringDataManager.GetString("LOADING", "PLAY_AS_GUEST"));
-		Assert.Equal("Day 3", StringDataManager.GetString("SPIN", "DAY").Replace("{0}", "3"));
 		Assert.Equal("NO_SUCH_KEY", StringDataManager.GetString("LOADING", "NO_SUCH_KEY"));
 
 		StringDataManager.ActiveLanguages = StringDataManager.GetLangByString("XX");

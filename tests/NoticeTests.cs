@@ -11,18 +11,9 @@ public class NoticeTests
 
 	static bool InScene(string name) => SceneManager.GetActiveScene().name == name;
 
-	/// <summary>From scene Loading with no stored key, a tap on Guest, then the lobby.</summary>
 	static NoticeManager InLobbyAsGuest()
 	{
-		_ = Servers;
-		EngineLoop.Reset();
-		Loading._isUpgrade = false;
-		DBManager.Instance.SetAccessKey("");
-		DBManager.Instance.SetAccountIsFB(0);
-		EngineLoop.LoadScene("Loading");
-		Assert.True(EngineLoop.RunUntil(() => Loading._instance._curState == "select_login"));
-		Loading._instance.OnButton(new GameObject("Guest"));
-		Assert.True(EngineLoop.RunUntil(() => InScene("Lobby")));
+		ServerFixture.GuestInLobby();
 		return NoticeManager.instance;
 	}
 

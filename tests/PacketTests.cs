@@ -15,26 +15,6 @@ public class PacketTests
 		return SFSObject.NewFromJsonData(p.toJson());
 	}
 
-	[Fact]
-	public void RequestAndAnswerCrossTheWire()
-	{
-		Api.JoinFoundRoomRequest req = new Api.JoinFoundRoomRequest();
-		req.room_id = 17;
-		req.auto_max_buyin = true;
-		Api.JoinFoundRoomRequest got = new Api.JoinFoundRoomRequest(Wire(req));
-		Assert.Equal(17, got.room_id);
-		Assert.True(got.auto_max_buyin);
-
-		Api.JoinFoundRoomResponse res = new Api.JoinFoundRoomResponse();
-		res.result = new Api.ResultObj();
-		res.result.result_code = "0000";
-		res.result.err_msg = "ok";
-		Api.JoinFoundRoomResponse back = new Api.JoinFoundRoomResponse(Wire(res));
-		Assert.Equal("0000", back.result.result_code);
-		Assert.Equal("ok", back.result.err_msg);
-		Assert.Equal(req.Cmd(), back.Cmd());
-	}
-
 	// Every packet class: members filled with distinct values, sent, and read back by its own
 	// reading constructor must come back equal.
 	[Fact]
@@ -103,35 +83,18 @@ public class PacketTests
 	}
 
 	[Fact]
-	public void VersionAnswerReadsItsAssetList()
+	public void KeysLeftOutReadAsNullZeroOrEmpty_AndAnEmptyListGoesOutAsAnArray()
 	{
-		string json = "{\"version_status\":\"latest\",\"service_status\":\"live\",\"sfs_addr\":\"127.0.0.1\",\"sfs_port\":9933,"
-			+ "\"fb_signup_bonus\":5000000000,\"assetCodes\":[{\"code\":\"a1\",\"img_url\":\"http://x/a1.png\"},{\"code\":\"b2\",\"img_url\":\"http://x/b2.png\"}]}";
-		Api.AuthVersionResponse res = new Api.AuthVersionResponse(SFSObject.NewFromJsonData(json));
-		Assert.Equal(9933, res.sfs_port);
-		Assert.Equal(5000000000L, res.fb_signup_bonus);
-		Assert.Equal(new[] { "a1", "b2" }, res.assetCodes.Select(a => a.code));
-		Assert.Equal("http://x/b2.png", res.assetCodes[1].img_url);
-		// Keys the answer leaves out read as null and 0; a missing list is empty, not null.
+		Api.AuthVersionResponse res = new Api.AuthVersionResponse(SFSObject.NewFromJsonData("{\"sfs_port\":9933}"));
 		Assert.Null(res.maintenance_msg);
 		Assert.Equal(0L, res.email_signup_bonus);
-		Assert.Empty(new Api.AuthVersionResponse(SFSObject.NewFromJsonData("{}")).assetCodes);
-	}
+		Assert.Empty(res.assetCodes);
 
-	[Fact]
-	public void RoomListKeepsItsThreeListsApart()
-	{
-		string json = "{\"ringtables\":[{\"a\":1},{\"a\":2}],\"shootouts\":[{\"a\":3}]}";
-		Api.RoomListResponse res = new Api.RoomListResponse(SFSObject.NewFromJsonData(json));
-		Assert.Equal(2, res.ringtables.Count);
-		Assert.Empty(res.sitngoes);
-		Assert.Single(res.shootouts);
-
-		// Sent again, all three keys are arrays, the missing one empty; the rooms keep their keys.
-		ISFSObject again = Wire(res);
-		Assert.Equal(0, again.GetSFSArray("sitngoes").Count);
-		Assert.Equal(2, again.GetSFSArray("ringtables").GetSFSObject(1).GetInt("a"));
-		Assert.Equal(3, again.GetSFSArray("shootouts").GetSFSObject(0).GetInt("a"));
+		// Each list is read on its own; sent again, the missing one goes out as an empty array.
+		Api.RoomListResponse rooms = new Api.RoomListResponse(SFSObject.NewFromJsonData("{\"ringtables\":[{\"a\":1}]}"));
+		Assert.Single(rooms.ringtables);
+		Assert.Empty(rooms.sitngoes);
+		Assert.Equal(0, Wire(rooms).GetSFSArray("sitngoes").Count);
 	}
 
 	[Fact]

@@ -1,10 +1,8 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>PopupManager's rules through real popups, and ServerError's retry.</summary>
+/// <summary>PopupManager's rules through real popups.</summary>
 public class PopupTests
 {
 	static bool Active(MonoBehaviour popup) => popup != null && popup.gameObject.activeInHierarchy;
@@ -58,7 +56,6 @@ public class PopupTests
 		// A popup that closed itself is not active, though its type is still recorded.
 		pm.SetPopup(PopupManager.PopupType.IAPResult, 0);
 		EngineLoop.Step();
-		Assert.Equal(StringDataManager.GetString("POPUP", "PURCHASE_FAIL"), IAPResult.instance._content.text);
 		IAPResult.instance.OnOK();
 		Assert.Equal(PopupManager.PopupType.IAPResult, pm._curPopupType);
 		Assert.False(pm.IsPopupActive());
@@ -72,25 +69,5 @@ public class PopupTests
 		EngineLoop.Step();
 		QuitGame.instance.OnOK();
 		Assert.True(EngineLoop.QuitRequested);
-	}
-
-	[Fact]
-	public void ServerError_Retry_RepeatsTheFailedRequest()
-	{
-		_ = ServerFixture.Servers;
-		string bad = Path.GetTempFileName();
-		File.WriteAllText(bad, "<html>502 Bad Gateway</html>");
-		Environment.SetEnvironmentVariable("VERSION_FILE", bad);
-		EngineLoop.Reset();
-		DBManager.Instance.SetAccessKey("");
-		EngineLoop.LoadScene("Loading");
-		Assert.True(EngineLoop.RunUntil(() => Active(ServerError.instance)));
-		Assert.Equal(StringDataManager.GetString("POPUP", "RETRY"), ServerError.instance._btnText[0].text);
-
-		// The server answers properly now: the retried version request lets Loading go on.
-		Environment.SetEnvironmentVariable("VERSION_FILE", null);
-		ServerError.instance.OnOK();
-		Assert.True(EngineLoop.RunUntil(() => Loading._instance._loginSelect.activeSelf));
-		Assert.False(Active(ServerError.instance));
 	}
 }

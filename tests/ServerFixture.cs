@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
 
 /// <summary>
 /// The stand-in servers, started once in-process on free loopback ports, with the player's settings pointing at
@@ -27,6 +30,44 @@ public static class ServerFixture
 			}
 			return _servers;
 		}
+	}
+
+	/// <summary>A fresh engine and a new account ("Tester") logged in to the game server stand-in.</summary>
+	public static StandIn.Account SignedIn()
+	{
+		StandIn.Servers servers = Servers;
+		EngineLoop.Reset();
+		StandIn.Account a = servers.Accounts.Add("t-" + Guid.NewGuid().ToString("N"), "Tester");
+		DBManager.Instance.SetAccessKey(a.access_key);
+		SFManager.Instance.Host = "127.0.0.1";
+		SFManager.Instance.TcpPort = servers.Game.Port;
+		SFManager.Instance.Connect();
+		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
+		return a;
+	}
+
+	/// <summary>Signed in, then Welcome brings the lobby.</summary>
+	public static StandIn.Account InLobby()
+	{
+		StandIn.Account a = SignedIn();
+		SFManager.Instance.Welcome();
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby" && Lobby._instance != null));
+		return a;
+	}
+
+	/// <summary>From scene "Loading" with no stored key, a tap on Guest, then the lobby.</summary>
+	public static void GuestInLobby()
+	{
+		_ = Servers;
+		Environment.SetEnvironmentVariable("VERSION_FILE", null);
+		EngineLoop.Reset();
+		Loading._isUpgrade = false;
+		DBManager.Instance.SetAccessKey("");
+		DBManager.Instance.SetAccountIsFB(0);
+		EngineLoop.LoadScene("Loading");
+		Assert.True(EngineLoop.RunUntil(() => Loading._instance._curState == "select_login"));
+		Loading._instance.OnButton(new GameObject("Guest"));
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby"));
 	}
 
 	static int FreePort()

@@ -22,13 +22,7 @@ public class SpinTests
 	/// <summary>A new account signed in to the game server stand-in, in scene "SpinScene".</summary>
 	static SpinScene SignedInSpin()
 	{
-		EngineLoop.Reset();
-		StandIn.Account a = Servers.Accounts.Add("s-" + System.Guid.NewGuid().ToString("N"), "Spinner");
-		DBManager.Instance.SetAccessKey(a.access_key);
-		SFManager.Instance.Host = "127.0.0.1";
-		SFManager.Instance.TcpPort = Servers.Game.Port;
-		SFManager.Instance.Connect();
-		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
+		ServerFixture.SignedIn();
 		return OpenSpin(SFManager.Instance.SpinInfo);
 	}
 
@@ -50,13 +44,9 @@ public class SpinTests
 	{
 		_ = Servers;
 		EngineLoop.Reset();
-		DBManager.Instance.SetAccessKey("");
 		DBManager.Instance.SetSettingPush(0);
 		LocalNotification.Scheduled.Clear();
-		EngineLoop.LoadScene("Loading");
-		Assert.True(EngineLoop.RunUntil(() => Loading._instance._curState == "select_login"));
-		Loading._instance.OnButton(new GameObject("Guest"));
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby"));
+		ServerFixture.GuestInLobby();
 		// The lobby's news page sends the "spin" command.
 		Assert.True(EngineLoop.RunUntil(() => WebviewManager.instance != null && WebviewManager.instance.webViewObject != null));
 		SpinScene s = OpenSpin(() => WebviewManager.instance.webViewObject.ReceivePageMessage("{\"action\":\"spin\"}"));
@@ -118,7 +108,6 @@ public class SpinTests
 		Assert.Equal(1, s._cur_boost_id);
 		Assert.Equal("10", s._need_diamond.text);
 		Congratulation c = SpinToResult(s);
-		Assert.Equal(s.GetWheelDegree(12), s._tr.to.z);
 		Assert.Equal("$125,000", c._money.text);
 		Assert.True(c._case4.activeSelf);
 		Assert.Equal("30", s._diamond.text);

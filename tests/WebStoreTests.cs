@@ -6,19 +6,10 @@ using Xunit;
 /// <summary>The web pages (job 10): the lobby's news page and the commands a page sends; the store purchase (job 11).</summary>
 public class WebStoreTests
 {
-	/// <summary>A fresh engine, logged in to the game server stand-in; Welcome brings the lobby, which opens the news page.</summary>
+	/// <summary>A new account in the lobby, which opens the news page.</summary>
 	static StandIn.Account InLobby()
 	{
-		StandIn.Servers servers = ServerFixture.Servers;
-		EngineLoop.Reset();
-		StandIn.Account a = servers.Accounts.Add("web-" + System.Guid.NewGuid().ToString("N"), "Tester");
-		DBManager.Instance.SetAccessKey(a.access_key);
-		SFManager.Instance.Host = "127.0.0.1";
-		SFManager.Instance.TcpPort = servers.Game.Port;
-		SFManager.Instance.Connect();
-		Assert.True(EngineLoop.RunUntil(() => SFManager.Instance.IsConnected()));
-		SFManager.Instance.Welcome();
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby" && Lobby._instance != null));
+		StandIn.Account a = ServerFixture.InLobby();
 		EngineLoop.Run(2);
 		return a;
 	}
@@ -64,12 +55,17 @@ public class WebStoreTests
 	}
 
 	[Fact]
-	public void NewsPage_ClosesByItselfUnloaded_AndDontShowTodaySkipsItOnTheNextSignIn()
+	public void NewsPage_ClosesByItselfUnloaded_OpensOncePerSignIn_AndDontShowTodaySkipsItOnTheNextSignIn()
 	{
 		InLobby();
 		EngineLoop.Run((int)(14f / EngineLoop.FrameTime));
 		Assert.True(PageOpen);
 		EngineLoop.Run((int)(2f / EngineLoop.FrameTime));
+		Assert.False(PageOpen);
+		Assert.False(Lobby._instance._isPlaying);
+		// Coming back to the lobby does not open it again.
+		EngineLoop.LoadScene("Lobby");
+		EngineLoop.Run(2);
 		Assert.False(PageOpen);
 		Assert.False(Lobby._instance._isPlaying);
 
@@ -104,9 +100,10 @@ public class WebStoreTests
 		Page("{\"action\":\"friends\"}");
 		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Friend" && Friend._instance != null));
 
+		// ring_table finds five-seat tables of stake 1 and joins the first with a free seat.
 		InLobby();
-		Page("{\"action\":\"spin\"}");
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "SpinScene" && SpinScene._instance != null));
+		Page("{\"action\":\"ring_table\",\"stake_id\":\"1\",\"people\":\"5\",\"speed\":\"any\"}");
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Game" && Game._instance != null && Game._instance._me._seat == 1));
 
 		// sit_n_go with "any" seats asks for tables of the last seat count and joins one.
 		InLobby();

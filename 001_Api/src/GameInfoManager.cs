@@ -32,7 +32,7 @@ public class GameInfoManager : MonoBehaviour
 	// the local player's seat in _gameInfo, null when not seated
 	private Api.TablePlayer GetMe()
 	{
-		if (_gameInfo == null || _gameInfo.players == null || PlayerManager.Instance._player == null)
+		if (_gameInfo == null)
 		{
 			return null;
 		}

@@ -30,7 +30,7 @@ public class IAPResult : MonoBehaviour
 	public void Show(int result)
 	{
 		_title.text = StringDataManager.GetString("POPUP", "PURCHASE");
-		_content.text = (result == 1) ? StringDataManager.GetString("POPUP", "PURCHASE_SUCCESS") : StringDataManager.GetString("POPUP", "PURCHASE_FAIL");
+		_content.text = (result == IAPManager.RESULT_SUCCESS) ? StringDataManager.GetString("POPUP", "PURCHASE_SUCCESS") : StringDataManager.GetString("POPUP", "PURCHASE_FAIL");
 		_btnText[0].text = StringDataManager.GetString("POPUP", "OK");
 		gameObject.SetActive(true);
 	}

@@ -20,9 +20,6 @@ public class League : MonoBehaviour {
 
 	public List<RankObj> _rows = new List<RankObj>();
 
-	// Ranks asked per request; taken from the first page the server sent.
-	private int _pageSize;
-
 	void Awake() {
 		_instance = this;
 		Screen.sleepTimeout = SleepTimeout.SystemSetting;
@@ -53,7 +50,7 @@ public class League : MonoBehaviour {
 	/// </summary>
 	public void RequestRank( bool b, int n ) {
 		if( b ) {
-			SFManager.Instance.LeagueRank( n + 1, n + _pageSize );
+			SFManager.Instance.LeagueRank( n + 1, n + SFManager.LEAGUE_PAGE );
 		}
 		else {
 			SFManager.Instance.LeagueInfo( false );
@@ -69,7 +66,6 @@ public class League : MonoBehaviour {
 				Destroy(_rows[i].gameObject);
 			}
 			_rows.Clear();
-			_pageSize = res.rankers.Count;
 
 			_league._icon.spriteName = PokerUtil.GetLeagueSpriteName( res.league );
 			_league._ring.spriteName = PokerUtil.GetRingName( res.league );

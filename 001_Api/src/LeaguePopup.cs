@@ -10,9 +10,6 @@ public class LeaguePopup : MonoBehaviour
 {
 	public static LeaguePopup instance;
 
-	// As many ranks as SFManager.LeagueInfo asks for the first page.
-	private const int PAGE = 20;
-
 	public UILabel _title;
 	public UISprite _ring;
 	public UILabel _myRank;
@@ -49,7 +46,7 @@ public class LeaguePopup : MonoBehaviour
 	{
 		_isMore = isMore;
 		int start = isMore ? rank + 1 : 1;
-		SFManager.Instance.LeagueRank(start, start + PAGE - 1);
+		SFManager.Instance.LeagueRank(start, start + SFManager.LEAGUE_PAGE - 1);
 	}
 
 	public void SetResponse(Api.LeagueRankResponse res)
@@ -79,7 +76,7 @@ public class LeaguePopup : MonoBehaviour
 			row._photo_url = r.photo_url;
 			row._default_img = r.default_img;
 			row._BGMine.gameObject.SetActive(r.user_id == PlayerManager.Instance._player.user_id);
-			row._needRequest = (i == res.rankers.Count - 1 && res.rankers.Count == PAGE);
+			row._needRequest = (i == res.rankers.Count - 1 && res.rankers.Count == SFManager.LEAGUE_PAGE);
 			row._dragSV.scrollView = _scrollView;
 			_rows.Add(row);
 		}

@@ -15,7 +15,8 @@ public class Lobby : MonoBehaviour {
 
 	// News pages still to open.
 	private List<Api.EventTableType> _news = new List<Api.EventTableType>();
-	// The news opens once per sign-in, whose data PlayerManager keeps.
+	// The news opens on the first lobby entry of the run, that is of the PlayerManager keeping the
+	// session (a later sign-in in the same run keeps it too).
 	private static PlayerManager _newsShownTo;
 
 	void Awake() {

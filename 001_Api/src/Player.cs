@@ -1111,7 +1111,7 @@ public class Player : MonoBehaviour
 	/// </summary>
 	public System.Collections.IEnumerator StartBetAnimation(float duration, float delay, float show_duration = 0f, string type = "", long amt = 0, long floor_amt = 0, long call_amt = 0, string phase = "", bool needMyAction = false)
 	{ 
-		if( needMyAction && _isMe )
+		if( needMyAction )
 		{
 			StartCoroutine( StartMyAction(amt, floor_amt, type, call_amt, phase) );
 		}

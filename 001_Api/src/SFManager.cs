@@ -24,7 +24,8 @@ public class SFManager : MonoBehaviour
 	public static string					BET_ALL_IN = "all_in";
 
 	private static readonly string			ZONE = "Game";
-	private static readonly int				LEAGUE_PAGE = 20;
+	// Ranks in a page of the league ranking (LeagueInfo, League, LeaguePopup).
+	public static readonly int				LEAGUE_PAGE = 20;
 	private readonly float					CONNECT_TIMEOUT = 10f;
 
 	// Loading sets both from the version answer.
@@ -486,8 +487,8 @@ public class SFManager : MonoBehaviour
 		}
 		else if( cmd.Equals(RoomUpdateResponse.getCmd()) )
 		{
-			// Kept while a room list is held (from its answer until FindRoom closes); FindRoom applies
-			// the queued updates itself, one per frame.
+			// Kept while a room list is held (from the lobby or a search answer until FindRoom closes);
+			// FindRoom applies the queued updates itself, one per frame.
 			if( PlayerManager.Instance._rooms != null )
 			{
 				RoomUpdateResponse res = new RoomUpdateResponse(p);

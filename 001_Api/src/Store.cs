@@ -43,7 +43,7 @@ public class Store : MonoBehaviour
 	{
 		for (int i = 0; i < _products.Length; i++)
 		{
-			bool shown = products != null && i < products.Size();
+			bool shown = i < products.Size();
 			_products[i].gameObject.SetActive(shown);
 			if (!shown)
 				continue;

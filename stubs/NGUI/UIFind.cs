@@ -50,12 +50,4 @@ internal static class UIFind
 		}
 		return new Vector3(x, y, z);
 	}
-
-	internal static Vector2 V2(float x, float y)
-	{
-		Vector2 v = new Vector2();
-		v.x = x;
-		v.y = y;
-		return v;
-	}
 }

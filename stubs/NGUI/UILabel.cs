@@ -57,7 +57,7 @@ public static class NGUIText
 	// any other glyph half of it.
 	public static Vector2 CalculatePrintedSize(string text)
 	{
-		if (string.IsNullOrEmpty(text)) return UIFind.V2(0f, 0f);
+		if (string.IsNullOrEmpty(text)) return new Vector2(0f, 0f);
 		string[] lines = text.Split('\n');
 		int count = lines.Length;
 		if (maxLines > 0 && count > maxLines) count = maxLines;
@@ -71,6 +71,6 @@ public static class NGUIText
 			}
 			if (lw > w) w = lw;
 		}
-		return UIFind.V2(w, count * fontSize);
+		return new Vector2(w, count * fontSize);
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 public class UIPanel : UIRect
 {
 	float _alpha = 1f;
-	Vector4 _baseClipRegion = NewRegion(0f, 0f, 300f, 200f);
+	Vector4 _baseClipRegion = new Vector4(0f, 0f, 300f, 200f);
 
 	public override float alpha { get { return _alpha; } set { _alpha = value; } }
 
@@ -16,14 +16,7 @@ public class UIPanel : UIRect
 
 	public Vector2 GetViewSize()
 	{
-		return UIFind.V2(_baseClipRegion.z, _baseClipRegion.w);
-	}
-
-	static Vector4 NewRegion(float x, float y, float w, float h)
-	{
-		Vector4 v = new Vector4();
-		v.x = x; v.y = y; v.z = w; v.w = h;
-		return v;
+		return new Vector2(_baseClipRegion.z, _baseClipRegion.w);
 	}
 }
 
@@ -63,7 +56,7 @@ public class UIScrollView : MonoBehaviour
 		Vector4 region = panel.baseClipRegion;
 		float cx = minX + region.z * 0.5f + x * (maxX - minX - region.z);
 		float cy = maxY - region.w * 0.5f - y * (maxY - minY - region.w);
-		MoveTo(UIFind.V2(cx - region.x, cy - region.y));
+		MoveTo(new Vector2(cx - region.x, cy - region.y));
 	}
 
 	// Moves the view so its clip offset becomes offset; the content stays where it is on screen.
@@ -118,7 +111,7 @@ public class UICenterOnChild : MonoBehaviour
 		{
 			Vector3 p = UIFind.PositionIn(target, sv.transform);
 			Vector4 region = sv.panel.baseClipRegion;
-			sv.MoveTo(UIFind.V2(p.x - region.x, p.y - region.y));
+			sv.MoveTo(new Vector2(p.x - region.x, p.y - region.y));
 			_centeredObject = target.gameObject;
 		}
 		else

@@ -8,8 +8,6 @@ public static class LocalNotification
 	{
 		public int id;
 		public long delayMs;
-		public string title;
-		public string message;
 	}
 
 	// The notifications scheduled and not cancelled.
@@ -22,8 +20,6 @@ public static class LocalNotification
 		Notification n = new Notification();
 		n.id = id;
 		n.delayMs = delayMs;
-		n.title = title;
-		n.message = message;
 		Scheduled.Add(n);
 	}
 

@@ -1,4 +1,4 @@
-// Stands in for the unity-webview plug-in's WebViewObject: keeps the URL it was told to load and its visibility; ReceivePageMessage plays the page sending a message.
+// Stands in for the unity-webview plug-in's WebViewObject: keeps the URL it was told to load; ReceivePageMessage plays the page sending a message.
 using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
@@ -7,11 +7,8 @@ public class WebViewObject : MonoBehaviour
 
 	Callback _callback;
 
-	// What the web view was told: the URL it loads, whether it shows, its margins and the "today" toggle.
+	// The URL the web view was told to load.
 	public string url { get; private set; }
-	public bool visibility { get; private set; }
-	public bool todayToggle { get; private set; }
-	public int[] margins { get; private set; }
 
 	public void Init(Callback cb = null, bool transparent = false, string ua = "", Callback err = null, Callback ld = null, bool enableWKWebView = false)
 	{
@@ -20,17 +17,14 @@ public class WebViewObject : MonoBehaviour
 
 	public void SetMargins(int left, int top, int right, int bottom)
 	{
-		margins = new int[] { left, top, right, bottom };
 	}
 
 	public void SetVisibility(bool v)
 	{
-		visibility = v;
 	}
 
 	public void ShowTodayToggle(bool v)
 	{
-		todayToggle = v;
 	}
 
 	public void LoadURL(string url)

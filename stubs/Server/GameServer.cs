@@ -140,8 +140,7 @@ namespace StandIn
 					return;
 				}
 				c.Account = a;
-				string file = Path.Combine(_dataDir, "login.json");
-				Send(c, "login", File.Exists(file) ? File.ReadAllText(file) : "{\"user_id\":\"$user_id\",\"nick\":\"$nick\"}", a);
+				Send(c, "login", File.ReadAllText(Path.Combine(_dataDir, "login.json")), a);
 				return;
 			}
 

@@ -28,16 +28,16 @@ namespace UnityEngine
 		{
 			{ "FindRoom._rp", 5 }, { "RoomPref._playerObj5", 5 }, { "RoomPref._nick5", 5 },
 		};
-		// Fields whose prefab object sits inside another field's: the rank lists' one-column grid inside the scroll view
-		// (the popup's 330 below the panel's top, as LeaguePopupObj's comments place its rows); a room card's seat
-		// layouts, speed and event labels, and a seat's "play" label inside what the scripts switch off.
+		// Fields whose prefab object sits inside another field's: the rank lists' one-column grids inside their scroll
+		// views (LeaguePopup's 330 below it, the offset LeaguePopupObj takes off its rows' y); a room card's five- and
+		// nine-seat players and nicks inside the layout objects RoomPref switches on and off, and a seat's "play"
+		// label inside the button RoomPref switches off.
 		static readonly Dictionary<string, (string parent, float y, Action<Component> set)> PrefabPlace = new Dictionary<string, (string, float, Action<Component>)>
 		{
 			{ "League._grid", ("_sv", 0f, g => ((UIGrid)g).maxPerLine = 1) },
 			{ "LeaguePopup._grid", ("_scrollView", -330f, g => ((UIGrid)g).maxPerLine = 1) },
 			{ "RoomPref._playerObj5", ("_player5", 0f, null) }, { "RoomPref._nick5", ("_player5", 0f, null) },
 			{ "RoomPref._playerObj9", ("_player9", 0f, null) }, { "RoomPref._nick9", ("_player9", 0f, null) },
-			{ "RoomPref._lbSpeed", ("_speedBG", 0f, null) }, { "RoomPref._lbEvent", ("_event", 0f, null) },
 			{ "PlayerObj._lbPlay", ("_playBG", 0f, null) },
 		};
 		const int RequestWaitMs = 5000;     // real time the frames wait for one web answer

@@ -102,16 +102,11 @@ namespace UnityEngine
 		}
 	}
 
+	// Only handed to Texture2D.ReadPixels, which reads nothing (no screen is drawn).
 	public struct Rect
 	{
-		float _x, _y, _width, _height;
-
 		public Rect(float x, float y, float width, float height)
 		{
-			_x = x;
-			_y = y;
-			_width = width;
-			_height = height;
 		}
 	}
 
@@ -196,24 +191,17 @@ namespace UnityEngine
 
 	public struct Keyframe
 	{
-		internal float _time, _value, _inTangent, _outTangent;
-
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
-			_time = time;
-			_value = value;
-			_inTangent = inTangent;
-			_outTangent = outTangent;
 		}
 	}
 
+	// A tween's easing curve; the tween stand-in does not apply it (the scripts' curve runs from 0 to 1, so the
+	// tween still starts and ends where it would).
 	public class AnimationCurve
 	{
-		internal Keyframe[] _keys;
-
 		public AnimationCurve(params Keyframe[] keys)
 		{
-			_keys = keys;
 		}
 	}
 }

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest : IDisposable
+	public class UnityWebRequest
 	{
 		string _url;
 		byte[] _body;
@@ -39,10 +39,6 @@ namespace UnityEngine.Networking
 		public string error
 		{
 			get { return _reply != null && _reply.IsCompleted ? _reply.Result.Error : null; }
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 

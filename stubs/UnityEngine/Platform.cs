@@ -158,7 +158,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		public void CallStatic(string methodName, params object[] args)
 		{
@@ -167,10 +167,6 @@ namespace UnityEngine
 		public T CallStatic<T>(string methodName, params object[] args)
 		{
 			return default(T);
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 

@@ -14,9 +14,6 @@ namespace Api
 		public long chip;
 		public int league;
 		public int vip_lv;
-		public int hand_count;
-		public int win_count;
-		public string friend_type;
 
 		public Profile(ISFSObject packObj) : base(packObj)
 		{
@@ -27,9 +24,6 @@ namespace Api
 			this.chip = _getLongMem("chip");
 			this.league = _getIntMem("league");
 			this.vip_lv = _getIntMem("vip_lv");
-			this.hand_count = _getIntMem("hand_count");
-			this.win_count = _getIntMem("win_count");
-			this.friend_type = _getStrMem("friend_type");
 		}
 
 		public Profile()
@@ -45,9 +39,6 @@ namespace Api
 			_putLongMem("chip", this.chip);
 			_putIntMem("league", this.league);
 			_putIntMem("vip_lv", this.vip_lv);
-			_putIntMem("hand_count", this.hand_count);
-			_putIntMem("win_count", this.win_count);
-			_putStrMem("friend_type", this.friend_type);
 		}
 	}
 }

@@ -3,17 +3,13 @@ using Sfs2X.Entities.Data;
 namespace Api
 {
 	/// <summary>
-	/// What a claimed quest paid out.
+	/// What a claimed quest paid out (RewardQuestResponse.reward). The scripts read no member of
+	/// it; its keys stay in the shared object, so a re-send keeps them.
 	/// </summary>
 	public class Reward : ApiBase
 	{
-		public string reward_type;
-		public long reward_amount;
-
 		public Reward(ISFSObject packObj) : base(packObj)
 		{
-			this.reward_type = _getStrMem("reward_type");
-			this.reward_amount = _getLongMem("reward_amount");
 		}
 
 		public Reward()
@@ -22,8 +18,6 @@ namespace Api
 
 		protected override void loadUp()
 		{
-			_putStrMem("reward_type", this.reward_type);
-			_putLongMem("reward_amount", this.reward_amount);
 		}
 	}
 }

@@ -3,17 +3,13 @@ using Sfs2X.Entities.Data;
 namespace Api
 {
 	/// <summary>
-	/// Prize for one finishing place of a sit-n-go.
+	/// Prize for one finishing place of a sit-n-go (SitNGoStake.reward_5/reward_9). The scripts read
+	/// no member of it; its keys stay in the shared object, so a re-send keeps them.
 	/// </summary>
 	public class SitNGoReward : ApiBase
 	{
-		public int rank;
-		public long reward_amount;
-
 		public SitNGoReward(ISFSObject packObj) : base(packObj)
 		{
-			this.rank = _getIntMem("rank");
-			this.reward_amount = _getLongMem("reward_amount");
 		}
 
 		public SitNGoReward()
@@ -22,8 +18,6 @@ namespace Api
 
 		protected override void loadUp()
 		{
-			_putIntMem("rank", this.rank);
-			_putLongMem("reward_amount", this.reward_amount);
 		}
 	}
 }

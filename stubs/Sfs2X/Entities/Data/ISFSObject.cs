@@ -6,13 +6,11 @@ namespace Sfs2X.Entities.Data
 		bool ContainsKey(string key);
 		bool IsNull(string key);
 		string[] GetKeys();
-		int Size();
 
 		void PutNull(string key);
 		void PutInt(string key, int val);
 		void PutLong(string key, long val);
 		void PutFloat(string key, float val);
-		void PutDouble(string key, double val);
 		void PutBool(string key, bool val);
 		void PutUtfString(string key, string val);
 		void PutSFSObject(string key, ISFSObject val);
@@ -20,14 +18,11 @@ namespace Sfs2X.Entities.Data
 		void PutIntArray(string key, int[] val);
 		void PutLongArray(string key, long[] val);
 		void PutFloatArray(string key, float[] val);
-		void PutDoubleArray(string key, double[] val);
-		void PutBoolArray(string key, bool[] val);
 		void PutUtfStringArray(string key, string[] val);
 
 		int GetInt(string key);
 		long GetLong(string key);
 		float GetFloat(string key);
-		double GetDouble(string key);
 		bool GetBool(string key);
 		string GetUtfString(string key);
 		ISFSObject GetSFSObject(string key);
@@ -35,8 +30,6 @@ namespace Sfs2X.Entities.Data
 		int[] GetIntArray(string key);
 		long[] GetLongArray(string key);
 		float[] GetFloatArray(string key);
-		double[] GetDoubleArray(string key);
-		bool[] GetBoolArray(string key);
 		string[] GetUtfStringArray(string key);
 
 		string ToJson();

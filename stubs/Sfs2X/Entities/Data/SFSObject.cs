@@ -14,11 +14,6 @@ namespace Sfs2X.Entities.Data
 	{
 		private readonly Dictionary<string, object> _data = new Dictionary<string, object>();
 
-		public static SFSObject NewInstance()
-		{
-			return new SFSObject();
-		}
-
 		/// <summary>
 		/// Reads a JSON object. Numbers come in as long (whole) or double; nested objects and arrays
 		/// become SFSObject and SFSArray.
@@ -34,13 +29,11 @@ namespace Sfs2X.Entities.Data
 		public bool ContainsKey(string key) { return _data.ContainsKey(key); }
 		public bool IsNull(string key) { object v; return !_data.TryGetValue(key, out v) || v == null; }
 		public string[] GetKeys() { return new List<string>(_data.Keys).ToArray(); }
-		public int Size() { return _data.Count; }
 
 		public void PutNull(string key) { _data[key] = null; }
 		public void PutInt(string key, int val) { _data[key] = val; }
 		public void PutLong(string key, long val) { _data[key] = val; }
 		public void PutFloat(string key, float val) { _data[key] = val; }
-		public void PutDouble(string key, double val) { _data[key] = val; }
 		public void PutBool(string key, bool val) { _data[key] = val; }
 		public void PutUtfString(string key, string val) { _data[key] = val; }
 		public void PutSFSObject(string key, ISFSObject val) { _data[key] = val; }
@@ -48,8 +41,6 @@ namespace Sfs2X.Entities.Data
 		public void PutIntArray(string key, int[] val) { _data[key] = val; }
 		public void PutLongArray(string key, long[] val) { _data[key] = val; }
 		public void PutFloatArray(string key, float[] val) { _data[key] = val; }
-		public void PutDoubleArray(string key, double[] val) { _data[key] = val; }
-		public void PutBoolArray(string key, bool[] val) { _data[key] = val; }
 		public void PutUtfStringArray(string key, string[] val) { _data[key] = val; }
 
 		private object Get(string key)
@@ -62,7 +53,6 @@ namespace Sfs2X.Entities.Data
 		public int GetInt(string key) { return ToInt(Get(key)); }
 		public long GetLong(string key) { return ToLong(Get(key)); }
 		public float GetFloat(string key) { return (float)ToDouble(Get(key)); }
-		public double GetDouble(string key) { return ToDouble(Get(key)); }
 		public bool GetBool(string key) { return ToBool(Get(key)); }
 		public string GetUtfString(string key) { return Get(key) as string; }
 		public ISFSObject GetSFSObject(string key) { return Get(key) as ISFSObject; }
@@ -70,8 +60,6 @@ namespace Sfs2X.Entities.Data
 		public int[] GetIntArray(string key) { return ToArray<int>(Get(key), ToInt); }
 		public long[] GetLongArray(string key) { return ToArray<long>(Get(key), ToLong); }
 		public float[] GetFloatArray(string key) { return ToArray<float>(Get(key), v => (float)ToDouble(v)); }
-		public double[] GetDoubleArray(string key) { return ToArray<double>(Get(key), ToDouble); }
-		public bool[] GetBoolArray(string key) { return ToArray<bool>(Get(key), ToBool); }
 		public string[] GetUtfStringArray(string key) { return ToArray<string>(Get(key), v => v as string); }
 
 		public string ToJson()
