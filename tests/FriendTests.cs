@@ -30,16 +30,6 @@ public class FriendTests
 		return Friend._instance;
 	}
 
-	/// <summary>The grids laid out in 4 columns, as the scene's prefab has them (Friend.Update places rows in 4 columns).</summary>
-	static void FourColumns(Friend f)
-	{
-		foreach (UIGrid g in new[] { f._gridFriend, f._gridRequest })
-		{
-			g.maxPerLine = 4;
-			g.cellWidth = 400f;
-		}
-	}
-
 	static string[] Nicks(IEnumerable<FriendObj> rows) => rows.Where(r => r.gameObject.activeSelf).Select(r => r._nick.text).ToArray();
 
 	[Fact]
@@ -70,7 +60,6 @@ public class FriendTests
 	public void LongLists_RecycleTheirRowsOnScroll_DownAndBackUp()
 	{
 		Friend f = OpenFriend();
-		FourColumns(f);
 		string Tiny(string nick, int i) => "{\"user_id\":" + (5000 + i) + ",\"nick\":\"" + nick + i + "\",\"photo_url\":\"\",\"default_img\":1,"
 			+ "\"location\":{\"status\":\"lobby\",\"room_id\":0},\"new_msg_count\":0,\"last_log_in_ago\":0,\"friend_status_ago\":0}";
 		string list = "{\"requests\":[" + string.Join(",", Enumerable.Range(0, 30).Select(i => Tiny("R", i))) + "],"
@@ -137,7 +126,6 @@ public class FriendTests
 	public void Search_ShowsMatchingNicksOnly_AndEmptyShowsAll()
 	{
 		Friend f = OpenFriend();
-		FourColumns(f);
 		f._searchInput.value = "aL";
 		f.OnChangeSearch();
 		Assert.Equal(new[] { "Alice" }, Nicks(f._friendList));

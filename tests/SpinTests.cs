@@ -95,6 +95,7 @@ public class SpinTests
 		s.OnButton(new GameObject("SpinBtn"));
 		s.OnSpinScaleFinish();
 		Assert.True(EngineLoop.RunUntil(() => s._msgTable.gameObject.activeSelf));
+		Assert.True(s._msg.gameObject.activeInHierarchy);
 		Assert.False(s._isSpinPlaying);
 		Assert.Null(PlayerManager.Instance._playSpinInfo);
 		EngineLoop.Run(130);
@@ -107,7 +108,10 @@ public class SpinTests
 		s._listBoostObj[1].OnButton(new GameObject("Touch"));
 		Assert.Equal(1, s._cur_boost_id);
 		Assert.Equal("10", s._need_diamond.text);
+		// The boost's prizes on all twelve pans; this spin stops on pan 12.
+		Assert.Equal("$100,000", s._pans[11].text);
 		Congratulation c = SpinToResult(s);
+		Assert.Equal(s.GetWheelDegree(12), s._tr.to.z);
 		Assert.Equal("$125,000", c._money.text);
 		Assert.True(c._case4.activeSelf);
 		Assert.Equal("30", s._diamond.text);

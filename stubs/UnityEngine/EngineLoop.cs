@@ -22,16 +22,17 @@ namespace UnityEngine
 
 		const int ArrayLength = 9;          // the largest table (nine seats)
 		const int AssetArrayLength = 32;    // blank sound and picture tables indexed by the scripts' enums (SoundManager has 19 sounds)
-		// Arrays whose prefab holds fewer: FindRoom's pool of five recycled room cards (its comments count slots 0 to 4)
-		// and a card's five-seat layout.
+		// Arrays whose prefab holds another count: FindRoom's pool of five recycled room cards (its comments count slots
+		// 0 to 4), a card's five-seat layout, and the spin wheel's twelve pans (30 degrees each, SpinScene.GetWheelDegree).
 		static readonly Dictionary<string, int> PrefabArrayLength = new Dictionary<string, int>
 		{
-			{ "FindRoom._rp", 5 }, { "RoomPref._playerObj5", 5 }, { "RoomPref._nick5", 5 },
+			{ "FindRoom._rp", 5 }, { "RoomPref._playerObj5", 5 }, { "RoomPref._nick5", 5 }, { "SpinScene._pans", 12 },
 		};
-		// Fields whose prefab object sits inside another field's: the rank lists' one-column grids inside their scroll
-		// views (LeaguePopup's 330 below it, the offset LeaguePopupObj takes off its rows' y); a room card's five- and
-		// nine-seat players and nicks inside the layout objects RoomPref switches on and off, and a seat's "play"
-		// label inside the button RoomPref switches off.
+		// Fields whose prefab object sits inside another field's (or, with no parent, is only laid out): the rank lists'
+		// one-column grids inside their scroll views (LeaguePopup's 330 below it, the offset LeaguePopupObj takes off its
+		// rows' y); a room card's five- and nine-seat players and nicks inside the layout objects RoomPref switches on and
+		// off, and a seat's "play" label inside the button RoomPref switches off; the spin's limit message inside the
+		// table ShowMsg switches on; the friend lists' grids in four columns 400 apart, as Friend.Update places rows.
 		static readonly Dictionary<string, (string parent, float y, Action<Component> set)> PrefabPlace = new Dictionary<string, (string, float, Action<Component>)>
 		{
 			{ "League._grid", ("_sv", 0f, g => ((UIGrid)g).maxPerLine = 1) },
@@ -39,6 +40,9 @@ namespace UnityEngine
 			{ "RoomPref._playerObj5", ("_player5", 0f, null) }, { "RoomPref._nick5", ("_player5", 0f, null) },
 			{ "RoomPref._playerObj9", ("_player9", 0f, null) }, { "RoomPref._nick9", ("_player9", 0f, null) },
 			{ "PlayerObj._lbPlay", ("_playBG", 0f, null) },
+			{ "Friend._gridFriend", (null, 0f, g => { ((UIGrid)g).maxPerLine = 4; ((UIGrid)g).cellWidth = 400f; }) },
+			{ "Friend._gridRequest", (null, 0f, g => { ((UIGrid)g).maxPerLine = 4; ((UIGrid)g).cellWidth = 400f; }) },
+			{ "SpinScene._msg", ("_msgTable", 0f, null) },
 		};
 		const int RequestWaitMs = 5000;     // real time the frames wait for one web answer
 
@@ -534,7 +538,7 @@ namespace UnityEngine
 				GameObject owner = c._go;
 				(string parent, float y, Action<Component> set) place;
 				bool placed = PrefabPlace.TryGetValue(c.GetType().Name + "." + f.Field.Name, out place);
-				if (placed)
+				if (placed && place.parent != null)
 				{
 					FieldInfo pf = c.GetType().GetField(place.parent);
 					if (pf.GetValue(c) == null) pf.SetValue(c, Make(c._go, pf.FieldType, pf.Name, path));

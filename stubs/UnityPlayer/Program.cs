@@ -42,8 +42,8 @@ static class Program
 	}
 
 	/// <summary>
-	/// `wait SECONDS`, `scene NAME`, `type OBJECT TEXT`, or `Component.Method [args]` (a tap on the
-	/// button wired to that handler). An empty line only shows what changed.
+	/// `wait SECONDS`, `scene NAME`, `type OBJECT TEXT`, `toggle OBJECT` (a tap on that switch), or
+	/// `Component.Method [args]` (a tap on the button wired to that handler). An empty line only shows what changed.
 	/// </summary>
 	static void Command(string line)
 	{
@@ -68,6 +68,12 @@ static class Program
 		{
 			GameObject go = EngineLoop.Find(words[1]) ?? throw new Exception("no active object " + words[1]);
 			go.GetComponent<UIInput>().value = string.Join(" ", words.Skip(2));
+		}
+		else if (words[0] == "toggle")
+		{
+			GameObject go = EngineLoop.Find(words[1]) ?? throw new Exception("no active object " + words[1]);
+			UIToggle toggle = go.GetComponent<UIToggle>();
+			toggle.value = !toggle.value;
 		}
 		else
 		{
