@@ -69,81 +69,6 @@ public class GameTests
 	static GameObject Button(string name) => new GameObject(name);
 
 	[Fact]
-	public void OneHand_DealBetFoldShowdownWinner()
-	{
-		Api.Card[] mine = { C(14, 3), C(13, 3) };
-		Api.Card[] flop = { C(2, 3), C(7, 3), C(12, 3) };
-		Api.Card[] turn = { C(2, 3), C(7, 3), C(12, 3), C(5, 1) };
-		Api.Card[] river = { C(2, 3), C(7, 3), C(12, 3), C(5, 1), C(10, 3) };
-		Game g = Load(Info("stand_by", 0, 0, 0, null, P(1, ME, 20000, 0), P(2, 2, 15000, 0), P(3, 3, 9000, 0)));
-		// Seated at seat 1, the player is drawn at its own seat; seat 2 and 3 follow round the table.
-		Player me = g._me, alice = g._seats5[0], bob = g._seats5[1];
-		Assert.Equal("P2", alice._nick.GetComponentInChildren<UILabel>().text);
-		Assert.Equal(Money(9000), Chips(bob));
-		Assert.Equal(Money(20000), Chips(me));
-		Assert.True(g._seats5[2]._playerPref._invite.activeSelf);
-
-		// Deal: the blinds post, the local player's cards are turned up.
-		Feed(Info("blind", 0, 0, 0, null, P(1, ME, 20000, 1, hands: mine), P(2, 2, 14900, 1, "s_blind", 100, new long[] { 100 }), P(3, 3, 8800, 1, "blind", 200, new long[] { 200 })));
-		Assert.Equal(Money(100), Bet(alice));
-		Assert.Equal(Str("BBLIND"), Action(bob));
-		Assert.Equal("s_01", me._sprCards[0].spriteName);
-		Assert.Equal("s_13", me._sprCards[1].spriteName);
-		Assert.Equal(Str("HIGH_CARD"), g._made._madeLabel.text);
-
-		// The local player's turn: buttons with the call amount; a call closes them.
-		Feed(Info("blind_bet", 3, 1, 0, null, P(1, ME, 20000, 1, hands: mine), P(2, 2, 14900, 1, "s_blind", 100, new long[] { 100 }), P(3, 3, 8800, 1, "blind", 200, new long[] { 200 })));
-		Assert.True(g._actionButtons.activeSelf);
-		Assert.True(g._btnCall.activeSelf);
-		Assert.Equal(Money(200), g._lbCall.text);
-		g.OnButton(Button("Call"));
-		Assert.False(g._actionButtons.activeSelf);
-		Feed(Info("blind_bet", 1, 2, 0, null, P(1, ME, 19800, 1, "call", 200, new long[] { 200 }, mine), P(2, 2, 14900, 1, "s_blind", 100, new long[] { 100 }), P(3, 3, 8800, 1, "blind", 200, new long[] { 200 })));
-		Assert.Equal(Money(200), Bet(me));
-		Assert.Equal(Str("CALL"), Action(me));
-		Assert.Equal(Money(19800), Chips(me));
-
-		// The flop: the street's bets go to the pot, three cards turn, the made hand is a flush.
-		Feed(Info("flop_bet", 2, 3, 600, flop, P(1, ME, 19800, 1, "call", 200, new long[] { 200 }, mine), P(2, 2, 14800, 1, "call", 200, new long[] { 100, 100 }), P(3, 3, 8800, 1, "blind", 200, new long[] { 200 })));
-		Assert.True(g._pot.activeSelf);
-		Assert.Equal(Money(600), g._pot.GetComponentInChildren<UILabel>().text);
-		Assert.Null(Bet(bob));
-		Assert.Equal("s_12", g._cards[2]._front.spriteName);
-		Assert.True(g._cards[2]._front.enabled);
-		Assert.Equal(Str("FLUSH"), g._made._madeLabel.text);
-
-		// Bob bets, Alice folds, the turn comes with the local player's call.
-		Feed(Info("flop_bet", 3, 2, 600, flop, P(1, ME, 19800, 1, hands: mine), P(2, 2, 14800, 1), P(3, 3, 8400, 1, "bet", 400, new long[] { 400 })));
-		Assert.Equal(Money(400), Bet(bob));
-		Feed(Info("flop_bet", 2, 1, 600, flop, P(1, ME, 19800, 1, hands: mine), P(2, 2, 14800, 2, "fold"), P(3, 3, 8400, 1, "bet", 400, new long[] { 400 })));
-		Assert.Equal(Str("FOLD"), Action(alice));
-		Assert.Equal(0.3f, alice._playerPref._profile.GetComponentInChildren<UITexture>().alpha);
-		Feed(Info("turn_bet", 1, 3, 1400, turn, P(1, ME, 19400, 1, "call", 400, new long[] { 400 }, mine), P(2, 2, 14800, 2, "fold"), P(3, 3, 8400, 1, "bet", 400, new long[] { 400 })));
-		Assert.Equal(Money(1400), g._pot.GetComponentInChildren<UILabel>().text);
-		Assert.Equal("h_05", g._cards[3]._front.spriteName);
-
-		// The river; Bob goes all in, the local player calls; show down and the winner.
-		Feed(Info("river_bet", 3, 1, 1400, river, P(1, ME, 19400, 1, hands: mine), P(2, 2, 14800, 2, "fold"), P(3, 3, 8400, 1, "check")));
-		Feed(Info("river_bet", 3, 1, 1400, river, P(1, ME, 19400, 1, hands: mine), P(2, 2, 14800, 2, "fold"), P(3, 3, 0, 1, "all_in", 8400, new long[] { 8400 })));
-		Assert.True(bob._playerPref._allin.activeSelf);
-		Assert.Equal(Str("ALLIN"), Action(bob));
-		Api.GameInfo sd = Info("show_down", 1, 0, 18200, river, P(1, ME, 11000, 1, "call", 8400, new long[] { 8400 }, mine), P(2, 2, 14800, 2, "fold"),
-			P(3, 3, 0, 1, "all_in", 8400, new long[] { 8400 }, new[] { C(12, 0), C(11, 1) }));
-		sd.pot_results.Add(new Api.PotResult { winners = new[] { 1 }, rank_name = "flush", won_chip_each = 18200, made_hand = new List<Api.Card> { mine[0], mine[1], river[2], river[4], river[1] } });
-		Feed(sd);
-		Assert.True(bob._playerPref._hand.activeSelf);
-		Assert.Equal("d_12", bob._playerPref._handCards[0].spriteName);
-		Assert.True(me._playerPref._winner.activeSelf);
-		Assert.Equal(Money(29200), Chips(me));
-		Assert.Equal(Money(18200), me._playerPref._moneyLabel.text);
-		// The made hand glows: both hole cards, and on the board the three spades in it; the rest dims.
-		Assert.True(me._playerPref._glowCards[0].gameObject.activeSelf && me._playerPref._glowCards[1].gameObject.activeSelf);
-		Assert.True(g._cards[2]._glow.activeSelf);
-		Assert.False(g._cards[0]._glow.activeSelf);
-		Assert.Equal((Color)new Color32(128, 128, 128, 255), g._cards[3]._front.color);
-	}
-
-	[Fact]
 	public void Seats_SitRoundTheLocalPlayer_AtTheLastPosition()
 	{
 		Api.GameInfo info = Info("stand_by", 0, 0, 0, null, P(7, ME, 1000, 1), P(8, 2, 1000, 0), P(6, 3, 1000, 0));
@@ -243,8 +168,9 @@ public class GameTests
 		SFManager.Instance.JoinFoundRoom(101, true);
 		Assert.True(EngineLoop.RunUntil(() => Game._instance != null && Game._instance._actionButtons.activeSelf));
 		Game g = Game._instance;
-		Assert.Equal("Tester", g._me._nick.GetComponentInChildren<UILabel>().text);
-		Assert.Equal("s_01", g._me._sprCards[0].spriteName);
+		Player me = g._me, alice = g._seats5[0], bob = g._seats5[1];
+		Assert.Equal("Tester", me._nick.GetComponentInChildren<UILabel>().text);
+		Assert.Equal("s_01", me._sprCards[0].spriteName);
 
 		// The call shows on the local seat at once and goes out from there; the answers play on to the flop and Bob's bet.
 		Tap(g, "Call");
@@ -258,13 +184,24 @@ public class GameTests
 		Raise.Instance._slider.value = 600f / 19200f;
 		Raise.Instance.OnOK();
 		Assert.True(EngineLoop.RunUntil(() => g._actionButtons.activeSelf && g._cards[3]._front.enabled));
+		// Alice folded on the way: her seat says so and fades.
+		Assert.Equal(Str("FOLD"), Action(alice));
+		Assert.Equal(0.3f, alice._playerPref._profile.GetComponentInChildren<UITexture>().alpha);
 		Tap(g, "Check");
 		Assert.True(EngineLoop.RunUntil(() => g._actionButtons.activeSelf && g._cards[4]._front.enabled));
 		Assert.Equal(Money(7600), g._lbCall.text);
 		Tap(g, "Call");
+		// Show down: Bob's cards turn up, the local player wins the pot with the flush, whose cards glow; the rest dims.
+		Assert.True(EngineLoop.RunUntil(() => me._playerPref._winner.activeSelf && g._cards[2]._glow.activeSelf));
+		Assert.Equal("d_12", bob._playerPref._handCards[0].spriteName);
+		Assert.Equal(Money(18200), me._playerPref._moneyLabel.text);
+		Assert.True(me._playerPref._glowCards[0].gameObject.activeSelf && me._playerPref._glowCards[1].gameObject.activeSelf);
+		Assert.True(g._cards[2]._glow.activeSelf);
+		Assert.False(g._cards[0]._glow.activeSelf);
+		Assert.Equal((Color)new Color32(128, 128, 128, 255), g._cards[3]._front.color);
 		// The hand ends once the show down has played: the pot, the board and the made hand go.
-		Assert.True(EngineLoop.RunUntil(() => Chips(g._me) == Money(29200) && !g._pot.activeSelf));
-		Assert.False(g._made.gameObject.activeSelf || g._cards[0]._front.enabled || g._me._playerPref._winner.activeSelf);
+		Assert.True(EngineLoop.RunUntil(() => Chips(me) == Money(29200) && !g._pot.activeSelf));
+		Assert.False(g._made.gameObject.activeSelf || g._cards[0]._front.enabled || me._playerPref._winner.activeSelf);
 		Assert.Equal(new[] { "call 200", "raise 800", "check 0", "call 7600" }, Sent(from));
 	}
 

@@ -68,6 +68,15 @@ public class LeagueTests
 		Assert.True(EngineLoop.RunUntil(() => l._rows.Count > 20));
 		Assert.Equal(21, l._rows[20]._rankNum);
 		Assert.False(l._rows[19]._needRequest);
+		// Ranks 21-25 are a short page: at the end again nothing is asked, and they stay below ranks 1-20.
+		Assert.True(EngineLoop.RunUntil(() => l._rows.Count == 25));
+		System.Collections.Generic.List<string> received = ServerFixture.Servers.Game.Received;
+		int Asked() { lock (received) return received.Count(s => s.Contains("\"LeagueRank\"")); }
+		int asked = Asked();
+		l._sv.SetDragAmount(0f, 1f, false);
+		EngineLoop.Run(10);
+		Assert.Equal(asked, Asked());
+		Assert.Equal(new[] { 1, 25 }, new[] { l._rows[0]._rankNum, l._rows[24]._rankNum });
 
 		EngineLoop.Run(7);
 		l._rows[1].OnButton(new GameObject("BG"));

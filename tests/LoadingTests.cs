@@ -90,6 +90,8 @@ public class LoadingTests
 		Assert.Equal(a.user_id, PlayerManager.Instance._player.user_id);
 		Assert.Equal(a.nick, PlayerManager.Instance._player.nick);
 		Assert.Equal(3, PlayerManager.Instance._ringTableType.stakes.Count);
+		// The signed-in game begins with the music, the stored setting being on.
+		Assert.True(SoundManager.Instance._audioSourceBGM.isPlaying);
 
 		Start(null);
 		Assert.True(EngineLoop.RunUntil(InLobby));

@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// The stand-in servers, started once in-process on free loopback ports, with the player's settings pointing at
-/// them (set before WebManager is first touched) and a temporary persistent data folder.
+/// them (set before WebManager is first touched).
 /// </summary>
 public static class ServerFixture
 {
@@ -23,9 +23,6 @@ public static class ServerFixture
 				int auth = FreePort(), game = FreePort();
 				Environment.SetEnvironmentVariable("AUTH_SERVER_URL", "http://127.0.0.1");
 				Environment.SetEnvironmentVariable("AUTH_SERVER_PORT", auth.ToString());
-				string dir = Path.Combine(Path.GetTempPath(), "unityplayer-tests-" + Guid.NewGuid().ToString("N"));
-				Directory.CreateDirectory(dir);
-				Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
 				_servers = StandIn.Program.Start(auth, game, Path.Combine(AppContext.BaseDirectory, "data"));
 			}
 			return _servers;

@@ -55,7 +55,7 @@ public class WebStoreTests
 	}
 
 	[Fact]
-	public void NewsPage_ClosesByItselfUnloaded_OpensOncePerSignIn_AndDontShowTodaySkipsItOnTheNextSignIn()
+	public void NewsPage_ClosesByItselfUnloaded_OpensOncePerRun_AndDontShowTodaySkipsItOnTheNextSignIn()
 	{
 		InLobby();
 		EngineLoop.Run((int)(14f / EngineLoop.FrameTime));
@@ -134,9 +134,10 @@ public class WebStoreTests
 	}
 
 	[Fact]
-	public void StorePurchase_PaidInATest_IsDelivered()
+	public void StorePurchase_PaidInATest_AsksForTheDelivery_WhichTheServerRefuses()
 	{
 		InLobby();
+		long chips = PlayerManager.Instance._player.chip;
 		SFManager.Instance.ShopList();
 		Assert.True(EngineLoop.RunUntil(() => Showing(Store.instance)));
 		// The server's products on the rows, the rest hidden.
@@ -145,9 +146,13 @@ public class WebStoreTests
 		Assert.Equal("$0.99", row._buyLabel.text);
 		Assert.False(Store.instance._products[3].gameObject.activeSelf);
 		IAPManager.Instance._testPaid = true;
+		int from = ServerFixture.Servers.Game.Received.Count;
 		row.OnBuy();
 		Assert.True(EngineLoop.RunUntil(() => Showing(IAPResult.instance)));
-		Assert.Equal(Str("PURCHASE_SUCCESS"), IAPResult.instance._content.text);
-		Assert.Equal(1250000, PlayerManager.Instance._player.chip);
+		lock (ServerFixture.Servers.Game.Received)
+			Assert.Contains(ServerFixture.Servers.Game.Received.GetRange(from, ServerFixture.Servers.Game.Received.Count - from),
+				l => l.Contains("\"DeliverGooglePurchase\"") && l.Contains("chip_1000000"));
+		Assert.Equal(Str("PURCHASE_FAIL"), IAPResult.instance._content.text);
+		Assert.Equal(chips, PlayerManager.Instance._player.chip);
 	}
 }

@@ -11,7 +11,6 @@ public class FCMManager : MonoBehaviour
 	private static FCMManager instance;
 
 	private string _fcmKey;
-	private bool _isRegistered;
 
 	public static FCMManager Instance
 	{
@@ -39,20 +38,7 @@ public class FCMManager : MonoBehaviour
 		req.account = DBManager.Instance.GetAccount();
 		req.fcm_key = _fcmKey;
 		req.one_sig_key = string.Empty;
-		WebManager.Instance.Request(AuthFcmkeyRequest.mReq_url, req.toJson(), OnAuthFcmkey);
-	}
-
-	void OnAuthFcmkey(string response, string retry_request)
-	{
 		// A push key that didn't register only means no pushes; the login goes on either way.
-		try
-		{
-			AuthFcmkeyResponse res = JsonUtility.FromJson<AuthFcmkeyResponse>(response);
-			_isRegistered = res.result_code.Equals("SUCCESS");
-		}
-		catch (Exception e)
-		{
-			_isRegistered = false;
-		}
+		WebManager.Instance.Request(AuthFcmkeyRequest.mReq_url, req.toJson(), (response, retry_request) => { });
 	}
 }

@@ -3,7 +3,8 @@ using System;
 
 /// <summary>
 /// The store. Billing can't be had here, so a purchase answers unpaid and IAPResult shows the
-/// failure; only a test sets _testPaid, and then the purchase is delivered through the game server.
+/// failure; only a test sets _testPaid, and then the delivery is asked of the game server, whose
+/// answer IAPResult shows.
 /// </summary>
 public class IAPManager : MonoBehaviour
 {

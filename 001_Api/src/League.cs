@@ -92,8 +92,8 @@ public class League : MonoBehaviour {
 			row._leaguePoints.text = PokerUtil.ConvertDisplayNumberForComma(r.league_point);
 			row._money.text = "$" + PokerUtil.ConvertDisplayNumber(r.chip);
 			row._BGMine.SetActive(r.user_id == PlayerManager.Instance._player.user_id);
-			// Only the newest page's last row asks for more.
-			row._needRequest = (i == res.rankers.Count - 1);
+			// Only the last row of a full page asks for more.
+			row._needRequest = (i == res.rankers.Count - 1 && res.rankers.Count == SFManager.LEAGUE_PAGE);
 			_rows.Add(row);
 		}
 		_grid.Reposition();

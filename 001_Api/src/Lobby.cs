@@ -32,6 +32,7 @@ public class Lobby : MonoBehaviour {
 
 		ConnectionLost.Instance.Init();
 		WaitingManager.Instance.Hide();
+		SoundManager.Instance.PlayBGM();
 		// The find-room screen opened from here shows no table until its first search.
 		PlayerManager.Instance._rooms = new List<Api.SimpleRoom>();
 
