@@ -8,6 +8,8 @@ public class BlurCamera : MonoBehaviour {
     public GameObject _blur;
     public UITexture _tex;
     public GameObject _popupBG;
+    // The screen the last blur read, destroyed when the next one is read.
+    private Texture2D _tex2d;
     
 	void OnEnable () {
         _popupBG.SetActive(false);
@@ -31,6 +33,8 @@ public class BlurCamera : MonoBehaviour {
         _tex.width = w;
         _tex.height = h;
         Texture2D tex2d = new Texture2D(w, h, TextureFormat.ARGB32, false);
+        Destroy(_tex2d);
+        _tex2d = tex2d;
         
         _camera.targetTexture = rt;
         _camera.Render();

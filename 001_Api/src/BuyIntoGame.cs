@@ -64,12 +64,14 @@ public class BuyIntoGame : MonoBehaviour
         int count = 0;
         _buyInList = new List<long>();
 
+        // Steps of the minimum up to the maximum, the last one held at the maximum; with no minimum, the maximum alone.
+        long step = GameInfoManager._gameInfo.stake.buyin_min > 0 ? GameInfoManager._gameInfo.stake.buyin_min : GameInfoManager._gameInfo.stake.buyin_max;
         long start = 0;
         while(start < GameInfoManager._gameInfo.stake.buyin_max)
         {
             count++;
-            _buyInList.Add(start + GameInfoManager._gameInfo.stake.buyin_min);
-            start += GameInfoManager._gameInfo.stake.buyin_min;
+            _buyInList.Add(System.Math.Min(start + step, GameInfoManager._gameInfo.stake.buyin_max));
+            start += step;
         }
         _slider.numberOfSteps = count;
 

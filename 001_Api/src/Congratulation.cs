@@ -151,13 +151,13 @@ public class Congratulation : MonoBehaviour
             int total = des_2_2;
             for (int i = 0; i < total; i++)
             {
-                // Index must lie above Length minus the count: with 12 slots and a count of 8,
-                // indices 5 to 11 play, so a row shows count minus one coins.
-                if (i > _case2_1.Length - des_2_1 && i < _case2_1.Length)
+                // Index must lie at or above Length minus the count: with 12 slots and a count of 8,
+                // indices 4 to 11 play, so a row shows count coins.
+                if (i >= _case2_1.Length - des_2_1 && i < _case2_1.Length)
                 {
                     SetAnim(_case2_1[i], total, i);
                 }
-                if (i > _case2_2.Length - des_2_2 && i < _case2_2.Length)
+                if (i >= _case2_2.Length - des_2_2 && i < _case2_2.Length)
                 {
                     SetAnim(_case2_2[i], total, i);
                 }
@@ -172,15 +172,15 @@ public class Congratulation : MonoBehaviour
             int total = des_3_3;
             for (int i = 0; i < total; i++)
             {
-                if (i > _case3_1.Length - des_3_1 && i < _case3_1.Length)
+                if (i >= _case3_1.Length - des_3_1 && i < _case3_1.Length)
                 {
                     SetAnim(_case3_1[i], total, i);
                 }
-                if (i > _case3_2.Length - des_3_2 && i < _case3_2.Length)
+                if (i >= _case3_2.Length - des_3_2 && i < _case3_2.Length)
                 {
                     SetAnim(_case3_2[i], total, i);
                 }
-                if (i > _case3_3.Length - des_3_3 && i < _case3_3.Length)
+                if (i >= _case3_3.Length - des_3_3 && i < _case3_3.Length)
                 {
                     SetAnim(_case3_3[i], total, i);
                 }
@@ -196,19 +196,19 @@ public class Congratulation : MonoBehaviour
             int total = des_4_4;
             for (int i = 0; i < total; i++)
             {
-                if (i > _case4_1.Length - des_4_1 && i < _case4_1.Length)
+                if (i >= _case4_1.Length - des_4_1 && i < _case4_1.Length)
                 {
                     SetAnim(_case4_1[i], total, i);
                 }
-                if (i > _case4_2.Length - des_4_2 && i < _case4_2.Length)
+                if (i >= _case4_2.Length - des_4_2 && i < _case4_2.Length)
                 {
                     SetAnim(_case4_2[i], total, i);
                 }
-                if (i > _case4_3.Length - des_4_3 && i < _case4_3.Length)
+                if (i >= _case4_3.Length - des_4_3 && i < _case4_3.Length)
                 {
                     SetAnim(_case4_3[i], total, i);
                 }
-                if (i > _case4_4.Length - des_4_4 && i < _case4_4.Length)
+                if (i >= _case4_4.Length - des_4_4 && i < _case4_4.Length)
                 {
                     SetAnim(_case4_4[i], total, i);
                 }
@@ -232,23 +232,23 @@ public class Congratulation : MonoBehaviour
 
             for (int i = 0; i < total; i++)
             {
-                if (i > _case5_1.Length - des_5_1 && i < _case5_1.Length)
+                if (i >= _case5_1.Length - des_5_1 && i < _case5_1.Length)
                 {
                     SetAnim(_case5_1[i], total, i);
                 }
-                if (i > _case5_2.Length - des_5_2 && i < _case5_2.Length)
+                if (i >= _case5_2.Length - des_5_2 && i < _case5_2.Length)
                 {
                     SetAnim(_case5_2[i], total, i);
                 }
-                if (i > _case5_3.Length - des_5_3 && i < _case5_3.Length)
+                if (i >= _case5_3.Length - des_5_3 && i < _case5_3.Length)
                 {
                     SetAnim(_case5_3[i], total, i);
                 }
-                if (i > _case5_4.Length - des_5_4 && i < _case5_4.Length)
+                if (i >= _case5_4.Length - des_5_4 && i < _case5_4.Length)
                 {
                     SetAnim(_case5_4[i], total, i);
                 }
-                if (i > _case5_5.Length - des_5_5 && i < _case5_5.Length)
+                if (i >= _case5_5.Length - des_5_5 && i < _case5_5.Length)
                 {
                     SetAnim(_case5_5[i], total, i);
                 }

@@ -15,6 +15,7 @@ public class ConnectionLost : MonoBehaviour {
 	public UILabel _content;
 	public UILabel _reason;
 	public UILabel[] _btnText;
+	private Coroutine _crReconnect;
 	
 	public static ConnectionLost Instance
 	{
@@ -112,8 +113,9 @@ public class ConnectionLost : MonoBehaviour {
 		_content.text = StringDataManager.GetString( "POPUP", "RECONNECTING_TXT");
 		_reason.text = "";
 		
-		StopCoroutine( StartReconnect());
-		StartCoroutine( StartReconnect());
+		if (_crReconnect != null)
+			StopCoroutine( _crReconnect);
+		_crReconnect = StartCoroutine( StartReconnect());
 	}
 
 	/// <summary>

@@ -173,11 +173,11 @@ public class FindRoom : MonoBehaviour {
 			room.max_seat = (UnityEngine.Random.Range(0,2) != 0)? 9 : 5;
 			room.game_type = (UnityEngine.Random.Range(0,2) != 0)? "sit_n_go" : "ring_table";
 			if( room.game_type.Equals("ring_table") ) {
-				int stake = UnityEngine.Random.Range(0,PlayerManager.Instance._ringTableType.stakes.Count-1)+1;
+				int stake = UnityEngine.Random.Range(0,PlayerManager.Instance._ringTableType.stakes.Count)+1;
 				room.stake_id = "" + stake;
 			}
 			else {
-				int stake = UnityEngine.Random.Range(0,PlayerManager.Instance._sitNGoType.stakes.Count-1)+1;
+				int stake = UnityEngine.Random.Range(0,PlayerManager.Instance._sitNGoType.stakes.Count)+1;
 				room.stake_id = "" + stake;
 			}
 			room.speed = (UnityEngine.Random.Range(0,2) != 0)? "normal" : "fast";
@@ -398,6 +398,7 @@ public class FindRoom : MonoBehaviour {
 
 	public void ResetPrevSel() {
 		_curGameType = _prevGameType;	_curStakes = _prevStakes;	_curSpeed = _prevSpeed;	_curPlayers = _prevPlayers;
+		_selGameType = _prevGameType;	_selStakes = _prevStakes;	_selSpeed = _prevSpeed;	_selPlayers = _prevPlayers;
 		_lbGameTypeSel.text = _prevGameTypeLb;	_lbStakesSel.text = _prevStakesLb;	_lbSpeedSel.text = _prevSpeedLb;	_lbPlayersSel.text = _prevPlayersLb;
 	}
 

@@ -64,6 +64,7 @@ public class FreechipObj : MonoBehaviour {
     public void HidePhoto()
     {
         _isLoad = false;
+        Destroy(_texture.mainTexture);
         _texture.mainTexture = null;
     }
 
@@ -169,13 +170,15 @@ public class FreechipObj : MonoBehaviour {
         }
 
         _texture.mainTexture = null;
-        WWW www = new WWW(PlayerManager.GetDefaultImgPath(i));
-        yield return www;
-        if (user_id != _user_id)
+        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
         {
-            _isLoad = false;
-            yield break;
+            yield return www;
+            if (user_id != _user_id)
+            {
+                _isLoad = false;
+                yield break;
+            }
+            _texture.mainTexture = www.texture;
         }
-        _texture.mainTexture = www.texture;
     }
 }

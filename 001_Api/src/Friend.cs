@@ -481,6 +481,7 @@ public class Friend : MonoBehaviour {
 		
 		// friendList
 		_friendList = new List<FriendObj>();
+		_listFriends = PlayerManager.Instance._friendList.friends;
 		if (PlayerManager.Instance._friendList.friends != null && PlayerManager.Instance._friendList.friends.Count > 0)
 		{
 			// Same pool sizing as the request list, with the same 750-unit slack and 4 columns.
@@ -716,6 +717,19 @@ public class Friend : MonoBehaviour {
 	// FriendList search
 	public void OnChangeSearch()
 	{
+		// The built rows show, from the top, the friends whose nick holds the text (all of them when it is
+		// empty); Update recycles them over that list. The grid lays them out while they are its children.
+		string search = string.IsNullOrEmpty(_searchInput.value) ? string.Empty : _searchInput.value.ToLower();
+		_listFriends = PlayerManager.Instance._friendList.friends.FindAll(p => p.nick.ToLower().Contains(search));
+		_svFriend.SetDragAmount(0f, 0f, false);
+		for (int i = 0; i < _friendList.Count; ++i)
+		{
+			_friendList[i].HidePhoto();
+			if (i < _listFriends.Count) SetItemFriend(_friendList[i], _listFriends[i], i, _friendList[i]._dragSV.enabled);
+			_friendList[i].transform.parent = _gridFriend.transform;
+			_topIndex[i%4] = 0;
+			_bottomIndex[i%4] = _lastIndex[i%4];
+		}
 		if (string.IsNullOrEmpty(_searchInput.value))
 		{
 			for (int i = 0; i < _friendList.Count; ++i)
@@ -732,20 +746,10 @@ public class Friend : MonoBehaviour {
 		}
 		else
 		{
-			string txt = _searchInput.value.ToLower();
-			int cnt = 0;
-			foreach (FriendObj obj in _friendList)
+			int cnt = _listFriends.Count;
+			for (int i = 0; i < _friendList.Count; ++i)
 			{
-				string nick = obj._strNick.ToLower();
-				if (nick.Contains(txt))
-				{
-					obj.gameObject.SetActive(true);
-					++cnt;
-				}
-				else
-				{
-					obj.gameObject.SetActive(false);
-				}
+				_friendList[i].gameObject.SetActive(i < cnt);
 			}
 			_gridFriend.Reposition();
 			_gridFriend.enabled = false;
@@ -753,6 +757,10 @@ public class Friend : MonoBehaviour {
 			int newObjCount = Mathf.CeilToInt(cnt / (float)_gridFriend.maxPerLine);
 			_scrollBG.height = (int)_gridFriend.cellHeight * newObjCount;
 			_countFriend.text = StringDataManager.GetString("POPUP", "TOTAL") + " " + PokerUtil.ConvertDisplayNumberForComma(cnt);
+		}
+		for (int i = 0; i < _friendList.Count; ++i)
+		{
+			_friendList[i].transform.parent = _svFriend.transform;
 		}
 	}
 	
@@ -880,7 +888,7 @@ public class Friend : MonoBehaviour {
 						int nextSeq = _friendList[btnObjIndex]._seq + maxNum;
 						float posY;
 						// if obj exist
-						if (nextSeq < PlayerManager.Instance._friendList.friends.Count)
+						if (nextSeq < _listFriends.Count)
 						{
 							Vector3 tmp1 = _friendList[btnObjIndex].transform.localPosition;
 							posY = tmp1.y - _gridFriend.cellHeight;
@@ -890,7 +898,7 @@ public class Friend : MonoBehaviour {
 							else if (col == 2) _friendList[topObjIndex].transform.localPosition = new Vector3(0f, posY, 0f);
 							else _friendList[topObjIndex].transform.localPosition = new Vector3(400f, posY, 0f);
 							_friendList[topObjIndex].HidePhoto();
-							SetItemFriend(_friendList[topObjIndex], PlayerManager.Instance._friendList.friends[nextSeq], nextSeq, true);
+							SetItemFriend(_friendList[topObjIndex], _listFriends[nextSeq], nextSeq, true);
 							_bottomIndex[col] = _topIndex[col];
 							_topIndex[col] += 1;
 							if (_topIndex[col]*maxNum > _friendList.Count-1)
@@ -924,7 +932,7 @@ public class Friend : MonoBehaviour {
 							else if (col == 2) _friendList[btnObjIndex].transform.localPosition = new Vector3(0f, posY, 0f);
 							else _friendList[btnObjIndex].transform.localPosition = new Vector3(400f, posY, 0f);
 							_friendList[btnObjIndex].HidePhoto();
-							SetItemFriend(_friendList[btnObjIndex], PlayerManager.Instance._friendList.friends[nextSeq], nextSeq, true);
+							SetItemFriend(_friendList[btnObjIndex], _listFriends[nextSeq], nextSeq, true);
 							_topIndex[col] = _bottomIndex[col];
 							_bottomIndex[col] -= 1;
 							if (_bottomIndex[col] < 0)

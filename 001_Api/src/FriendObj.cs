@@ -93,6 +93,7 @@ public class FriendObj : MonoBehaviour {
         if (_crLoad != null)
             StopCoroutine(_crLoad);
         _isLoad = false;
+        Destroy(_texture.mainTexture);
         _texture.mainTexture = null;
     }
 
@@ -205,15 +206,17 @@ public class FriendObj : MonoBehaviour {
         }
 
         _texture.mainTexture = null;
-        WWW www = new WWW(PlayerManager.GetDefaultImgPath(i));
-        yield return www;
-        // Checked after loading the default image too, so a reused row never shows the wrong
-        // user's image.
-        if (user_id != _user_id)
+        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
         {
-            _isLoad = false;
-            yield break;
+            yield return www;
+            // Checked after loading the default image too, so a reused row never shows the wrong
+            // user's image.
+            if (user_id != _user_id)
+            {
+                _isLoad = false;
+                yield break;
+            }
+            _texture.mainTexture = www.texture;
         }
-        _texture.mainTexture = www.texture;
     }
 }

@@ -100,6 +100,7 @@ public class InviteObj : MonoBehaviour
 	public void HidePhoto()
 	{
 		_isLoad = false;
+		Destroy(_texture.mainTexture);
 		_texture.mainTexture = null;
 	}
 
@@ -156,14 +157,16 @@ public class InviteObj : MonoBehaviour
 		}
 		_texture.mainTexture = null;
 
-		WWW www = new WWW(PlayerManager.GetDefaultImgPath(i));
-		yield return www;
-
-		if (user_id != _user_id)
+		using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
 		{
-			_isLoad = false;
-			yield break;
+			yield return www;
+
+			if (user_id != _user_id)
+			{
+				_isLoad = false;
+				yield break;
+			}
+			_texture.mainTexture = www.texture;
 		}
-		_texture.mainTexture = www.texture;
 	}
 }

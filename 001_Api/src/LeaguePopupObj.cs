@@ -125,6 +125,7 @@ public class LeaguePopupObj : MonoBehaviour
 		}
 
 		_isLoad = false;
+		Destroy(_texture.mainTexture);
 		_texture.mainTexture = null;
 	}
 
@@ -252,16 +253,18 @@ public class LeaguePopupObj : MonoBehaviour
 
 		_texture.mainTexture = null;
 
-		WWW www = new WWW(PlayerManager.GetDefaultImgPath(i));
-		
-		yield return www;
-	
-		if(user_id != _user_id)
+		using(WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
 		{
-			_isLoad = false;
-			yield break;
-		}
+		
+			yield return www;
+	
+			if(user_id != _user_id)
+			{
+				_isLoad = false;
+				yield break;
+			}
 
-		_texture.mainTexture = www.texture;
+			_texture.mainTexture = www.texture;
+		}
 	}
 }

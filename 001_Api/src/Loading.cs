@@ -412,8 +412,7 @@ public class Loading : MonoBehaviour
                     // keeps a partial or error body from being cached as the asset's .png.
                     if (!failed && string.IsNullOrEmpty(www.error))
                         File.WriteAllBytes(path, www.bytes);
-                    else
-                        www.Dispose();
+                    www.Dispose();
 
                     // After a download attempt, success or not, the bar jumps to this asset's
                     // ceiling. It is clamped to 1 so the width never exceeds _progress_max. Assets

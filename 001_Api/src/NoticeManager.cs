@@ -258,11 +258,11 @@ public class NoticeManager : MonoBehaviour {
     }
 
     public void HideTail() {
-        if (this._notiLobby != null) {
-            this._notiLobby.SetActive(false);
+        if (this._tailLobby != null) {
+            this._tailLobby.SetActive(false);
         }
-        if (this._notiGame != null) {
-            this._notiGame.SetActive(false);
+        if (this._tailGame != null) {
+            this._tailGame.SetActive(false);
         }
     }
 

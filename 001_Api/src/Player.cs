@@ -44,6 +44,7 @@ public class Player : MonoBehaviour
 	public ChipStack _chipStack;
 	public string _dealerAction;
 	private System.Collections.IEnumerator _crShowBubble;
+	private System.Collections.IEnumerator _crJob;
 
 	public bool _isShufflePlaying = false;
 	public enum AnimType
@@ -143,12 +144,14 @@ public class Player : MonoBehaviour
 			{
 				if( gameObject.activeInHierarchy )
 				{
-					StartCoroutine( StartJob() );
+					_crJob = StartJob();
+					StartCoroutine( _crJob );
 				}
 			}
 			else if( transform.parent.gameObject.activeInHierarchy )
 			{
-				StartCoroutine( StartJob() );
+				_crJob = StartJob();
+				StartCoroutine( _crJob );
 			}
 		}
 	}
@@ -477,7 +480,10 @@ public class Player : MonoBehaviour
 	{
 		HideWinner();
 
-		StopCoroutine( StartJob() );
+		if( _crJob != null )
+		{
+			StopCoroutine( _crJob );
+		}
 		_joblist = new List<Job>();
 		_isJobWorking = false;
 	}
@@ -711,11 +717,11 @@ public class Player : MonoBehaviour
 			// The all-in spin plays only for the seat that just acted, outside show_down. Any
 			// other all-in, or a seat with 0 chips, gets a still badge. Outside show_down the
 			// label is forced to "all_in".
-			if( !phase.Equals("show_down") && last_action.Equals(SFManager.BET_ALL_IN) && prev_betting_seat == _seat )
+			if( !phase.Equals("show_down") && SFManager.BET_ALL_IN.Equals(last_action) && prev_betting_seat == _seat )
 			{
 				StartAllIn();
 			}
-			else if( last_action.Equals(SFManager.BET_ALL_IN) || inhand_chip == 0 )
+			else if( SFManager.BET_ALL_IN.Equals(last_action) || inhand_chip == 0 )
 			{
 				_playerPref._allin.SetActive(true);
 				_playerPref._allin.GetComponent<TweenRotation>().enabled = false;
@@ -1287,7 +1293,7 @@ public class Player : MonoBehaviour
 		// Waits out the seats still to be dealt after this one. With idx 1 and total 4, that is
 		// 0.4 × 2 = 0.8s, so every seat's job ends at about the same time.
 		yield return new WaitForSeconds(deliver*(total-idx-1));
-		_isShufflePlaying = true;
+		_isShufflePlaying = false;
 
 		yield return null;
 	}

@@ -132,14 +132,16 @@ public class PlayerObj : MonoBehaviour
         }
 
         _texture.mainTexture = null;
-        WWW www = new WWW(PlayerManager.GetDefaultImgPath(i));
-        yield return www;
-
-        if (user_id != _user_id)
+        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
         {
-            yield break;
+            yield return www;
+
+            if (user_id != _user_id)
+            {
+                yield break;
+            }
+            _texture.mainTexture = www.texture;
         }
-        _texture.mainTexture = www.texture;
     }
 
     public void OnButton(GameObject obj)

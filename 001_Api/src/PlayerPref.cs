@@ -361,10 +361,13 @@ public class PlayerPref : MonoBehaviour
 		
 		_emo.SetActive(true);
 
-		// Each emote stays 3.5 s; only the latest hide coroutine is kept, so an earlier one still
-		// running can hide a newer emote.
+		// Each emote stays 3.5 s; the hide coroutine of an earlier emote is stopped first.
 		float wait = 3.5f;
 
+		if(_crHide != null)
+		{
+			StopCoroutine(_crHide);
+		}
 		_crHide = StartHideEmo(wait);
 		StartCoroutine(_crHide);
 	}

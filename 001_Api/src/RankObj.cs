@@ -119,6 +119,7 @@ public class RankObj : MonoBehaviour
 		}
 
 		_isLoad = false;
+		Destroy(_texture.mainTexture);
 		_texture.mainTexture = null;
 	}
 
@@ -256,17 +257,19 @@ public class RankObj : MonoBehaviour
 
 		_texture.mainTexture = null;
 
-		WWW www = new WWW(PlayerManager.GetDefaultImgPath(i));
-		
-		yield return www;
-	
-		// Rechecked after the wait so a reused row never shows the previous user's default image.
-		if(user_id != _user_id)
+		using(WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
 		{
-			_isLoad = false;
-			yield break;
-		}
+		
+			yield return www;
+	
+			// Rechecked after the wait so a reused row never shows the previous user's default image.
+			if(user_id != _user_id)
+			{
+				_isLoad = false;
+				yield break;
+			}
 
-		_texture.mainTexture = www.texture;
+			_texture.mainTexture = www.texture;
+		}
 	}
 }

@@ -112,6 +112,7 @@ public class RequestObj : MonoBehaviour
 
         // Clearing the flag lets CheckLoadPhoto load the photo again.
         _isLoad = false;
+        Destroy(_texture.mainTexture);
         _texture.mainTexture = null;
     }
 
@@ -222,16 +223,18 @@ public class RequestObj : MonoBehaviour
             yield break;
         }
 
-        WWW www = new WWW(PlayerManager.GetDefaultImgPath(i));
-        yield return www;
-
-        // Checked again after the yield, because the row can be reassigned during the request.
-        if (user_id != _user_id)
+        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
         {
-            _isLoad = false;
-            yield break;
-        }
+            yield return www;
 
-        _texture.mainTexture = www.texture;
+            // Checked again after the yield, because the row can be reassigned during the request.
+            if (user_id != _user_id)
+            {
+                _isLoad = false;
+                yield break;
+            }
+
+            _texture.mainTexture = www.texture;
+        }
     }
 }

@@ -11,6 +11,7 @@ public class WaitingManager : MonoBehaviour
 	public UIWidget					_widget;
 	public UILabel					_label;
 	public float					_delay;
+	private Coroutine				_crShow;
 	//-------------------------------------------------------------------------------
 	public float					_curTime;
 	private float					TIMEOUT = 20f;
@@ -65,8 +66,9 @@ public class WaitingManager : MonoBehaviour
 			gameObject.SetActive(true);
 			_widget.gameObject.SetActive(false);
 			_delay = delay;
-			StopCoroutine(StartShow());
-			StartCoroutine(StartShow());
+			if(_crShow != null)
+				StopCoroutine(_crShow);
+			_crShow = StartCoroutine(StartShow());
 		}
 
 

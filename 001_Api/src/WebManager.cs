@@ -51,6 +51,7 @@ public class WebManager : MonoBehaviour
 	private string		_json;
 	private Action<string,string>	_callback;
 	private float		_curTime;
+	private UnityEngine.Networking.UnityWebRequest	_www;
 
 	public System.Collections.IEnumerator StartRequest(string api, string json, Action<string,string> callback)
 	{        
@@ -76,9 +77,16 @@ public class WebManager : MonoBehaviour
 		UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequest.Put( url, formData );
 		www.method = "POST";
 		www.SetRequestHeader("Content-Type","application/json");
+		_www = www;
 
 		yield return new WaitForEndOfFrame();
         yield return www.SendWebRequest();
+		// A request that timed out was offered again by ServerError, so its late answer is dropped.
+		if (_www != www)
+		{
+			www.Dispose();
+			yield break;
+		}
 		_curTime = 0f;
 		if (string.IsNullOrEmpty(www.error))
 		{
@@ -101,6 +109,7 @@ public class WebManager : MonoBehaviour
 				PopupManager.Instance.SetPopup(PopupManager.PopupType.ServerError);
 			}
 		}
+		www.Dispose();
 	}
 
 	void Update()
@@ -110,6 +119,7 @@ public class WebManager : MonoBehaviour
 			_curTime -= Time.deltaTime;
 			if( _curTime <= 0 )
 			{
+				_www = null;
 				ServerError.Instance.SetRetry(_api, _json, _callback);
 				PopupManager.Instance.SetPopup(PopupManager.PopupType.ServerError);
 				_curTime = 0;

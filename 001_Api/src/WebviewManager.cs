@@ -328,7 +328,7 @@ public class WebviewManager : MonoBehaviour
 		string param = "&code=" + code;
         param += "&product_id=" + product_id;
 		param += "&lang=" + StringDataManager.GetLang();
-		param += "&nick=" + PlayerManager.Instance._player.nick;
+		param += "&nick=" + System.Uri.EscapeDataString(PlayerManager.Instance._player.nick);
         param += "&user_id=" + PlayerManager.Instance._player.user_id;
 
 		param += "&token=" + DBManager.Instance.GetAccessKey();

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		string _url;
 		byte[] _body;
@@ -39,6 +39,11 @@ namespace UnityEngine.Networking
 		public string error
 		{
 			get { return _reply != null && _reply.IsCompleted ? _reply.Result.Error : null; }
+		}
+
+		// No native buffers here to release.
+		public void Dispose()
+		{
 		}
 	}
 
