@@ -32,6 +32,18 @@ public class FriendTests
 
 	static string[] Nicks(IEnumerable<FriendObj> rows) => rows.Where(r => r.gameObject.activeSelf).Select(r => r._nick.text).ToArray();
 
+	/// <summary>The friend list answer again, with 30 requests (R0-R29) and 30 friends (F0-F29).</summary>
+	static void PushLongLists(Friend f)
+	{
+		string Tiny(string nick, int i) => "{\"user_id\":" + (5000 + i) + ",\"nick\":\"" + nick + i + "\",\"photo_url\":\"\",\"default_img\":1,"
+			+ "\"location\":{\"status\":\"lobby\",\"room_id\":0},\"new_msg_count\":0,\"last_log_in_ago\":0,\"friend_status_ago\":0}";
+		string list = "{\"requests\":[" + string.Join(",", Enumerable.Range(0, 30).Select(i => Tiny("R", i))) + "],"
+			+ "\"friends\":[" + string.Join(",", Enumerable.Range(0, 30).Select(i => Tiny("F", i))) + "],"
+			+ "\"referral\":{\"referral_code\":\"X\",\"referral_reward_amount\":1,\"referral_condition_days\":1,\"referral_condition_hand_count\":1,\"max_referral_count\":1}}";
+		ServerFixture.Servers.Game.Push("FriendList", list);
+		Assert.True(EngineLoop.RunUntil(() => f._requestList.Count > 2));
+	}
+
 	[Fact]
 	public void Guest_OpensFriend_SeesBothLists_AcceptsARequest_AndExitsToTheLobby()
 	{
@@ -60,27 +72,27 @@ public class FriendTests
 	public void LongLists_RecycleTheirRowsOnScroll_DownAndBackUp()
 	{
 		Friend f = OpenFriend();
-		string Tiny(string nick, int i) => "{\"user_id\":" + (5000 + i) + ",\"nick\":\"" + nick + i + "\",\"photo_url\":\"\",\"default_img\":1,"
-			+ "\"location\":{\"status\":\"lobby\",\"room_id\":0},\"new_msg_count\":0,\"last_log_in_ago\":0,\"friend_status_ago\":0}";
-		string list = "{\"requests\":[" + string.Join(",", Enumerable.Range(0, 30).Select(i => Tiny("R", i))) + "],"
-			+ "\"friends\":[" + string.Join(",", Enumerable.Range(0, 30).Select(i => Tiny("F", i))) + "],"
-			+ "\"referral\":{\"referral_code\":\"X\",\"referral_reward_amount\":1,\"referral_condition_days\":1,\"referral_condition_hand_count\":1,\"max_referral_count\":1}}";
-		ServerFixture.Servers.Game.Push("FriendList", list);
-		Assert.True(EngineLoop.RunUntil(() => f._requestList.Count > 2));
+		PushLongLists(f);
 
-		var lists = new (UIScrollView sv, Func<List<string>> shown, Func<int, float> y)[]
+		var lists = new (UIScrollView sv, Func<List<string>> shown, Func<int, float> y, Func<int, UITexture> photo)[]
 		{
-			(f._svFriend, () => f._friendList.Select(r => r._nick.text).ToList(), s => f._friendList.First(r => r._seq == s).transform.localPosition.y),
-			(f._svRequest, () => f._requestList.Select(r => r._nick.text).ToList(), s => f._requestList.First(r => r._seq == s).transform.localPosition.y),
+			(f._svFriend, () => f._friendList.Select(r => r._nick.text).ToList(), s => f._friendList.First(r => r._seq == s).transform.localPosition.y,
+				s => f._friendList.First(r => r._seq == s)._texture),
+			(f._svRequest, () => f._requestList.Select(r => r._nick.text).ToList(), s => f._requestList.First(r => r._seq == s).transform.localPosition.y,
+				s => f._requestList.First(r => r._seq == s)._texture),
 		};
 		foreach (var l in lists)
 		{
 			string p = l.sv == f._svFriend ? "F" : "R";
 			// 4 rows of 4 for a 200-high view with 750 of slack: 16 built for 30 entries.
 			Assert.Equal(Enumerable.Range(0, 16).Select(i => p + i), l.shown());
+			Assert.True(EngineLoop.RunUntil(() => l.photo(0).mainTexture != null));
+			Texture photo = l.photo(0).mainTexture;
 
 			l.sv.panel.clipOffset = new Vector2(0f, -1000f);
 			EngineLoop.Run(2);
+			// The row that went on to the next entry dropped its photo for good.
+			Assert.True(photo == null);
 			Assert.Equal(Enumerable.Range(4, 16).Select(i => p + i), l.shown().OrderBy(n => int.Parse(n.Substring(1))));
 			Assert.Equal(-800f, l.y(16));
 
@@ -136,6 +148,19 @@ public class FriendTests
 		Assert.Equal(4, Nicks(f._friendList).Length);
 		Assert.Equal("Total 4", f._countFriend.text);
 		Assert.Equal(200, f._scrollBG.height);
+
+		// Past the 16 rows built: F1 and F10-F19 fill the rows from the top, four to a line, and stay under the scroll view.
+		PushLongLists(f);
+		f._searchInput.value = "f1";
+		f.OnChangeSearch();
+		Assert.Equal(new[] { "F1" }.Concat(Enumerable.Range(10, 10).Select(i => "F" + i)), Nicks(f._friendList));
+		Assert.Equal("Total 11", f._countFriend.text);
+		Assert.Equal(new Vector3(0f, 0f, 0f), f._friendList[0].transform.localPosition);
+		Assert.Equal(new Vector3(800f, -400f, 0f), f._friendList[10].transform.localPosition);
+		Assert.True(f._friendList.All(r => r.transform.parent == f._svFriend.transform));
+		f._searchInput.value = "";
+		f.OnChangeSearch();
+		Assert.Equal(Enumerable.Range(0, 16).Select(i => "F" + i), Nicks(f._friendList));
 	}
 
 	[Fact]

@@ -109,6 +109,44 @@ public class GameTests
 	}
 
 	[Fact]
+	public void BuyIn_OffersStepsOfTheMinimum_UpToTheMaximumItself()
+	{
+		Api.GameInfo info = Info("stand_by", 0, 0, 0, null, P(2, 2, 1000, 1));
+		info.stake.buyin_min = 3000;
+		info.stake.buyin_max = 10000;
+		Load(info);
+		BuyIntoGame.Instance.Show(1);
+		Assert.Equal(new long[] { 3000, 6000, 9000, 10000 }, BuyIntoGame.Instance._buyInList);
+		// The slider starts at the top.
+		Assert.Equal("$10K", BuyIntoGame.Instance._buyIn.text);
+	}
+
+	[Fact]
+	public void ASeatWithNoLastActionYet_IsSetUpAllTheSame()
+	{
+		Game g = Load(Info("flop_bet", 0, 1, 0, null, P(1, ME, 1000, 1), P(2, 2, 0, 1, null)));
+		Assert.Equal("P2", g._seats5[0]._nick.GetComponentInChildren<UILabel>().text);
+		Assert.True(g._seats5[0]._playerPref._allin.activeSelf);
+	}
+
+	[Fact]
+	public void ClearedJobs_StopTheirRunner_SoTheNextJobRunsToItsEnd()
+	{
+		Api.GameInfo info = Info("blind", 0, 0, 0, null, P(1, ME, 1000, 1), P(2, 2, 1000, 1));
+		Game g = Load(info);
+		Player seat = g._seats5[0];
+		int Frames() { int n = 0; while (seat._isJobWorking && n < 1000) { EngineLoop.Step(); n++; } return n; }
+		seat.SetPlayerJob(info, info.players[1], Player.AnimType.SHUFFLE, 1);
+		int alone = Frames();
+		seat.SetPlayerJob(info, info.players[1], Player.AnimType.SHUFFLE, 1);
+		EngineLoop.Run(4);
+		seat.ClearJobList();
+		seat.SetPlayerJob(info, info.players[1], Player.AnimType.SHUFFLE, 1);
+		Assert.Equal(alone, Frames());
+		Assert.False(seat._isShufflePlaying);
+	}
+
+	[Fact]
 	public void ReservedFold_ChecksWhenNothingIsToCall()
 	{
 		Game g = Load(Info("flop_bet", 2, 3, 600, null, P(1, ME, 1000, 1, hands: new[] { C(2, 0), C(9, 1) }), P(2, 2, 1000, 1), P(3, 3, 1000, 1)));

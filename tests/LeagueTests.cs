@@ -43,6 +43,13 @@ public class LeagueTests
 		EngineLoop.Run(5);
 		Assert.Equal(25, Rows().Length);
 
+		// A row that hides drops its photo for good.
+		LeaguePopupObj shown = null;
+		Assert.True(EngineLoop.RunUntil(() => (shown = Rows().FirstOrDefault(r => r._texture.mainTexture != null)) != null));
+		Texture photo = shown._texture.mainTexture;
+		shown.HidePhoto();
+		Assert.True(photo == null);
+
 		EngineLoop.Run(7);
 		Rows()[1].OnClick();
 		Assert.False(p.gameObject.activeInHierarchy);
@@ -77,6 +84,12 @@ public class LeagueTests
 		EngineLoop.Run(10);
 		Assert.Equal(asked, Asked());
 		Assert.Equal(new[] { 1, 25 }, new[] { l._rows[0]._rankNum, l._rows[24]._rankNum });
+
+		RankObj shown = null;
+		Assert.True(EngineLoop.RunUntil(() => (shown = l._rows.FirstOrDefault(r => r._texture.mainTexture != null)) != null));
+		Texture photo = shown._texture.mainTexture;
+		shown.HidePhoto();
+		Assert.True(photo == null);
 
 		EngineLoop.Run(7);
 		l._rows[1].OnButton(new GameObject("BG"));

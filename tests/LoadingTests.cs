@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -189,5 +193,37 @@ public class LoadingTests
 		Assert.True(EngineLoop.RunUntil(() => Lobby._instance != before && InLobby()));
 		Assert.True(SFManager.Instance.IsConnected());
 		Assert.False(ConnectionLost.instance.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void Reconnect_TappedAgain_RestartsTheAttempts_AndEachShowBlursAfresh()
+	{
+		Tap(StartToChooser(), "Guest");
+		Assert.True(EngineLoop.RunUntil(InLobby));
+		Servers.Game.DropAll();
+		ConnectionLost c = null;
+		UITexture blur() => c._blurCamera.GetComponent<BlurCamera>()._tex;
+		Assert.True(EngineLoop.RunUntil(() => (c = ConnectionLost.instance) != null && c.gameObject.activeSelf && blur().mainTexture != null));
+		Texture blurred = blur().mainTexture;
+
+		// A game server that takes each connection and never answers its login.
+		int attempts = 0;
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		Task.Run(() => { try { while (true) { silent.AcceptTcpClient(); Interlocked.Increment(ref attempts); } } catch (Exception) { } });
+		SFManager.Instance.TcpPort = ((IPEndPoint)silent.LocalEndpoint).Port;
+		c.OnReconnect();
+		EngineLoop.Run(7);
+		c.OnReconnect();
+		// The second tap's four attempts, 3 s apart, follow the first tap's one; then the buttons are offered again.
+		Assert.True(EngineLoop.RunUntil(() => c._title.text == StringDataManager.GetString("POPUP", "CONNECTION_LOST")));
+		EngineLoop.Run(100);
+		silent.Stop();
+		Assert.Equal(5, attempts);
+
+		c.gameObject.SetActive(false);
+		c.Show();
+		Assert.True(EngineLoop.RunUntil(() => blur().mainTexture != null));
+		Assert.True(blurred == null);
 	}
 }

@@ -131,6 +131,12 @@ public class NoticeTests
 		Assert.True(n._tailLobby.activeSelf && n._tailGameRankup.activeSelf);
 		Assert.True(EngineLoop.RunUntil(() => c == null && r == null, 10f));
 		Assert.False(n._tailLobby.activeSelf || n._tailGameRankup.activeSelf);
+
+		// Tails hidden at once; the next toast still shows, with its tail.
+		n.HideTail();
+		n.ShowChallengeNoti(new Api.Quest { title = "Win a hand", reward_type = "chip", reward_amount = 1500 }, 1);
+		Assert.True(One<CompleteObj>(n._notiGame).gameObject.activeInHierarchy);
+		Assert.True(n._tailGame.activeSelf);
 	}
 
 	[Fact]
