@@ -14,7 +14,7 @@ public class SpinScene : MonoBehaviour {
 
 	private static bool _isPlayed;
 
-	public Api.SpinInfoResponse _r;
+	public Api.SpinInfoResponse _spinInfo;
 
 	public int _free_spin_left;
 
@@ -192,18 +192,18 @@ public class SpinScene : MonoBehaviour {
 	public void SetText() {
 		_title.text = StringDataManager.GetString( "SPIN", "DAILY_SPIN" );
 
-		Api.SpinInfoResponse r = PlayerManager.Instance._spinInfo;
+		Api.SpinInfoResponse spinInfo = PlayerManager.Instance._spinInfo;
 		// This starts from _spinInfo; after a spin StartEnableTouch takes it from _playSpinInfo
 		// instead.
-		_free_spin_left = r.free_spin_left;
+		_free_spin_left = spinInfo.free_spin_left;
 
-		if( r.free_spin_left > 0 ) {
+		if( spinInfo.free_spin_left > 0 ) {
 			_content.text = StringDataManager.GetString( "SPIN", "SPIN_READY" );
 		} else {
 			_content.text = StringDataManager.GetString( "SPIN", "GET_MORE_REWARD" );
 		}
-		_money.text = PokerUtil.ConvertDisplayNumberForComma( r.player.chip );
-		_diamond.text = PokerUtil.ConvertDisplayNumberForComma( r.player.diamond );
+		_money.text = PokerUtil.ConvertDisplayNumberForComma( spinInfo.player.chip );
+		_diamond.text = PokerUtil.ConvertDisplayNumberForComma( spinInfo.player.diamond );
 
 		_dailyStreak.text = StringDataManager.GetString( "SPIN", "DAILY_STREAK" );
 		_dailyStreakTxt.text = StringDataManager.GetString( "SPIN", "DAILY_STREAK_INFO" );
@@ -218,7 +218,7 @@ public class SpinScene : MonoBehaviour {
 	}// End: SetText()
 
 	public void SetData() {
-		Api.SpinInfoResponse r = PlayerManager.Instance._spinInfo;
+		Api.SpinInfoResponse spinInfo = PlayerManager.Instance._spinInfo;
 
 		// animation
 		float duration = 0.1f;
@@ -242,7 +242,7 @@ public class SpinScene : MonoBehaviour {
 		_grid.enabled = false;
 		_grid.enabled = true;
 
-		List<Api.SpinStreak> streaks = r.streaks;
+		List<Api.SpinStreak> streaks = spinInfo.streaks;
 		Font notoSansRegular = Resources.Load( "Font/NotoSans-Regular" ) as Font;
 		Font notoSansBold = Resources.Load( "Font/NotoSans-Bold" ) as Font;
 		for (int i = 0; i < streaks.Count; i++) {
@@ -271,7 +271,7 @@ public class SpinScene : MonoBehaviour {
 
 			// The current day gets the green background and bold fonts. Earlier days stay at full
 			// colour with the regular font.
-			if( item.day_idx == r.my_streak ) {
+			if( item.day_idx == spinInfo.my_streak ) {
 				// today
 				so._selected.enabled = true;
 				so._BG.enabled = true;
@@ -281,7 +281,7 @@ public class SpinScene : MonoBehaviour {
 				so._bonus.color = new Color32( 255, 200, 0, 255 );
 				so._bonus.trueTypeFont = notoSansBold;
 			} else {
-				if( item.day_idx < r.my_streak ) {
+				if( item.day_idx < spinInfo.my_streak ) {
 					// received
 					so._day.color = Color.white;
 					so._bonus.color = new Color32( 255, 200, 0, 255 );
@@ -300,7 +300,7 @@ public class SpinScene : MonoBehaviour {
 			}
 		}
 
-		List<Api.Boost> boosts = r.boosts;
+		List<Api.Boost> boosts = spinInfo.boosts;
 		_listBoostObj = new List<BoostObj>();
 
 		for (int i = 0; i < boosts.Count; i++) {
@@ -369,8 +369,8 @@ public class SpinScene : MonoBehaviour {
 		_boostSpinTP.ResetToBeginning();
 
 		// vip
-		_vipIcon.spriteName = PokerUtil.GetVipIconName( r.player.vip_lv );
-		_vipBonus.text = "+" + r.vip_bonus + "%";
+		_vipIcon.spriteName = PokerUtil.GetVipIconName( spinInfo.player.vip_lv );
+		_vipBonus.text = "+" + spinInfo.vip_bonus + "%";
 		_vipTP.from = _vipStart.transform.localPosition;
 		_vipTP.to = _vipShow.transform.localPosition;
 		_vipTP.delay = 0.3f;
@@ -378,8 +378,8 @@ public class SpinScene : MonoBehaviour {
 		_vipTP.ResetToBeginning();
 
 		// league
-		_leagueIcon.spriteName = PokerUtil.GetRingName( r.player.league );
-		_leagueBonus.text = "+" + r.league_bonus + "%";
+		_leagueIcon.spriteName = PokerUtil.GetRingName( spinInfo.player.league );
+		_leagueBonus.text = "+" + spinInfo.league_bonus + "%";
 		// Uses the VIP x positions with the league y positions, so both rows line up in one
 		// column.
 		_leagueTP.from = new Vector3( _vipStart.transform.localPosition.x, _leagueStart.transform.localPosition.y, 0 );
