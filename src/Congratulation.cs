@@ -138,11 +138,11 @@ public class Congratulation : MonoBehaviour
     /// Each tier has several coin rows; per row a random count picks how many of its last slots are
     /// used. Random.Range on ints excludes the upper bound, so Random.Range(6, 11) gives 6 to 10.
     /// </summary>
-    public void ShowCoinAnim(int c)
+    public void ShowCoinAnim(int tier)
     {
         // Replaced on every show so OnClose resets only the coins flown in this time.
         _listTP = new List<TweenPosition>();
-        if (c == 2)
+        if (tier == 2)
         {
             int des_2_1 = Random.Range(6, 11);
             int des_2_2 = Random.Range(12, 17);
@@ -163,7 +163,7 @@ public class Congratulation : MonoBehaviour
                 }
             }
         }
-        else if (c == 3)
+        else if (tier == 3)
         {
             int des_3_1 = Random.Range(5, 10);
             int des_3_2 = Random.Range(10, 15);
@@ -186,7 +186,7 @@ public class Congratulation : MonoBehaviour
                 }
             }
         }
-        else if (c == 4)
+        else if (tier == 4)
         {
             int des_4_1 = Random.Range(3, 7);
             int des_4_2 = Random.Range(7, 13);
@@ -214,7 +214,7 @@ public class Congratulation : MonoBehaviour
                 }
             }
         }
-        else if (c == 5)
+        else if (tier == 5)
         {
             int des_5_1 = Random.Range(3, 9);
             int des_5_2 = Random.Range(10, 15);
@@ -285,14 +285,14 @@ public class Congratulation : MonoBehaviour
     /// Shows only the tier's coin group and hides every coin in it, so no coin from an earlier show
     /// stays visible.
     /// </summary>
-    public void DisableCoin(int c)
+    public void DisableCoin(int tier)
     {
         _case2.SetActive(false);
         _case3.SetActive(false);
         _case4.SetActive(false);
         _case5.SetActive(false);
 
-        if (c == 2)
+        if (tier == 2)
         {
             _case2.SetActive(true);
             foreach (var v in _case2_1)
@@ -304,7 +304,7 @@ public class Congratulation : MonoBehaviour
                 v.gameObject.SetActive(false);
             }
         }
-        else if (c == 3)
+        else if (tier == 3)
         {
             _case3.SetActive(true);
             foreach (var v in _case3_1)
@@ -320,7 +320,7 @@ public class Congratulation : MonoBehaviour
                 v.gameObject.SetActive(false);
             }
         }
-        else if (c == 4)
+        else if (tier == 4)
         {
             _case4.SetActive(true);
             foreach (var v in _case4_1)
@@ -340,7 +340,7 @@ public class Congratulation : MonoBehaviour
                 v.gameObject.SetActive(false);
             }
         }
-        else if (c == 5)
+        else if (tier == 5)
         {
             _case5.SetActive(true);
             foreach (var v in _case5_1)
@@ -369,11 +369,11 @@ public class Congratulation : MonoBehaviour
     /// <summary>
     /// The frame wait between hiding and replaying lets hidden coins settle before tweens restart.
     /// </summary>
-    public IEnumerator StartShowCoinAnim(int c)
+    public IEnumerator StartShowCoinAnim(int tier)
     {
-        DisableCoin(c);
+        DisableCoin(tier);
         yield return new WaitForEndOfFrame();
-        ShowCoinAnim(c);
+        ShowCoinAnim(tier);
     }
 
     /// <summary>
