@@ -174,20 +174,20 @@ public class WebviewManager : MonoBehaviour
 			_lastAction = string.Empty;
 			return;
 		}
-		WebviewData d = JsonUtility.FromJson<WebviewData>(msg);
-		string action = d.action;
+		WebviewData webviewData = JsonUtility.FromJson<WebviewData>(msg);
+		string action = webviewData.action;
 
 		if(action.Equals("out_link"))
 		{
 			SoundManager.Instance.PlaySound(SoundManager.Snd.DEFAULT_BUTTON, 0.001f);
-			string url = d.data.url;
+			string url = webviewData.data.url;
 			Application.OpenURL(url);
 			_lastAction = string.Empty;
 		}
 		else if(action.Equals("share"))
 		{
 			SoundManager.Instance.PlaySound(SoundManager.Snd.DEFAULT_BUTTON, 0.001f);
-			string sendMsg = d.msg;
+			string sendMsg = webviewData.msg;
 			GeneralShare share = new GeneralShare();
 			share.shareText("POKER Masters", sendMsg);
 			_lastAction = string.Empty;
@@ -195,17 +195,17 @@ public class WebviewManager : MonoBehaviour
 		else if(action.Equals("ring_table"))
 		{
 			SoundManager.Instance.PlaySound(SoundManager.Snd.DEFAULT_BUTTON, 0.001f);
-			string stake_id = d.stake_id;
+			string stake_id = webviewData.stake_id;
 			string users = "any";
-			if(d.people != null)
-				users = d.people;
+			if(webviewData.people != null)
+				users = webviewData.people;
 			string speed = "any";
-			if(d.speed != null)
-				speed = d.speed;
+			if(webviewData.speed != null)
+				speed = webviewData.speed;
 
 			int idx = Lobby._instance.GetRingTableIdx();
 			if (!stake_id.Equals("any"))
-				idx = int.Parse(d.stake_id);
+				idx = int.Parse(webviewData.stake_id);
 			
 			Lobby._instance.ClickRingTableByStakeId(idx,users,speed);
             _needCheckLobby = false;
@@ -214,8 +214,8 @@ public class WebviewManager : MonoBehaviour
 		else if(action.Equals("sit_n_go"))
 		{
 			SoundManager.Instance.PlaySound(SoundManager.Snd.DEFAULT_BUTTON, 0.001f);
-			string stake_id = d.stake_id;
-			string users = d.people;
+			string stake_id = webviewData.stake_id;
+			string users = webviewData.people;
 			int people = 5;
 			if(users.Equals("any"))
 			{
@@ -229,7 +229,7 @@ public class WebviewManager : MonoBehaviour
 			if (stake_id.Equals("any"))
 				idx = Lobby._instance.GetSitNGoIdx();
 			else
-				idx = int.Parse(d.stake_id);
+				idx = int.Parse(webviewData.stake_id);
 			
 			Lobby._instance.ClickSitNGo(idx,people);
             _needCheckLobby = false;
@@ -253,7 +253,7 @@ public class WebviewManager : MonoBehaviour
 		else if(action.Equals("purchase"))
 		{
 			SoundManager.Instance.PlaySound(SoundManager.Snd.DEFAULT_BUTTON, 0.001f);
-            string product_id = d.product_code;
+            string product_id = webviewData.product_code;
 			StartCoroutine(StartPurchase(product_id));
             _needCheckLobby = false;
 			_lastAction = "purchase";
