@@ -1046,7 +1046,7 @@ public class FindRoom : MonoBehaviour {
 				else {
 					// This is the slot position counted from the leftmost card (0 to 4), not an
 					// _rp index.
-					int delIdx = GetRempvePos( rooms_idx );
+					int delIdx = GetRemovePos( rooms_idx );
 					int first_idx = _curRpFirst;
 					int last_prev_idx = _curRpLast-1;
 					if( last_prev_idx < 0 ) {
@@ -1192,7 +1192,7 @@ public class FindRoom : MonoBehaviour {
 	/// Returns the slot position (0 to 4) counted from _curRpFirst of the card showing
 	/// remove_index, or -1 when no card shows it.
 	/// </summary>
-	public int GetRempvePos( int remove_index ) {
+	public int GetRemovePos( int remove_index ) {
 		for( int i=0; i<_rp.Length; i++ ) {
 			int idx = _curRpFirst+i;
 			if( idx >= _rp.Length ) {

@@ -117,8 +117,8 @@ public class FindRoomTests
 		Assert.Equal(0, f._rp[0]._rooms_idx);
 
 		// Deleting the room in slot 3 (right of the centre): slots 3 and 4 take the rooms after it.
-		Assert.Equal(3, f.GetRempvePos(3));
-		Assert.Equal(-1, f.GetRempvePos(5));
+		Assert.Equal(3, f.GetRemovePos(3));
+		Assert.Equal(-1, f.GetRemovePos(5));
 		Api.SimpleRoom gone = PlayerManager.Instance._rooms[3], next = PlayerManager.Instance._rooms[4], last = PlayerManager.Instance._rooms[5];
 		f.DeleteRoom(gone);
 		Assert.Equal(5, PlayerManager.Instance._rooms.Count);
