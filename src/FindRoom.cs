@@ -603,10 +603,10 @@ public class FindRoom : MonoBehaviour {
 	/// </summary>
 	public void CheckMoveRoom( int check ) {
 		if( check == 1 ) {
-			int firstPrevIdx = _rp[_curRpLast]._rooms_idx+1;
-			if( firstPrevIdx < PlayerManager.Instance._rooms.Count ) {
+			int lastNextIdx = _rp[_curRpLast]._rooms_idx+1;
+			if( lastNextIdx < PlayerManager.Instance._rooms.Count ) {
 				float pos = _rp[_curRpLast].transform.localPosition.x + _gridRoom.cellWidth;
-				SetRoom( PlayerManager.Instance._rooms[firstPrevIdx], firstPrevIdx, pos, _curRpFirst );
+				SetRoom( PlayerManager.Instance._rooms[lastNextIdx], lastNextIdx, pos, _curRpFirst );
 				_curRpLast = _curRpFirst;
 				_curRpFirst++;
 				if( _curRpFirst >= _rp.Length ) {
@@ -615,10 +615,10 @@ public class FindRoom : MonoBehaviour {
 			}
 		}
 		else if( check == -1 ) {
-			int lastNextIdx = _rp[_curRpFirst]._rooms_idx-1;
-			if( lastNextIdx >= 0 ) {
+			int firstPrevIdx = _rp[_curRpFirst]._rooms_idx-1;
+			if( firstPrevIdx >= 0 ) {
 				float pos = _rp[_curRpFirst].transform.localPosition.x - _gridRoom.cellWidth;
-				SetRoom( PlayerManager.Instance._rooms[lastNextIdx], lastNextIdx, pos, _curRpLast );
+				SetRoom( PlayerManager.Instance._rooms[firstPrevIdx], firstPrevIdx, pos, _curRpLast );
 				_curRpFirst = _curRpLast;
 				_curRpLast--;
 				if( _curRpLast < 0 ) {
@@ -1125,9 +1125,9 @@ public class FindRoom : MonoBehaviour {
 							if( delIdx>2 || (delIdx==2 && IsCentered(_rp[last_prev_idx].gameObject)==false) ) {
 								// _rooms_idx is already the following room's index once the
 								// removal has happened.
-								int firstPrevIdx = rp._rooms_idx;
-								if( firstPrevIdx < PlayerManager.Instance._rooms.Count ) {
-									SetRoom( PlayerManager.Instance._rooms[firstPrevIdx], firstPrevIdx, rp.transform.localPosition.x, rp_idx );
+								int nextIdx = rp._rooms_idx;
+								if( nextIdx < PlayerManager.Instance._rooms.Count ) {
+									SetRoom( PlayerManager.Instance._rooms[nextIdx], nextIdx, rp.transform.localPosition.x, rp_idx );
 								}
 								else {
 									if( i==4 ) {
@@ -1137,14 +1137,14 @@ public class FindRoom : MonoBehaviour {
 										}
 
 										if( PlayerManager.Instance._rooms.Count >= 5 ) {
-											int lastNextIdx = _rp[_curRpFirst]._rooms_idx-1;
-											if( lastNextIdx >= 0 ) {
+											int firstPrevIdx = _rp[_curRpFirst]._rooms_idx-1;
+											if( firstPrevIdx >= 0 ) {
 												float pos = _rp[_curRpFirst].transform.localPosition.x - _gridRoom.cellWidth;
 												_curRpFirst--;
 												if( _curRpFirst < 0 ) {
 													_curRpFirst += _rp.Length;
 												}
-												SetRoom( PlayerManager.Instance._rooms[lastNextIdx], lastNextIdx, pos, _curRpFirst );
+												SetRoom( PlayerManager.Instance._rooms[firstPrevIdx], firstPrevIdx, pos, _curRpFirst );
 											}
 											else {
 												SetRoom( null, -1, 0, _curRpLast );
