@@ -722,8 +722,8 @@ public class FindRoom : MonoBehaviour {
 				rp._roomBG.spriteName = "findroom_sitngo_table";
 				rp._lbRoomType.text = _strSitNGo;
 				int stake_idx = int.Parse( room.stake_id )-1;
-				SitNGoStake t = PlayerManager.Instance._sitNGoType.stakes[stake_idx];
-				rp._lbRoomStake.text = "$" + PokerUtil.ConvertDisplayNumber(t.join_fee);
+				SitNGoStake sn = PlayerManager.Instance._sitNGoType.stakes[stake_idx];
+				rp._lbRoomStake.text = "$" + PokerUtil.ConvertDisplayNumber(sn.join_fee);
 				rp._playerBG.spriteName = "player_bg_sitngo";
 				rp._speedBG.SetActive(false);
 			}
