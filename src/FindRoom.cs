@@ -238,7 +238,7 @@ public class FindRoom : MonoBehaviour {
 	public void SetStake() {
 		_lbRingTableOption = new UILabel[PlayerManager.Instance._ringTableType.stakes.Count];
 		for( int i=0; i<PlayerManager.Instance._ringTableType.stakes.Count; i++ ) {
-			GameObject obj = Instantiate(Resources.Load("Prefabs/FindRoom/Stake") as GameObject) as GameObject;
+			GameObject obj = Instantiate(Resources.Load("Prefabs/FindRoom/Stake") as GameObject);
 			obj.transform.parent = _gridRingTable.transform;
 			obj.transform.localScale = Vector3.one;
 			RingTableStake rt = PlayerManager.Instance._ringTableType.stakes[i];
@@ -250,7 +250,7 @@ public class FindRoom : MonoBehaviour {
 
 		_lbSitNGoOption = new UILabel[PlayerManager.Instance._sitNGoType.stakes.Count];
 		for( int i=0; i<PlayerManager.Instance._sitNGoType.stakes.Count; i++ ) {
-			GameObject obj = Instantiate(Resources.Load("Prefabs/FindRoom/Stake") as GameObject) as GameObject;
+			GameObject obj = Instantiate(Resources.Load("Prefabs/FindRoom/Stake") as GameObject);
 			obj.transform.parent = _gridSitNGo.transform;
 			obj.transform.localScale = Vector3.one;
 			SitNGoStake sn = PlayerManager.Instance._sitNGoType.stakes[i];

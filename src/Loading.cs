@@ -219,7 +219,7 @@ public class Loading : MonoBehaviour
             int w = (int)(_progress_max * _fillAmount);
             _progressBar.GetComponent<UISprite>().width = w;
 
-			_progressAnim.gameObject.transform.localPosition = new Vector3((float)w, 0f, 0f);       
+			_progressAnim.gameObject.transform.localPosition = new Vector3(w, 0f, 0f);       
 
             ShowStatus();
 
@@ -1000,7 +1000,7 @@ public class Loading : MonoBehaviour
         int w = (int)(_progress_max * _fillAmount);
         _progressBar.GetComponent<UISprite>().width = w;
 
-        _progressAnim.gameObject.transform.localPosition = new Vector3((float)w, 0f, 0f);
+        _progressAnim.gameObject.transform.localPosition = new Vector3(w, 0f, 0f);
 
 		_percent.text = "100%";
 	}
