@@ -152,12 +152,12 @@ public class RoomPref : MonoBehaviour{
         offset = Mathf.Abs(offset);
         // The scale loss is the distance over 1920 and is capped at 0.2, so cards never go below
         // 80% size. A distance of 960 gives 0.5, which is capped, so the scale is 0.8.
-        float sacle = offset / 1920F;
-        if (sacle > 0.2F)
-            sacle = 0.2F;
+        float scale = offset / 1920F;
+        if (scale > 0.2F)
+            scale = 0.2F;
         
-        sacle = 1.0F - sacle;
-        _roomBG.transform.localScale = new Vector3(sacle, sacle, 1);
+        scale = 1.0F - scale;
+        _roomBG.transform.localScale = new Vector3(scale, scale, 1);
     }
 
     public int CheckScroll()
