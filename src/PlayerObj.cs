@@ -124,7 +124,7 @@ public class PlayerObj : MonoBehaviour
         yield return null;
     }
 
-    IEnumerator StartLoadPhoto(int user_id, int i)
+    IEnumerator StartLoadPhoto(int user_id, int default_img)
     {
         if (user_id != _user_id)
         {
@@ -132,7 +132,7 @@ public class PlayerObj : MonoBehaviour
         }
 
         _texture.mainTexture = null;
-        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
+        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(default_img)))
         {
             yield return www;
 
