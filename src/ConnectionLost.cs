@@ -23,11 +23,11 @@ public class ConnectionLost : MonoBehaviour {
 		{
 			if (instance == null)
 			{
-				GameObject _obj = Instantiate(Resources.Load("Prefabs/Popup/ConnectionLost")) as GameObject;
+				GameObject go = Instantiate(Resources.Load("Prefabs/Popup/ConnectionLost")) as GameObject;
 				// Setting the parent keeps world scale, so local scale is reset to 1 afterwards.
-				_obj.transform.parent = PopupManager.Instance.gameObject.transform;
-				_obj.transform.localScale = new Vector3(1f,1f,1f);
-				instance = _obj.GetComponent<ConnectionLost>();
+				go.transform.parent = PopupManager.Instance.gameObject.transform;
+				go.transform.localScale = new Vector3(1f,1f,1f);
+				instance = go.GetComponent<ConnectionLost>();
 			}
 			
 			return instance;

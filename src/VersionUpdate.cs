@@ -18,12 +18,12 @@ public class VersionUpdate : MonoBehaviour {
 		get                                                     
 		{                                                       
 			if (instance == null) {
-                  	  		GameObject tempObj = Instantiate( Resources.Load( "Prefabs/Popup/VersionUpdate" ) as GameObject );
-                   			tempObj.transform.parent = PopupManager.Instance.gameObject.transform;
+                  	  		GameObject go = Instantiate( Resources.Load( "Prefabs/Popup/VersionUpdate" ) as GameObject );
+                   			go.transform.parent = PopupManager.Instance.gameObject.transform;
                    			// Setting parent keeps the world scale, so the local scale is reset to
                    			// 1 under PopupManager.
-                   			tempObj.transform.localScale = new Vector3 (1f, 1f, 1f);
-                    		instance = tempObj.GetComponent<VersionUpdate >();
+                   			go.transform.localScale = new Vector3 (1f, 1f, 1f);
+                    		instance = go.GetComponent<VersionUpdate >();
 			}
 			return instance;                                    
 		}                                                       
