@@ -1014,8 +1014,7 @@ public class Loading : MonoBehaviour
     void ResourceLoad()
     {
         // 사전로딩 어틀라스
-        string[] vs = { "loadingui" };
-        PokerUtil.LoadAtlas(vs);        
+        PokerUtil.LoadAtlas(new string[] { "loadingui" });
     }
 
     /// <summary>
@@ -1025,7 +1024,6 @@ public class Loading : MonoBehaviour
     void OnDestroy()
     {
         _BG.mainTexture = null;
-        string[] vs = { "loadingui" };
-        PokerUtil.Unload(vs);
+        PokerUtil.Unload(new string[] { "loadingui" });
     }
 }
