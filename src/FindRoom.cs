@@ -238,7 +238,7 @@ public class FindRoom : MonoBehaviour {
 	public void SetStake() {
 		_lbRingTableOption = new UILabel[PlayerManager.Instance._ringTableType.stakes.Count];
 		for( int i=0; i<PlayerManager.Instance._ringTableType.stakes.Count; i++ ) {
-			GameObject obj = Instantiate(Resources.Load("Prefabs/FindRoom/Stake") as GameObject) as GameObject;
+			GameObject obj = Instantiate(Resources.Load("Prefabs/FindRoom/Stake") as GameObject);
 			obj.transform.parent = _gridRingTable.transform;
 			obj.transform.localScale = Vector3.one;
 			RingTableStake rt = PlayerManager.Instance._ringTableType.stakes[i];
@@ -250,7 +250,7 @@ public class FindRoom : MonoBehaviour {
 
 		_lbSitNGoOption = new UILabel[PlayerManager.Instance._sitNGoType.stakes.Count];
 		for( int i=0; i<PlayerManager.Instance._sitNGoType.stakes.Count; i++ ) {
-			GameObject obj = Instantiate(Resources.Load("Prefabs/FindRoom/Stake") as GameObject) as GameObject;
+			GameObject obj = Instantiate(Resources.Load("Prefabs/FindRoom/Stake") as GameObject);
 			obj.transform.parent = _gridSitNGo.transform;
 			obj.transform.localScale = Vector3.one;
 			SitNGoStake sn = PlayerManager.Instance._sitNGoType.stakes[i];
@@ -603,10 +603,10 @@ public class FindRoom : MonoBehaviour {
 	/// </summary>
 	public void CheckMoveRoom( int check ) {
 		if( check == 1 ) {
-			int firstPrevIdx = _rp[_curRpLast]._rooms_idx+1;
-			if( firstPrevIdx < PlayerManager.Instance._rooms.Count ) {
+			int lastNextIdx = _rp[_curRpLast]._rooms_idx+1;
+			if( lastNextIdx < PlayerManager.Instance._rooms.Count ) {
 				float pos = _rp[_curRpLast].transform.localPosition.x + _gridRoom.cellWidth;
-				SetRoom( PlayerManager.Instance._rooms[firstPrevIdx], firstPrevIdx, pos, _curRpFirst );
+				SetRoom( PlayerManager.Instance._rooms[lastNextIdx], lastNextIdx, pos, _curRpFirst );
 				_curRpLast = _curRpFirst;
 				_curRpFirst++;
 				if( _curRpFirst >= _rp.Length ) {
@@ -615,10 +615,10 @@ public class FindRoom : MonoBehaviour {
 			}
 		}
 		else if( check == -1 ) {
-			int lastNextIdx = _rp[_curRpFirst]._rooms_idx-1;
-			if( lastNextIdx >= 0 ) {
+			int firstPrevIdx = _rp[_curRpFirst]._rooms_idx-1;
+			if( firstPrevIdx >= 0 ) {
 				float pos = _rp[_curRpFirst].transform.localPosition.x - _gridRoom.cellWidth;
-				SetRoom( PlayerManager.Instance._rooms[lastNextIdx], lastNextIdx, pos, _curRpLast );
+				SetRoom( PlayerManager.Instance._rooms[firstPrevIdx], firstPrevIdx, pos, _curRpLast );
 				_curRpFirst = _curRpLast;
 				_curRpLast--;
 				if( _curRpLast < 0 ) {
@@ -722,8 +722,8 @@ public class FindRoom : MonoBehaviour {
 				rp._roomBG.spriteName = "findroom_sitngo_table";
 				rp._lbRoomType.text = _strSitNGo;
 				int stake_idx = int.Parse( room.stake_id )-1;
-				SitNGoStake t = PlayerManager.Instance._sitNGoType.stakes[stake_idx];
-				rp._lbRoomStake.text = "$" + PokerUtil.ConvertDisplayNumber(t.join_fee);
+				SitNGoStake sn = PlayerManager.Instance._sitNGoType.stakes[stake_idx];
+				rp._lbRoomStake.text = "$" + PokerUtil.ConvertDisplayNumber(sn.join_fee);
 				rp._playerBG.spriteName = "player_bg_sitngo";
 				rp._speedBG.SetActive(false);
 			}
@@ -1046,7 +1046,7 @@ public class FindRoom : MonoBehaviour {
 				else {
 					// This is the slot position counted from the leftmost card (0 to 4), not an
 					// _rp index.
-					int delIdx = GetRempvePos( rooms_idx );
+					int delIdx = GetRemovePos( rooms_idx );
 					int first_idx = _curRpFirst;
 					int last_prev_idx = _curRpLast-1;
 					if( last_prev_idx < 0 ) {
@@ -1125,9 +1125,9 @@ public class FindRoom : MonoBehaviour {
 							if( delIdx>2 || (delIdx==2 && IsCentered(_rp[last_prev_idx].gameObject)==false) ) {
 								// _rooms_idx is already the following room's index once the
 								// removal has happened.
-								int firstPrevIdx = rp._rooms_idx;
-								if( firstPrevIdx < PlayerManager.Instance._rooms.Count ) {
-									SetRoom( PlayerManager.Instance._rooms[firstPrevIdx], firstPrevIdx, rp.transform.localPosition.x, rp_idx );
+								int nextIdx = rp._rooms_idx;
+								if( nextIdx < PlayerManager.Instance._rooms.Count ) {
+									SetRoom( PlayerManager.Instance._rooms[nextIdx], nextIdx, rp.transform.localPosition.x, rp_idx );
 								}
 								else {
 									if( i==4 ) {
@@ -1137,14 +1137,14 @@ public class FindRoom : MonoBehaviour {
 										}
 
 										if( PlayerManager.Instance._rooms.Count >= 5 ) {
-											int lastNextIdx = _rp[_curRpFirst]._rooms_idx-1;
-											if( lastNextIdx >= 0 ) {
+											int firstPrevIdx = _rp[_curRpFirst]._rooms_idx-1;
+											if( firstPrevIdx >= 0 ) {
 												float pos = _rp[_curRpFirst].transform.localPosition.x - _gridRoom.cellWidth;
 												_curRpFirst--;
 												if( _curRpFirst < 0 ) {
 													_curRpFirst += _rp.Length;
 												}
-												SetRoom( PlayerManager.Instance._rooms[lastNextIdx], lastNextIdx, pos, _curRpFirst );
+												SetRoom( PlayerManager.Instance._rooms[firstPrevIdx], firstPrevIdx, pos, _curRpFirst );
 											}
 											else {
 												SetRoom( null, -1, 0, _curRpLast );
@@ -1192,7 +1192,7 @@ public class FindRoom : MonoBehaviour {
 	/// Returns the slot position (0 to 4) counted from _curRpFirst of the card showing
 	/// remove_index, or -1 when no card shows it.
 	/// </summary>
-	public int GetRempvePos( int remove_index ) {
+	public int GetRemovePos( int remove_index ) {
 		for( int i=0; i<_rp.Length; i++ ) {
 			int idx = _curRpFirst+i;
 			if( idx >= _rp.Length ) {

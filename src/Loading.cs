@@ -219,7 +219,7 @@ public class Loading : MonoBehaviour
             int w = (int)(_progress_max * _fillAmount);
             _progressBar.GetComponent<UISprite>().width = w;
 
-			_progressAnim.gameObject.transform.localPosition = new Vector3((float)w, 0f, 0f);       
+			_progressAnim.gameObject.transform.localPosition = new Vector3(w, 0f, 0f);       
 
             ShowStatus();
 
@@ -1000,7 +1000,7 @@ public class Loading : MonoBehaviour
         int w = (int)(_progress_max * _fillAmount);
         _progressBar.GetComponent<UISprite>().width = w;
 
-        _progressAnim.gameObject.transform.localPosition = new Vector3((float)w, 0f, 0f);
+        _progressAnim.gameObject.transform.localPosition = new Vector3(w, 0f, 0f);
 
 		_percent.text = "100%";
 	}
@@ -1014,8 +1014,7 @@ public class Loading : MonoBehaviour
     void ResourceLoad()
     {
         // 사전로딩 어틀라스
-        string[] vs = { "loadingui" };
-        PokerUtil.LoadAtlas(vs);        
+        PokerUtil.LoadAtlas(new string[] { "loadingui" });
     }
 
     /// <summary>
@@ -1025,7 +1024,6 @@ public class Loading : MonoBehaviour
     void OnDestroy()
     {
         _BG.mainTexture = null;
-        string[] vs = { "loadingui" };
-        PokerUtil.Unload(vs);
+        PokerUtil.Unload(new string[] { "loadingui" });
     }
 }
