@@ -62,12 +62,12 @@ public abstract class ApiBase{
 	//============================================
 	// int_____________________________
 	protected void _putIntMem(string key, int val){
-		this._packObj.PutInt(key, (int)val);
+		this._packObj.PutInt(key, val);
 	}
 
 	// long_____________________________
 	protected void _putLongMem(string key, long val){
-		this._packObj.PutLong(key, (long)val);
+		this._packObj.PutLong(key, val);
 	}
 
 	// SFSObject_____________________________
@@ -82,7 +82,7 @@ public abstract class ApiBase{
 
 	// bool_____________________________
 	protected void _putBoolMem(string key, bool val){
-		this._packObj.PutBool(key, (bool)val);
+		this._packObj.PutBool(key, val);
 	}
 
 	// String_____________________________
@@ -92,12 +92,12 @@ public abstract class ApiBase{
 		if(val == null)
 			this._packObj.PutNull(key);
 		else
-			this._packObj.PutUtfString(key, (string)val);
+			this._packObj.PutUtfString(key, val);
 	}
 
 	// float____________________________
 	protected void _putFloatMem(string key, float val){
-		this._packObj.PutFloat(key, (float)val);
+		this._packObj.PutFloat(key, val);
 	}
 
 	// SFSArray ____________________________
@@ -115,7 +115,7 @@ public abstract class ApiBase{
 		if(val == null)
 			this._packObj.PutNull(key);
 		else
-			this._packObj.PutIntArray(key, (int[])val);
+			this._packObj.PutIntArray(key, val);
 	}
 
 	// String[]_____________________________
@@ -123,7 +123,7 @@ public abstract class ApiBase{
 		if(val == null)
 			this._packObj.PutNull(key);
 		else
-			this._packObj.PutUtfStringArray(key, (string[])val);
+			this._packObj.PutUtfStringArray(key, val);
 	}
 
 	// long[]_____________________________
@@ -131,7 +131,7 @@ public abstract class ApiBase{
 		if(val == null)
 			this._packObj.PutNull(key);
 		else
-			this._packObj.PutLongArray(key, (long[])val);
+			this._packObj.PutLongArray(key, val);
 	}
 
 	// float[]_____________________________
@@ -139,7 +139,7 @@ public abstract class ApiBase{
 		if(val == null)
 			this._packObj.PutNull(key);
 		else
-			this._packObj.PutFloatArray(key, (float[])val);
+			this._packObj.PutFloatArray(key, val);
 	}
 
 	/// <summary>
