@@ -57,12 +57,12 @@ namespace Api
 
 		private void _put_friends(string key, List<ProfileTiny> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 
 		private List<ProfileTiny> _get_requests(string key)
@@ -81,12 +81,12 @@ namespace Api
 
 		private void _put_requests(string key, List<ProfileTiny> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 
 		public static string getCmd()

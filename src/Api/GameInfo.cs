@@ -84,12 +84,12 @@ namespace Api
 
 		private void _put_players(string key, List<TablePlayer> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 
 		private List<BettingPot> _get_pots(string key)
@@ -108,12 +108,12 @@ namespace Api
 
 		private void _put_pots(string key, List<BettingPot> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 
 		private List<Card> _get_community_cards(string key)
@@ -132,12 +132,12 @@ namespace Api
 
 		private void _put_community_cards(string key, List<Card> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 
 		private List<PotResult> _get_pot_results(string key)
@@ -156,12 +156,12 @@ namespace Api
 
 		private void _put_pot_results(string key, List<PotResult> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 
 		public static string getCmd()

@@ -61,14 +61,14 @@ public class LeagueRankResponse : ApiBase
 	private List<Ranker> _get_rankers(string key)
 	{
 		// A missing "rankers" array leaves the list as it is.
-		ISFSArray isfsarray = this._packObj.GetSFSArray(key);
-		if (isfsarray == null)
+		ISFSArray arr = this._packObj.GetSFSArray(key);
+		if (arr == null)
 		{
 			return this.rankers;
 		}
-		for (int i = 0; i < isfsarray.Count; i++)
+		for (int i = 0; i < arr.Count; i++)
 		{
-			Ranker item = new Ranker(isfsarray.GetSFSObject(i));
+			Ranker item = new Ranker(arr.GetSFSObject(i));
 			// Rankers keep the order the server sent.
 			this.rankers.Add(item);
 		}
@@ -78,12 +78,12 @@ public class LeagueRankResponse : ApiBase
 	private void _put_rankers(string key, List<Ranker> arr)
 	{
 		// Each ranker becomes one object in a new array.
-		ISFSArray isfsarray = new SFSArray();
+		ISFSArray sfsArr = new SFSArray();
 		for (int i = 0; i < arr.Count; i++)
 		{
-			isfsarray.AddSFSObject(arr[i].toSFS());
+			sfsArr.AddSFSObject(arr[i].toSFS());
 		}
-		this._packObj.PutSFSArray(key, isfsarray);
+		this._packObj.PutSFSArray(key, sfsArr);
 	}
 
 	

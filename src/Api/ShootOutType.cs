@@ -122,12 +122,12 @@ namespace Api
 		/// </summary>
 		private void _put_dia_costs(string key, List<ShootOutEnterDiaCost> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 
 		/// <summary>
@@ -153,12 +153,12 @@ namespace Api
 
 		private void _put_rewards(string key, List<ShootOutReward> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 	}
 }

@@ -105,14 +105,14 @@ public class SpinInfoResponse : ApiBase
 	private List<SpinPannel> _get_pans(string key)
 	{
 		// A missing "pans" array returns the list as it stands, empty unless filled before.
-		ISFSArray isfsarray = this._packObj.GetSFSArray(key);
-		if (isfsarray == null)
+		ISFSArray arr = this._packObj.GetSFSArray(key);
+		if (arr == null)
 		{
 			return this.pans;
 		}
-		for (int i = 0; i < isfsarray.Count; i++)
+		for (int i = 0; i < arr.Count; i++)
 		{
-			SpinPannel item = new SpinPannel(isfsarray.GetSFSObject(i));
+			SpinPannel item = new SpinPannel(arr.GetSFSObject(i));
 			// Items keep server order; the index in the packet array is the index in the list.
 			this.pans.Add(item);
 		}
@@ -123,24 +123,24 @@ public class SpinInfoResponse : ApiBase
 	{
 		// A new array is built on each call, so an empty list still writes an empty array under
 		// the key.
-		ISFSArray isfsarray = new SFSArray();
+		ISFSArray sfsArr = new SFSArray();
 		for (int i = 0; i < arr.Count; i++)
 		{
-			isfsarray.AddSFSObject(arr[i].toSFS());
+			sfsArr.AddSFSObject(arr[i].toSFS());
 		}
-		this._packObj.PutSFSArray(key, isfsarray);
+		this._packObj.PutSFSArray(key, sfsArr);
 	}
 
 	private List<Boost> _get_boosts(string key)
 	{
-		ISFSArray isfsarray = this._packObj.GetSFSArray(key);
-		if (isfsarray == null)
+		ISFSArray arr = this._packObj.GetSFSArray(key);
+		if (arr == null)
 		{
 			return this.boosts;
 		}
-		for (int i = 0; i < isfsarray.Count; i++)
+		for (int i = 0; i < arr.Count; i++)
 		{
-			Boost item = new Boost(isfsarray.GetSFSObject(i));
+			Boost item = new Boost(arr.GetSFSObject(i));
 			this.boosts.Add(item);
 		}
 		return this.boosts;
@@ -148,24 +148,24 @@ public class SpinInfoResponse : ApiBase
 
 	private void _put_boosts(string key, List<Boost> arr)
 	{
-		ISFSArray isfsarray = new SFSArray();
+		ISFSArray sfsArr = new SFSArray();
 		for (int i = 0; i < arr.Count; i++)
 		{
-			isfsarray.AddSFSObject(arr[i].toSFS());
+			sfsArr.AddSFSObject(arr[i].toSFS());
 		}
-		this._packObj.PutSFSArray(key, isfsarray);
+		this._packObj.PutSFSArray(key, sfsArr);
 	}
 
 	private List<SpinStreak> _get_streaks(string key)
 	{
-		ISFSArray isfsarray = this._packObj.GetSFSArray(key);
-		if (isfsarray == null)
+		ISFSArray arr = this._packObj.GetSFSArray(key);
+		if (arr == null)
 		{
 			return this.streaks;
 		}
-		for (int i = 0; i < isfsarray.Count; i++)
+		for (int i = 0; i < arr.Count; i++)
 		{
-			SpinStreak item = new SpinStreak(isfsarray.GetSFSObject(i));
+			SpinStreak item = new SpinStreak(arr.GetSFSObject(i));
 			this.streaks.Add(item);
 		}
 		return this.streaks;
@@ -173,12 +173,12 @@ public class SpinInfoResponse : ApiBase
 
 	private void _put_streaks(string key, List<SpinStreak> arr)
 	{
-		ISFSArray isfsarray = new SFSArray();
+		ISFSArray sfsArr = new SFSArray();
 		for (int i = 0; i < arr.Count; i++)
 		{
-			isfsarray.AddSFSObject(arr[i].toSFS());
+			sfsArr.AddSFSObject(arr[i].toSFS());
 		}
-		this._packObj.PutSFSArray(key, isfsarray);
+		this._packObj.PutSFSArray(key, sfsArr);
 	}
 
 	
