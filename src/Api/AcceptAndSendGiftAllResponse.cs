@@ -55,8 +55,7 @@ namespace Api
             }
 
             for (int i = 0; i < arr.Count; i++) {
-                GiftOpen v = new GiftOpen(arr.GetSFSObject(i));
-                open_results.Add(v);
+                open_results.Add(new GiftOpen(arr.GetSFSObject(i)));
             }
 
             return open_results;

@@ -40,8 +40,7 @@ namespace Api
             }
 
             for (int i = 0; i < arr.Count; i++) {
-                Depo v = new Depo(arr.GetSFSObject(i));
-                depo_list.Add(v);
+                depo_list.Add(new Depo(arr.GetSFSObject(i)));
             }
 
             return depo_list;

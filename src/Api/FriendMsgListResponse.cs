@@ -46,8 +46,7 @@ namespace Api
             }
 
             for (int i = 0; i < arr.Count; i++) {
-                FriendMsg v = new FriendMsg(arr.GetSFSObject(i));
-                msg_list.Add(v);
+                msg_list.Add(new FriendMsg(arr.GetSFSObject(i)));
             }
 
             return msg_list;

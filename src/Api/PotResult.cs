@@ -63,8 +63,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				Card tmp = new Card(arr.GetSFSObject(i));
-				made_hand.Add(tmp);
+				made_hand.Add(new Card(arr.GetSFSObject(i)));
 			}
 
 			return made_hand;

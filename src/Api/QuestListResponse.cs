@@ -44,8 +44,7 @@ namespace Api
             }
 
             for (int i = 0; i < arr.Count; i++) {
-                Quest v = new Quest(arr.GetSFSObject(i));
-                quest_list.Add(v);
+                quest_list.Add(new Quest(arr.GetSFSObject(i)));
             }
 
             return quest_list;

@@ -47,8 +47,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				RingTableStake tmp = new RingTableStake(arr.GetSFSObject(i));
-				stakes.Add(tmp);
+				stakes.Add(new RingTableStake(arr.GetSFSObject(i)));
 			}
 
 			return stakes;

@@ -110,8 +110,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				ShootOutEnterDiaCost tmp = new ShootOutEnterDiaCost(arr.GetSFSObject(i));
-				dia_costs.Add(tmp);
+				dia_costs.Add(new ShootOutEnterDiaCost(arr.GetSFSObject(i)));
 			}
 
 			return dia_costs;
@@ -144,8 +143,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				ShootOutReward tmp = new ShootOutReward(arr.GetSFSObject(i));
-				rewards.Add(tmp);
+				rewards.Add(new ShootOutReward(arr.GetSFSObject(i)));
 			}
 
 			return rewards;

@@ -57,8 +57,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				SitNGoReward tmp = new SitNGoReward(arr.GetSFSObject(i));
-				reward_5.Add(tmp);
+				reward_5.Add(new SitNGoReward(arr.GetSFSObject(i)));
 			}
 
 			return reward_5;
@@ -90,8 +89,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				SitNGoReward tmp = new SitNGoReward(arr.GetSFSObject(i));
-				reward_9.Add(tmp);
+				reward_9.Add(new SitNGoReward(arr.GetSFSObject(i)));
 			}
 
 			return reward_9;

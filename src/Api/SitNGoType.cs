@@ -50,8 +50,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				SitNGoStake tmp = new SitNGoStake(arr.GetSFSObject(i));
-				stakes.Add(tmp);
+				stakes.Add(new SitNGoStake(arr.GetSFSObject(i)));
 			}
 
 			return stakes;

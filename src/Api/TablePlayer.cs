@@ -112,8 +112,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				Card tmp = new Card(arr.GetSFSObject(i));
-				hands.Add(tmp);
+				hands.Add(new Card(arr.GetSFSObject(i)));
 			}
 
 			return hands;

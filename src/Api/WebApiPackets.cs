@@ -242,8 +242,7 @@ public class EventRankingResponse : ApiBase {
         // array.
         for (int i = 0; i < sfsArr.Count; i++)
         {
-            var stat = new EventRank(sfsArr.GetSFSObject(i));
-            ranks.Add(stat);
+            ranks.Add(new EventRank(sfsArr.GetSFSObject(i)));
         }
         return ranks;
     }
