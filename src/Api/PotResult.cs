@@ -63,8 +63,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				Card tmp = new Card(arr.GetSFSObject(i));
-				made_hand.Add(tmp);
+				made_hand.Add(new Card(arr.GetSFSObject(i)));
 			}
 
 			return made_hand;
@@ -75,12 +74,12 @@ namespace Api
 		/// </summary>
 		private void _put_made_hand(string key, List<Card> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 	}
 }

@@ -110,8 +110,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				ShootOutEnterDiaCost tmp = new ShootOutEnterDiaCost(arr.GetSFSObject(i));
-				dia_costs.Add(tmp);
+				dia_costs.Add(new ShootOutEnterDiaCost(arr.GetSFSObject(i)));
 			}
 
 			return dia_costs;
@@ -122,12 +121,12 @@ namespace Api
 		/// </summary>
 		private void _put_dia_costs(string key, List<ShootOutEnterDiaCost> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 
 		/// <summary>
@@ -144,8 +143,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				ShootOutReward tmp = new ShootOutReward(arr.GetSFSObject(i));
-				rewards.Add(tmp);
+				rewards.Add(new ShootOutReward(arr.GetSFSObject(i)));
 			}
 
 			return rewards;
@@ -153,12 +151,12 @@ namespace Api
 
 		private void _put_rewards(string key, List<ShootOutReward> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 	}
 }

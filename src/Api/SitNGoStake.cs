@@ -57,8 +57,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				SitNGoReward tmp = new SitNGoReward(arr.GetSFSObject(i));
-				reward_5.Add(tmp);
+				reward_5.Add(new SitNGoReward(arr.GetSFSObject(i)));
 			}
 
 			return reward_5;
@@ -69,12 +68,12 @@ namespace Api
 		/// </summary>
 		private void _put_reward_5(string key, List<SitNGoReward> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 
 		/// <summary>
@@ -90,8 +89,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				SitNGoReward tmp = new SitNGoReward(arr.GetSFSObject(i));
-				reward_9.Add(tmp);
+				reward_9.Add(new SitNGoReward(arr.GetSFSObject(i)));
 			}
 
 			return reward_9;
@@ -99,12 +97,12 @@ namespace Api
 
 		private void _put_reward_9(string key, List<SitNGoReward> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
 	}
 }

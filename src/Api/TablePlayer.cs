@@ -112,8 +112,7 @@ namespace Api
 
 			for(int i = 0; i < arr.Count; i++)
 			{
-				Card tmp = new Card(arr.GetSFSObject(i));
-				hands.Add(tmp);
+				hands.Add(new Card(arr.GetSFSObject(i)));
 			}
 
 			return hands;
@@ -124,12 +123,12 @@ namespace Api
 		/// </summary>
 		private void _put_hands(string key, List<Card> arr)
 		{
-			ISFSArray tmp = new SFSArray();
+			ISFSArray sfsArr = new SFSArray();
 			for(int i = 0; i < arr.Count; i++)
 			{
-				tmp.AddSFSObject(arr[i].toSFS());
+				sfsArr.AddSFSObject(arr[i].toSFS());
 			}
-			this._packObj.PutSFSArray(key, tmp);
+			this._packObj.PutSFSArray(key, sfsArr);
 		}
     }
 }
