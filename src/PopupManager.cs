@@ -94,7 +94,7 @@ public class PopupManager : MonoBehaviour
 		// sit over whatever is already showing. Every other type first closes all dialogs and
 		// resets _curPopupType to none.
 		if(pType != PopupType.Raise)
-			HideAllPopoups();
+			HideAllPopups();
 			
 		// This is set before the matching Show call runs, so while Show is running the current
 		// type already names the new dialog.
@@ -107,7 +107,7 @@ public class PopupManager : MonoBehaviour
 		else if(pType == PopupType.SelectRingTable)
 		{
 			// These dialogs are switched on before Show is called, which covers the case where
-			// HideAllPopoups has just deactivated them. The other types rely on their own Show to
+			// HideAllPopups has just deactivated them. The other types rely on their own Show to
 			// make themselves visible.
 			SelectRingTable.Instance.gameObject.SetActive(true);
 			SelectRingTable.Instance.Show();
@@ -264,7 +264,7 @@ public class PopupManager : MonoBehaviour
 	/// called only while they are active in the hierarchy. All other dialogs are simply
 	/// deactivated.
 	/// </summary>
-	public void HideAllPopoups()
+	public void HideAllPopups()
 	{
 		// The type is cleared first, so IsPopupActive reports false right away, even for dialogs
 		// whose HideQuick has not finished.

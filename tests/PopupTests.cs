@@ -48,7 +48,7 @@ public class PopupTests
 		Raise.instance.OnChangeSlider();
 		Assert.Equal("$1,000", Raise.instance._amount.text);
 
-		pm.HideAllPopoups();
+		pm.HideAllPopups();
 		Assert.False(pm.IsPopupActive());
 		Assert.False(Active(RoomLeave.instance));
 		Assert.False(Active(Raise.instance));
