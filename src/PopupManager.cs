@@ -145,7 +145,7 @@ public class PopupManager : MonoBehaviour
 		else if(pType == PopupType.RoomLeave)
 		{
 			// Any value other than zero counts as during play. Negative numbers count too.
-			bool isDuringPlay = (value == 0) ? false : true;
+			bool isDuringPlay = value != 0;
 			RoomLeave.Instance.Show(isDuringPlay);
 		}
 		else if(pType == PopupType.StandUp)
