@@ -225,13 +225,13 @@ public class SFManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// ok: the player's chips cover the table's maximum buy-in.
+	/// auto_max_buyin: the player's chips cover the table's maximum buy-in.
 	/// </summary>
-	public void JoinFoundRoom(int room_id, bool ok)
+	public void JoinFoundRoom(int room_id, bool auto_max_buyin)
 	{
 		JoinFoundRoomRequest req = new JoinFoundRoomRequest();
 		req.room_id = room_id;
-		req.auto_max_buyin = ok;
+		req.auto_max_buyin = auto_max_buyin;
 		Send(JoinFoundRoomRequest.getCmd(), req.toSFS());
 	}
 
