@@ -211,7 +211,7 @@ public class NoticeManager : MonoBehaviour {
         }
     }
 
-    public void ShowChallengeNoti(Api.Quest q, int place) {
+    public void ShowChallengeNoti(Api.Quest quest, int place) {
         SoundManager.Instance.PlaySound(SoundManager.Snd.POP, 0.001f);
 
         GameObject obj = (GameObject)GameObject.Instantiate(Resources.Load("Prefabs/Challenge/CompleteObj"));
@@ -228,17 +228,17 @@ public class NoticeManager : MonoBehaviour {
         CompleteObj comp = obj.GetComponent<CompleteObj>();
         comp._curTime = 5;
         comp._content.text = StringDataManager.GetString("CHALLENGE", "YOU_VE_COMPLETED");
-        comp._sub_content.text = q.title;
+        comp._sub_content.text = quest.title;
         // A "chip" reward shows the coin icon and an abbreviated "$" amount. Every other reward
         // type shows the diamond icon and a comma-grouped amount.
-        if (q.reward_type.Equals("chip")) {
+        if (quest.reward_type.Equals("chip")) {
             comp._coin.gameObject.SetActive(true);
             comp._diamond.gameObject.SetActive(false);
-            comp._amount.text = "$"+PokerUtil.ConvertDisplayNumber(q.reward_amount);
+            comp._amount.text = "$"+PokerUtil.ConvertDisplayNumber(quest.reward_amount);
         } else {
             comp._coin.gameObject.SetActive(false);
             comp._diamond.gameObject.SetActive(true);
-            comp._amount.text = PokerUtil.ConvertDisplayNumberForComma(q.reward_amount);
+            comp._amount.text = PokerUtil.ConvertDisplayNumberForComma(quest.reward_amount);
         }
 
         comp._tp.ResetToBeginning();
@@ -266,18 +266,18 @@ public class NoticeManager : MonoBehaviour {
         }
     }
 
-    public void ShowRankup(Api.NoticeRankChangeResponse r, int place) {
+    public void ShowRankup(Api.NoticeRankChangeResponse res, int place) {
 
-        if (r.prev_rank == 0) {
+        if (res.prev_rank == 0) {
             // A prev_rank of 0 means there is no earlier rank to animate from, so a starting rank
             // 300 to 999 places worse is made up. Random.Range with ints excludes the upper bound,
             // so new_rank 50 gives a prev_rank between 350 and 1049.
-            r.prev_rank = r.new_rank + UnityEngine.Random.Range(300, 1000);
+            res.prev_rank = res.new_rank + UnityEngine.Random.Range(300, 1000);
         }
 
         // Lower numbers are better ranks, so only a real improvement gets a pop-up. An equal or
         // worse rank shows nothing and plays no sound.
-        if (r.new_rank >= r.prev_rank) {
+        if (res.new_rank >= res.prev_rank) {
             return;
         }
 
@@ -307,8 +307,8 @@ public class NoticeManager : MonoBehaviour {
         } else {
             rank._tail = this._tailGameRankup;
         }
-        rank._prev_rank = r.prev_rank;
-        rank._new_rank = r.new_rank;
+        rank._prev_rank = res.prev_rank;
+        rank._new_rank = res.new_rank;
 
         if (rank != null) {
             rank.ShowObject();
@@ -345,7 +345,7 @@ public class NoticeManager : MonoBehaviour {
     }
 
     // Invite
-    public void ShowInvite(Api.InviteFriendGameResponse r) {
+    public void ShowInvite(Api.InviteFriendGameResponse res) {
         // Only one game invitation shows at a time. Any others that arrive while it is open are
         // dropped, not queued.
         if (this._isGameInviteShowing) {
@@ -363,11 +363,11 @@ public class NoticeManager : MonoBehaviour {
 
         // With a null response the pop-up still opens and counts down, but the labels, photo and
         // inviter id keep the values from before.
-        if (r != null) {
-            ShowPhoto(r.inviter.photo_url, r.inviter.default_img);
-            this._invitation.text = StringDataManager.GetString("FRIEND", "SENT_INVITATION").Replace("{0}", r.inviter.nick);
-            this._room.text = StringDataManager.GetString("FRIEND", "RING_TABLE")+"$"+PokerUtil.ConvertDisplayNumber(r.stake.small_blind)+" / $"+PokerUtil.ConvertDisplayNumber(r.stake.big_blind);
-            _invite_user_id = r.inviter.user_id;
+        if (res != null) {
+            ShowPhoto(res.inviter.photo_url, res.inviter.default_img);
+            this._invitation.text = StringDataManager.GetString("FRIEND", "SENT_INVITATION").Replace("{0}", res.inviter.nick);
+            this._room.text = StringDataManager.GetString("FRIEND", "RING_TABLE")+"$"+PokerUtil.ConvertDisplayNumber(res.stake.small_blind)+" / $"+PokerUtil.ConvertDisplayNumber(res.stake.big_blind);
+            _invite_user_id = res.inviter.user_id;
         }
         // You have 7 seconds to answer. The first label reads "(7)", and it drops to "(6)" after
         // the first frame.
@@ -509,7 +509,7 @@ public class NoticeManager : MonoBehaviour {
 
 
     // Friend Invite
-    public void ShowInviteFriend(Api.RcvFriendReqResponse r) {
+    public void ShowInviteFriend(Api.RcvFriendReqResponse res) {
         // Only one friend request shows at a time, and any that arrive while it is open are
         // dropped. The same 7-second countdown applies.
         if (this._isFriendInviteShowing) {
@@ -523,10 +523,10 @@ public class NoticeManager : MonoBehaviour {
 
         StartCoroutine(StartInviteFriend());
 
-        if (r != null) {
-            ShowPhotoFriend(r.photo_url, r.default_img);
-            this._invitationFriend.text = StringDataManager.GetString("POPUP", "FRIEND_REQUEST").Replace("{0}", r.nick);
-            this._requester_id = r.requester_id;
+        if (res != null) {
+            ShowPhotoFriend(res.photo_url, res.default_img);
+            this._invitationFriend.text = StringDataManager.GetString("POPUP", "FRIEND_REQUEST").Replace("{0}", res.nick);
+            this._requester_id = res.requester_id;
         }
         this._curTimeFriend = 7;
         this._btnRejectFriend.text = StringDataManager.GetString("POPUP", "REJECT");
@@ -683,19 +683,19 @@ public class NoticeManager : MonoBehaviour {
     /// Picks the entry for the player's language and stops there. "eng" is kept only as a fallback
     /// while the scan goes on. If neither is present, nothing is shown.
     /// </summary>
-    public void ShowLive(Api.LiveAnnounceResponse r) {
+    public void ShowLive(Api.LiveAnnounceResponse res) {
 
-        if (r == null || r.msgs == null || r.msgs.Count == 0) {
+        if (res == null || res.msgs == null || res.msgs.Count == 0) {
             return;
         }
 
         string msg = string.Empty;
-        for (int i=0;i<r.msgs.Count;i++) {
-            if (r.msgs[i].lang.Equals("eng")) {
+        for (int i=0;i<res.msgs.Count;i++) {
+            if (res.msgs[i].lang.Equals("eng")) {
                 // English default
-                msg = r.msgs[i].msg;
-            } else if (r.msgs[i].lang.Equals(StringDataManager.GetLang())) {
-                msg = r.msgs[i].msg;
+                msg = res.msgs[i].msg;
+            } else if (res.msgs[i].lang.Equals(StringDataManager.GetLang())) {
+                msg = res.msgs[i].msg;
                 break;
             }
         }
@@ -763,34 +763,34 @@ public class NoticeManager : MonoBehaviour {
         _liveNotice.SetActive(false);    
     }
 
-    public void ShowEvent(Api.GainEventCoinResponse r) {
+    public void ShowEvent(Api.GainEventCoinResponse res) {
         SoundManager.Instance.PlaySound(SoundManager.Snd.POP_SOUND, 0.001f);
 
-        _eventTitle.text = StringDataManager.GetString("POPUP", "YOU_GOT").Replace("{0}", r.coin_name);
+        _eventTitle.text = StringDataManager.GetString("POPUP", "YOU_GOT").Replace("{0}", res.coin_name);
         _eventTotal.text = StringDataManager.GetString("POPUP", "TOTAL");
-        _eventCount.text = string.Empty + r.amount_total;
+        _eventCount.text = string.Empty + res.amount_total;
 
         _eventTable.Reposition();
 
-        if (r.given_amount > 0) {
+        if (res.given_amount > 0) {
             _eventAmountBG.SetActive(true);
-            _eventAmount.text = string.Empty + r.given_amount;
+            _eventAmount.text = string.Empty + res.given_amount;
         } else {
             _eventAmountBG.SetActive(false);
         }
 
         // Without a background code, the event background from the built-in resources is used.
-        if (r.asset_bg_code != null && !string.IsNullOrEmpty(r.asset_bg_code)) {
+        if (res.asset_bg_code != null && !string.IsNullOrEmpty(res.asset_bg_code)) {
 
-            StartCoroutine(StartLoadAsset(r.asset_bg_code, 0));
+            StartCoroutine(StartLoadAsset(res.asset_bg_code, 0));
 
         } else {
             _eventTextureBG.mainTexture = Resources.Load<Texture2D>("Event/event_bg");
         }
         // Without an asset code, both the asset and icon textures are cleared.
-        if (r.asset_code != null && !string.IsNullOrEmpty(r.asset_code)) {
+        if (res.asset_code != null && !string.IsNullOrEmpty(res.asset_code)) {
 
-            StartCoroutine(StartLoadAsset(r.asset_code, 1));
+            StartCoroutine(StartLoadAsset(res.asset_code, 1));
 
         } else {
             _eventTextureAsset.mainTexture = null;
