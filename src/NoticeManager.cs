@@ -414,8 +414,7 @@ public class NoticeManager : MonoBehaviour {
         // as it finishes.
         this._gameInviteTP.onFinished = null;
         this._gameInvite.SetActive(false);
-        Texture2D empty = null;
-        this._texture.mainTexture = empty;
+        this._texture.mainTexture = null;
 
         // The flag is cleared last, so a new invitation can open only after this one is fully
         // hidden and reset.
@@ -438,8 +437,7 @@ public class NoticeManager : MonoBehaviour {
     /// only when that file is missing or will not decode.
     /// </summary>
     private IEnumerator StartLoadPhoto(string url, int default_img) {
-        Texture2D empty = null;
-        this._texture.mainTexture = empty;
+        this._texture.mainTexture = null;
 
         string filenm = PokerUtil.GetFileFromUrl(url);
         if (!string.IsNullOrEmpty(filenm)) {
@@ -497,8 +495,7 @@ public class NoticeManager : MonoBehaviour {
     }
 
     private IEnumerator StartLoadImg(string url) {
-        Texture2D empty = null;
-        this._texture.mainTexture = empty;
+        this._texture.mainTexture = null;
         
         using (WWW www = new WWW(url)) {
             yield return www;
@@ -563,8 +560,7 @@ public class NoticeManager : MonoBehaviour {
 
         this._friendInviteTP.onFinished = null;
         this._friendInvite.SetActive(false);
-        Texture2D empty = null;
-        this._textureFriend.mainTexture = empty;
+        this._textureFriend.mainTexture = null;
 
         this._isFriendInviteShowing = false;
     }
@@ -616,8 +612,7 @@ public class NoticeManager : MonoBehaviour {
     /// This mirrors StartLoadPhoto but draws into the friend-request texture.
     /// </summary>
     private IEnumerator StartLoadPhotoFriend(string url, int default_img) {
-        Texture2D empty = null;
-        this._textureFriend.mainTexture = empty;
+        this._textureFriend.mainTexture = null;
 
         string filenm = PokerUtil.GetFileFromUrl(url);
         if (!string.IsNullOrEmpty(filenm)) {
@@ -669,8 +664,7 @@ public class NoticeManager : MonoBehaviour {
     }
 
     private IEnumerator StartLoadImgFriend(string url) {
-        Texture2D empty = null;
-        this._textureFriend.mainTexture = empty;
+        this._textureFriend.mainTexture = null;
         
         using (WWW www = new WWW(url)) {
             yield return www;
