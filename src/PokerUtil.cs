@@ -686,24 +686,24 @@ public class PokerUtil : MonoBehaviour
 
 	public static string GetCurrency()
 	{
-		string l = StringDataManager.GetLang();
-		string c = "USD";
-		if (l.Equals ("ind")) {
-			c = "IDR";
-		} else if (l.Equals ("kor")) {
-			c = "KRW";
+		string lang = StringDataManager.GetLang();
+		string currency = "USD";
+		if (lang.Equals ("ind")) {
+			currency = "IDR";
+		} else if (lang.Equals ("kor")) {
+			currency = "KRW";
 		}
-		return c;
+		return currency;
 	}
 
 
 	public static string GetLang()
 	{
-		string l = StringDataManager.GetLang();
+		string lang = StringDataManager.GetLang();
 		string rst = "eng";
-		if (l.Equals ("ind")) {
+		if (lang.Equals ("ind")) {
 			rst = "ind";
-		} else if (l.Equals ("kor")) {
+		} else if (lang.Equals ("kor")) {
 			rst = "kor";
 		}
 		return rst;
@@ -750,12 +750,12 @@ public class PokerUtil : MonoBehaviour
 
 	public static void LoadAtlas(string[] str)
 	{
-		UIAtlas[] objArr = Resources.FindObjectsOfTypeAll<UIAtlas>();
-		for (int i=0; i<objArr.Length; i++) {
-			UIAtlas s = objArr[i];
+		UIAtlas[] atlases = Resources.FindObjectsOfTypeAll<UIAtlas>();
+		for (int i=0; i<atlases.Length; i++) {
+			UIAtlas atlas = atlases[i];
 			for (int j=0; j<str.Length; j++) {
-				if (s.name.Equals (str [j])) {
-					s.spriteMaterial.mainTexture = Resources.Load<Texture2D>("Atlas/"+str[j]);
+				if (atlas.name.Equals (str [j])) {
+					atlas.spriteMaterial.mainTexture = Resources.Load<Texture2D>("Atlas/"+str[j]);
 				}
 			}
 
@@ -764,13 +764,13 @@ public class PokerUtil : MonoBehaviour
 
 	public static void Unload(string[] str)
 	{
-		UIAtlas[] objArr = Resources.FindObjectsOfTypeAll<UIAtlas>();
-		for (int i=0; i<objArr.Length; i++) {
-			UIAtlas s = objArr[i];
+		UIAtlas[] atlases = Resources.FindObjectsOfTypeAll<UIAtlas>();
+		for (int i=0; i<atlases.Length; i++) {
+			UIAtlas atlas = atlases[i];
 			for (int j=0; j<str.Length; j++) {
-				if (s.name.Equals (str [j])) {
-					Resources.UnloadAsset(s.spriteMaterial.mainTexture);
-					s.spriteMaterial.mainTexture = null;
+				if (atlas.name.Equals (str [j])) {
+					Resources.UnloadAsset(atlas.spriteMaterial.mainTexture);
+					atlas.spriteMaterial.mainTexture = null;
 				}
 			}
 		}
