@@ -40,8 +40,7 @@ public class PokerUtil : MonoBehaviour
 
 	public static string GetCurrentScene()
 	{
-		string na = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-		return na;
+		return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 	}
 
 	public static string GetCardName(int suit, int rank) {
@@ -308,8 +307,7 @@ public class PokerUtil : MonoBehaviour
 		} else {
 			st = arr[0].Substring(0,2);
 		}
-		string result = st + "***";
-		return result;
+		return st + "***";
 	}
 
 	public static string GetColorByDigit(int no)
@@ -897,8 +895,7 @@ public class PokerUtil : MonoBehaviour
 		}
 
 		string[] ar = url.Split ('/');
-		string n = ar [ar.Length - 1];
-		return n;
+		return ar [ar.Length - 1];
 	}
 
 	public static void DeleteCache()
