@@ -201,21 +201,21 @@ public class PokerUtil : MonoBehaviour
         }
 		else if (number < 1000000)
         {
-			string val1 = string.Format("{0:N2}", System.Math.Round(System.Math.Floor((double)(number / 10f)) / 100, 2)).Replace(".00", "");
+			string val1 = string.Format("{0:N2}", System.Math.Round(System.Math.Floor(number / 10f) / 100, 2)).Replace(".00", "");
 			res = val1.Substring(0, Mathf.Min(4, val1.Length)) + "K";
 			res = res.Replace(".K", "K");
 			unit = "K";
 		}
         else if (number < 1000000000)
         {
-			string val1 = string.Format("{0:F2}", System.Math.Round(System.Math.Floor((double)(number / 10000f)) / 100, 2)).Replace(".00", "");
+			string val1 = string.Format("{0:F2}", System.Math.Round(System.Math.Floor(number / 10000f) / 100, 2)).Replace(".00", "");
 			res = val1.Substring(0, Mathf.Min(4, val1.Length)) + "M";
 			res = res.Replace(".M", "M");
 			unit = "M";
         }
         else
         {
-	        string val = string.Format("{0:F2}", System.Math.Round(System.Math.Floor((double)(number / 10000000f)) / 100, 2)).Replace(".00", "");
+	        string val = string.Format("{0:F2}", System.Math.Round(System.Math.Floor(number / 10000000f) / 100, 2)).Replace(".00", "");
 	        res = val.Substring(0, Mathf.Min(4, val.Length)) + "B";
 			res = res.Replace(".B", "B");
 			unit = "B";
