@@ -69,9 +69,7 @@ public class SoundManager : MonoBehaviour
 
         if (!_audioSourceBGM.isPlaying)
         {
-            SndBGM val = SndBGM.BGM1;
-
-            _audioSourceBGM.clip = _audioClipsBGM[(int)val];
+            _audioSourceBGM.clip = _audioClipsBGM[(int)SndBGM.BGM1];
             _audioSourceBGM.Play();
         }
     }
