@@ -40,8 +40,7 @@ public class PokerUtil : MonoBehaviour
 
 	public static string GetCurrentScene()
 	{
-		string na = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-		return na;
+		return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 	}
 
 	public static string GetCardName(int suit, int rank) {
@@ -202,21 +201,21 @@ public class PokerUtil : MonoBehaviour
         }
 		else if (number < 1000000)
         {
-			string val1 = string.Format("{0:N2}", System.Math.Round(System.Math.Floor((double)(number / 10f)) / 100, 2)).Replace(".00", "");
+			string val1 = string.Format("{0:N2}", System.Math.Round(System.Math.Floor(number / 10f) / 100, 2)).Replace(".00", "");
 			res = val1.Substring(0, Mathf.Min(4, val1.Length)) + "K";
 			res = res.Replace(".K", "K");
 			unit = "K";
 		}
         else if (number < 1000000000)
         {
-			string val1 = string.Format("{0:F2}", System.Math.Round(System.Math.Floor((double)(number / 10000f)) / 100, 2)).Replace(".00", "");
+			string val1 = string.Format("{0:F2}", System.Math.Round(System.Math.Floor(number / 10000f) / 100, 2)).Replace(".00", "");
 			res = val1.Substring(0, Mathf.Min(4, val1.Length)) + "M";
 			res = res.Replace(".M", "M");
 			unit = "M";
         }
         else
         {
-	        string val = string.Format("{0:F2}", System.Math.Round(System.Math.Floor((double)(number / 10000000f)) / 100, 2)).Replace(".00", "");
+	        string val = string.Format("{0:F2}", System.Math.Round(System.Math.Floor(number / 10000000f) / 100, 2)).Replace(".00", "");
 	        res = val.Substring(0, Mathf.Min(4, val.Length)) + "B";
 			res = res.Replace(".B", "B");
 			unit = "B";
@@ -308,8 +307,7 @@ public class PokerUtil : MonoBehaviour
 		} else {
 			st = arr[0].Substring(0,2);
 		}
-		string result = st + "***";
-		return result;
+		return st + "***";
 	}
 
 	public static string GetColorByDigit(int no)
@@ -686,24 +684,24 @@ public class PokerUtil : MonoBehaviour
 
 	public static string GetCurrency()
 	{
-		string l = StringDataManager.GetLang();
-		string c = "USD";
-		if (l.Equals ("ind")) {
-			c = "IDR";
-		} else if (l.Equals ("kor")) {
-			c = "KRW";
+		string lang = StringDataManager.GetLang();
+		string currency = "USD";
+		if (lang.Equals ("ind")) {
+			currency = "IDR";
+		} else if (lang.Equals ("kor")) {
+			currency = "KRW";
 		}
-		return c;
+		return currency;
 	}
 
 
 	public static string GetLang()
 	{
-		string l = StringDataManager.GetLang();
+		string lang = StringDataManager.GetLang();
 		string rst = "eng";
-		if (l.Equals ("ind")) {
+		if (lang.Equals ("ind")) {
 			rst = "ind";
-		} else if (l.Equals ("kor")) {
+		} else if (lang.Equals ("kor")) {
 			rst = "kor";
 		}
 		return rst;
@@ -750,12 +748,12 @@ public class PokerUtil : MonoBehaviour
 
 	public static void LoadAtlas(string[] str)
 	{
-		UIAtlas[] objArr = Resources.FindObjectsOfTypeAll<UIAtlas>();
-		for (int i=0; i<objArr.Length; i++) {
-			UIAtlas s = objArr[i];
+		UIAtlas[] atlases = Resources.FindObjectsOfTypeAll<UIAtlas>();
+		for (int i=0; i<atlases.Length; i++) {
+			UIAtlas atlas = atlases[i];
 			for (int j=0; j<str.Length; j++) {
-				if (s.name.Equals (str [j])) {
-					s.spriteMaterial.mainTexture = Resources.Load<Texture2D>("Atlas/"+str[j]);
+				if (atlas.name.Equals (str [j])) {
+					atlas.spriteMaterial.mainTexture = Resources.Load<Texture2D>("Atlas/"+str[j]);
 				}
 			}
 
@@ -764,13 +762,13 @@ public class PokerUtil : MonoBehaviour
 
 	public static void Unload(string[] str)
 	{
-		UIAtlas[] objArr = Resources.FindObjectsOfTypeAll<UIAtlas>();
-		for (int i=0; i<objArr.Length; i++) {
-			UIAtlas s = objArr[i];
+		UIAtlas[] atlases = Resources.FindObjectsOfTypeAll<UIAtlas>();
+		for (int i=0; i<atlases.Length; i++) {
+			UIAtlas atlas = atlases[i];
 			for (int j=0; j<str.Length; j++) {
-				if (s.name.Equals (str [j])) {
-					Resources.UnloadAsset(s.spriteMaterial.mainTexture);
-					s.spriteMaterial.mainTexture = null;
+				if (atlas.name.Equals (str [j])) {
+					Resources.UnloadAsset(atlas.spriteMaterial.mainTexture);
+					atlas.spriteMaterial.mainTexture = null;
 				}
 			}
 		}
@@ -897,8 +895,7 @@ public class PokerUtil : MonoBehaviour
 		}
 
 		string[] ar = url.Split ('/');
-		string n = ar [ar.Length - 1];
-		return n;
+		return ar [ar.Length - 1];
 	}
 
 	public static void DeleteCache()
