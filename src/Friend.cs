@@ -361,27 +361,27 @@ public class Friend : MonoBehaviour {
 	public void SetData()
 	{
 		// clear scrollview
-		Transform[] objs0 = _svRequest.GetComponentsInChildren<Transform>(true);
-		if (objs0 != null)
+		Transform[] requestChildren = _svRequest.GetComponentsInChildren<Transform>(true);
+		if (requestChildren != null)
 		{
 			// Starts at 1 because GetComponentsInChildren puts the scroll view's own transform at
 			// index 0.
-			for (int i = 1; i < objs0.Length; ++i)
+			for (int i = 1; i < requestChildren.Length; ++i)
 			{
-				if (objs0[i] != transform && (!objs0[i].gameObject.name.Equals("Grid") && !objs0[i].gameObject.name.Equals("ScrollView")))
+				if (requestChildren[i] != transform && (!requestChildren[i].gameObject.name.Equals("Grid") && !requestChildren[i].gameObject.name.Equals("ScrollView")))
 				{
-					Destroy(objs0[i].gameObject);
+					Destroy(requestChildren[i].gameObject);
 				}
 			}
 		}
-		Transform[] objs1 = _svFriend.GetComponentsInChildren<Transform>(true);
-		if (objs1 != null)
+		Transform[] friendChildren = _svFriend.GetComponentsInChildren<Transform>(true);
+		if (friendChildren != null)
 		{
-			for (int i = 1; i < objs1.Length; ++i)
+			for (int i = 1; i < friendChildren.Length; ++i)
 			{
-				if (objs1[i] != transform && (!objs1[i].gameObject.name.Equals("Grid") && !objs1[i].gameObject.name.Equals("ScrollView")))
+				if (friendChildren[i] != transform && (!friendChildren[i].gameObject.name.Equals("Grid") && !friendChildren[i].gameObject.name.Equals("ScrollView")))
 				{
-					Destroy(objs1[i].gameObject);
+					Destroy(friendChildren[i].gameObject);
 				}
 			}
 		}
@@ -444,13 +444,13 @@ public class Friend : MonoBehaviour {
 				// Only viewObjCount*4 pooled rows are built. Later requests are filled into these
 				// same rows by Update while scrolling.
 				if (i >= viewObjCount*maxHorNum) break;
-				Api.ProfileTiny obj1 = PlayerManager.Instance._friendList.requests[i];
+				Api.ProfileTiny profile = PlayerManager.Instance._friendList.requests[i];
 				GameObject obj = Instantiate(Resources.Load("Prefabs/Friend/RequestObj")) as GameObject;
 				obj.transform.parent = _gridRequest.transform;
 				obj.transform.localScale = new Vector3(1f, 1f, 1f);
-				RequestObj cs = obj.GetComponent<RequestObj>();
-				SetItemRequest(cs, obj1, i, needScr);
-				_requestList.Add(cs);
+				RequestObj row = obj.GetComponent<RequestObj>();
+				SetItemRequest(row, profile, i, needScr);
+				_requestList.Add(row);
 			}
 			_gridRequest.Reposition();
 			_gridRequest.enabled = false;
@@ -518,13 +518,13 @@ public class Friend : MonoBehaviour {
 			for (int i = 0; i < PlayerManager.Instance._friendList.friends.Count; ++i)
 			{
 				if (i >= viewObjCount*maxHorNum) break;
-				Api.ProfileTiny obj1 = PlayerManager.Instance._friendList.friends[i];
+				Api.ProfileTiny profile = PlayerManager.Instance._friendList.friends[i];
 				GameObject obj = Instantiate(Resources.Load("Prefabs/Friend/FriendObj")) as GameObject;
 				obj.transform.parent = _gridFriend.transform;
 				obj.transform.localScale = new Vector3(1f, 1f, 1f);
-				FriendObj cs = obj.GetComponent<FriendObj>();
-				SetItemFriend(cs, obj1, i, needScr);
-				_friendList.Add(cs);
+				FriendObj row = obj.GetComponent<FriendObj>();
+				SetItemFriend(row, profile, i, needScr);
+				_friendList.Add(row);
 			}
 			_gridFriend.Reposition();
 			_gridFriend.enabled = false;
