@@ -806,8 +806,7 @@ public class Friend : MonoBehaviour {
 						// if obj exist
 						if (nextSeq < PlayerManager.Instance._friendList.requests.Count)
 						{
-							Vector3 temp = _requestList[btnObjIndex].transform.localPosition;
-							posY = temp.y - _gridRequest.cellHeight;
+							posY = _requestList[btnObjIndex].transform.localPosition.y - _gridRequest.cellHeight;
 							// change pos
 							if (col == 0) _requestList[topObjIndex].transform.localPosition = new Vector3(-800f, posY, 0f);
 							else if (col == 1) _requestList[topObjIndex].transform.localPosition = new Vector3(-400f, posY, 0f);
@@ -890,8 +889,7 @@ public class Friend : MonoBehaviour {
 						// if obj exist
 						if (nextSeq < _listFriends.Count)
 						{
-							Vector3 tmp1 = _friendList[btnObjIndex].transform.localPosition;
-							posY = tmp1.y - _gridFriend.cellHeight;
+							posY = _friendList[btnObjIndex].transform.localPosition.y - _gridFriend.cellHeight;
 							// change pos
 							if (col == 0) _friendList[topObjIndex].transform.localPosition = new Vector3(-800f, posY, 0f);
 							else if (col == 1) _friendList[topObjIndex].transform.localPosition = new Vector3(-400f, posY, 0f);
