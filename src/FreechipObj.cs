@@ -161,7 +161,7 @@ public class FreechipObj : MonoBehaviour {
         yield return null;
     }
 
-    IEnumerator StartLoadPhoto(int user_id, int i)
+    IEnumerator StartLoadPhoto(int user_id, int default_img)
     {
         if (user_id != _user_id)
         {
@@ -170,7 +170,7 @@ public class FreechipObj : MonoBehaviour {
         }
 
         _texture.mainTexture = null;
-        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
+        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(default_img)))
         {
             yield return www;
             if (user_id != _user_id)

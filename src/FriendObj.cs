@@ -197,7 +197,7 @@ public class FriendObj : MonoBehaviour {
         yield return null;
     }
 
-    IEnumerator StartLoadPhoto(int user_id, int i)
+    IEnumerator StartLoadPhoto(int user_id, int default_img)
     {
         if (user_id != _user_id)
         {
@@ -206,7 +206,7 @@ public class FriendObj : MonoBehaviour {
         }
 
         _texture.mainTexture = null;
-        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
+        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(default_img)))
         {
             yield return www;
             // Checked after loading the default image too, so a reused row never shows the wrong

@@ -148,7 +148,7 @@ public class InviteObj : MonoBehaviour
 		yield return null;
 	}
 
-	IEnumerator StartLoadPhoto(int user_id, int i)
+	IEnumerator StartLoadPhoto(int user_id, int default_img)
 	{
 		if (user_id != _user_id)
 		{
@@ -157,7 +157,7 @@ public class InviteObj : MonoBehaviour
 		}
 		_texture.mainTexture = null;
 
-		using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
+		using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(default_img)))
 		{
 			yield return www;
 

@@ -243,7 +243,7 @@ public class LeaguePopupObj : MonoBehaviour
 		yield return null;
 	}
 
-	private IEnumerator StartLoadPhoto(int user_id, int i)
+	private IEnumerator StartLoadPhoto(int user_id, int default_img)
 	{
 		if(user_id != _user_id)
 		{
@@ -253,7 +253,7 @@ public class LeaguePopupObj : MonoBehaviour
 
 		_texture.mainTexture = null;
 
-		using(WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
+		using(WWW www = new WWW(PlayerManager.GetDefaultImgPath(default_img)))
 		{
 		
 			yield return www;

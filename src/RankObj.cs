@@ -247,7 +247,7 @@ public class RankObj : MonoBehaviour
 		yield return null;
 	}
 
-	private IEnumerator StartLoadPhoto(int user_id, int i)
+	private IEnumerator StartLoadPhoto(int user_id, int default_img)
 	{
 		if(user_id != _user_id)
 		{
@@ -257,7 +257,7 @@ public class RankObj : MonoBehaviour
 
 		_texture.mainTexture = null;
 
-		using(WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
+		using(WWW www = new WWW(PlayerManager.GetDefaultImgPath(default_img)))
 		{
 		
 			yield return www;

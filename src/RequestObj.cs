@@ -213,7 +213,7 @@ public class RequestObj : MonoBehaviour
         yield return null;
     }
 
-    IEnumerator StartLoadPhoto(int user_id, int i)
+    IEnumerator StartLoadPhoto(int user_id, int default_img)
     {
         _texture.mainTexture = null;
 
@@ -223,7 +223,7 @@ public class RequestObj : MonoBehaviour
             yield break;
         }
 
-        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
+        using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(default_img)))
         {
             yield return www;
 
