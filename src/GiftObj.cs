@@ -121,7 +121,7 @@ public class GiftObj : MonoBehaviour
 
 	public void OnAccept()
 	{
-		if (ButtonManager.Instance.CanClick(false) == false)
+		if (!ButtonManager.Instance.CanClick(false))
 			return;
 
 		SFManager.Instance.AcceptAndSendGift(_depo_id);

@@ -25,7 +25,7 @@ public class InviteObj : MonoBehaviour
 
 	public void OnButton(GameObject obj)
 	{
-		if (ButtonManager.Instance.CanClick(false) == false)
+		if (!ButtonManager.Instance.CanClick(false))
 			return;
 
 		// Dispatches on the clicked object's name, which must be exactly "Invite", "Touch" or

@@ -105,7 +105,7 @@ public class League : MonoBehaviour {
 	}
 
 	public void OnExit() {
-		if( ButtonManager.Instance.CanClick(false) == false ) {
+		if( !ButtonManager.Instance.CanClick(false) ) {
 			return;
 		}
 		SFManager.Instance.Welcome();
