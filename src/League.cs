@@ -46,11 +46,11 @@ public class League : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// b true asks the page after rank n; false asks the first page again.
+	/// isMore true asks the page after rank; false asks the first page again.
 	/// </summary>
-	public void RequestRank( bool b, int n ) {
-		if( b ) {
-			SFManager.Instance.LeagueRank( n + 1, n + SFManager.LEAGUE_PAGE );
+	public void RequestRank( bool isMore, int rank ) {
+		if( isMore ) {
+			SFManager.Instance.LeagueRank( rank + 1, rank + SFManager.LEAGUE_PAGE );
 		}
 		else {
 			SFManager.Instance.LeagueInfo( false );
