@@ -63,15 +63,15 @@ public class ChangeNick : MonoBehaviour
 		Hide();
 	}
 
-	public void SetResponse(Api.ChangeNickResponse r)
+	public void SetResponse(Api.ChangeNickResponse res)
 	{
-		if (r.result.result_code.Equals(SFManager.RESULT_CODE_SUCCESS))
+		if (res.result.result_code.Equals(SFManager.RESULT_CODE_SUCCESS))
 		{
 			Hide();
 		}
 		else
 		{
-			_content.text = r.result.err_msg;
+			_content.text = res.result.err_msg;
 			_content.color = new Color32(255, 192, 0, 255);
 		}
 	}

@@ -84,19 +84,19 @@ public class EnterRedeem : MonoBehaviour
     /// On success the reward is handed to the thank-you popup before it opens; on failure the
     /// server message replaces the prompt, tinted orange.
     /// </summary>
-    public void SetResponse(Api.RegisterReferralResponse r)
+    public void SetResponse(Api.RegisterReferralResponse res)
     {
-        if (r.result.result_code.Equals(SFManager.RESULT_CODE_SUCCESS))
+        if (res.result.result_code.Equals(SFManager.RESULT_CODE_SUCCESS))
         {
-            ThankYou.Instance._chip_reward = r.chip_reward;
-            ThankYou.Instance._diamond_reward = r.diamond_reward;
-            ThankYou.Instance._player = r.player;
+            ThankYou.Instance._chip_reward = res.chip_reward;
+            ThankYou.Instance._diamond_reward = res.diamond_reward;
+            ThankYou.Instance._player = res.player;
 
             PopupManager.Instance.SetPopup(PopupManager.PopupType.ThankYou, 0);
         }
         else
         {
-            _content[0].text = r.result.err_msg;
+            _content[0].text = res.result.err_msg;
             _content[0].color = new Color32(255, 192, 0, 255);
         }
     }
