@@ -29,8 +29,8 @@ public class MsgChatBubble : MonoBehaviour
 			_label.alignment = NGUIText.Alignment.Left;
 		}
 
-		_sprite.SetDimensions(w + MARGIN, (int)_label.height + MARGIN);
-		_widget.SetDimensions(1000, (int)_label.height + MARGIN + 5);
+		_sprite.SetDimensions(w + MARGIN, _label.height + MARGIN);
+		_widget.SetDimensions(1000, _label.height + MARGIN + 5);
 		yield return null;
 	}
 }
