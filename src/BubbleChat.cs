@@ -25,11 +25,11 @@ public class BubbleChat : MonoBehaviour {
     {
         yield return new WaitForEndOfFrame();
         _nick.UpdateNGUIText();
-        Vector2 size1 = NGUIText.CalculatePrintedSize(_nick.text);
+        Vector2 nickSize = NGUIText.CalculatePrintedSize(_nick.text);
         _msg.UpdateNGUIText();
-        Vector2 size2 = _msg.printedSize;
-        float x = size1.x + size2.x + 220;
-        float y = size2.y + 40;
+        Vector2 msgSize = _msg.printedSize;
+        float x = nickSize.x + msgSize.x + 220;
+        float y = msgSize.y + 40;
         _bg.width = (int)x;
         _bg.height = (int)y;
     }
