@@ -53,7 +53,7 @@ public class LeaguePopupObj : MonoBehaviour
 			return 0;
 		}
 
-		Vector4 cr = _dragSV.scrollView.panel.baseClipRegion;
+		Vector4 clipRegion = _dragSV.scrollView.panel.baseClipRegion;
 		float panel_y = _dragSV.scrollView.panel.clipOffset.y;
 		float obj_y = transform.localPosition.y - 330f;
 		float gap = panel_y - obj_y;
@@ -66,7 +66,7 @@ public class LeaguePopupObj : MonoBehaviour
 			return -1;
 		}
 
-		if(gap > cr.w + offsetV)
+		if(gap > clipRegion.w + offsetV)
 		{
 			return 1;
 		}
@@ -84,7 +84,7 @@ public class LeaguePopupObj : MonoBehaviour
 		{
 			if(!_dragSV.scrollView.isDragging)
 			{
-				Vector4 cr = _dragSV.scrollView.panel.baseClipRegion;
+				Vector4 clipRegion = _dragSV.scrollView.panel.baseClipRegion;
 				float panel_y = _dragSV.scrollView.panel.clipOffset.y;
 				float obj_y = transform.localPosition.y - 330f;
 				float gap = panel_y - obj_y;
@@ -95,7 +95,7 @@ public class LeaguePopupObj : MonoBehaviour
 					return;
 				}
 
-				if(gap > cr.w)
+				if(gap > clipRegion.w)
 				{
 					return;
 				}

@@ -48,7 +48,7 @@ public class RankObj : MonoBehaviour
 	{
 		if(_dragSV == null || _dragSV.scrollView == null) return 0;
 		
-		Vector4 cr = _dragSV.scrollView.panel.baseClipRegion;
+		Vector4 clipRegion = _dragSV.scrollView.panel.baseClipRegion;
 		float panel_y = _dragSV.scrollView.panel.clipOffset.y;
 		float obj_y = transform.localPosition.y;
 		float gap = panel_y - obj_y;
@@ -63,7 +63,7 @@ public class RankObj : MonoBehaviour
 			return -1;
 		}
 
-		if(gap > cr.w + offsetV)
+		if(gap > clipRegion.w + offsetV)
 		{
 			return 1;
 		}
@@ -79,7 +79,7 @@ public class RankObj : MonoBehaviour
 		{
 			if(!_dragSV.scrollView.isDragging)
 			{
-				Vector4 cr = _dragSV.scrollView.panel.baseClipRegion;
+				Vector4 clipRegion = _dragSV.scrollView.panel.baseClipRegion;
 				float panel_y = _dragSV.scrollView.panel.clipOffset.y;
 				float obj_y = transform.localPosition.y;
 				float gap = panel_y - obj_y;
@@ -89,7 +89,7 @@ public class RankObj : MonoBehaviour
 					return;
 				}
 
-				if(gap > cr.w)
+				if(gap > clipRegion.w)
 				{
 					return;
 				}
