@@ -25,7 +25,7 @@ public class InviteObj : MonoBehaviour
 
 	public void OnButton(GameObject obj)
 	{
-		if (ButtonManager.Instance.CanClick(false) == false)
+		if (!ButtonManager.Instance.CanClick(false))
 			return;
 
 		// Dispatches on the clicked object's name, which must be exactly "Invite", "Touch" or
@@ -148,7 +148,7 @@ public class InviteObj : MonoBehaviour
 		yield return null;
 	}
 
-	IEnumerator StartLoadPhoto(int user_id, int i)
+	IEnumerator StartLoadPhoto(int user_id, int default_img)
 	{
 		if (user_id != _user_id)
 		{
@@ -157,7 +157,7 @@ public class InviteObj : MonoBehaviour
 		}
 		_texture.mainTexture = null;
 
-		using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(i)))
+		using (WWW www = new WWW(PlayerManager.GetDefaultImgPath(default_img)))
 		{
 			yield return www;
 
