@@ -847,7 +847,7 @@ public class Player : MonoBehaviour
 
 	public void HideBet(float wait)
 	{
-		if( (UnityEngine.Object)gameObject != (UnityEngine.Object)null && gameObject.activeInHierarchy )
+		if( gameObject != null && gameObject.activeInHierarchy )
 		{
 			StartCoroutine( StartHideBet(wait) );
 		}
@@ -1103,7 +1103,7 @@ public class Player : MonoBehaviour
 		}
 		else
 		{
-			if( (UnityEngine.Object)this != (UnityEngine.Object)null )
+			if( this != null )
 			{
 				StartCoroutine( StartBetAnimation(0.2f, 0.2f,0, type, amt, floor_amt, call_amt, phase, true) );
 			}
@@ -2010,7 +2010,7 @@ public class Player : MonoBehaviour
 		{
 			if( _playerPref._photo.mainTexture == null || string.IsNullOrEmpty(_playerPref._prev_photo_url) || !photo_url.Equals(_playerPref._prev_photo_url) )
 			{
-				if( (UnityEngine.Object)gameObject != (UnityEngine.Object)null && gameObject.activeInHierarchy )
+				if( gameObject != null && gameObject.activeInHierarchy )
 				{
 					StartCoroutine( StartLoadUrlImg(user_id, photo_url, default_img) );
 				}
@@ -2020,7 +2020,7 @@ public class Player : MonoBehaviour
 		{
 			if( _playerPref._photo.mainTexture == null || default_img != _playerPref._prev_default_img )
 			{
-				if( (UnityEngine.Object)gameObject != (UnityEngine.Object)null && gameObject.activeInHierarchy )
+				if( gameObject != null && gameObject.activeInHierarchy )
 				{
 					StartCoroutine( StartLoadPhoto(user_id, default_img) );
 				}
@@ -2228,7 +2228,7 @@ public class Player : MonoBehaviour
 
 	public void HideBubble()
 	{
-		if( (UnityEngine.Object)_playerPref != (UnityEngine.Object)null )
+		if( _playerPref != null )
 		{
 			_playerPref._bubble.SetActive(false);
 		}
