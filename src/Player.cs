@@ -89,7 +89,7 @@ public class Player : MonoBehaviour
 
 		_joblist = new List<Job>();
 
-		if( _isMe == false )
+		if( !_isMe )
 		{
 			_sprCardsStart = new Vector3[2];
 			for(int i = 0;i < 2;i++)
@@ -136,7 +136,7 @@ public class Player : MonoBehaviour
 		// A runner is started only when none is active and the component still exists. The Unity
 		// object cast makes a destroyed component compare equal to null. A job queued while the
 		// seat is inactive stays in the list until a later call finds the seat active.
-		if( _isJobWorking == false && (UnityEngine.Object)this != (UnityEngine.Object)null)
+		if( !_isJobWorking && (UnityEngine.Object)this != (UnityEngine.Object)null)
 		{
 			// The local seat checks its own activity, while other seats check their parent.
 			// StartCoroutine on an inactive object would fail, so the job is just left queued.
@@ -497,7 +497,7 @@ public class Player : MonoBehaviour
 	/// </summary>
 	public void SetPlayer (Api.GameInfo gameInfo, Api.TablePlayer p)
 	{
-		if( _isInit == false )
+		if( !_isInit )
 		{
 			Init();
 		}
@@ -573,7 +573,7 @@ public class Player : MonoBehaviour
 	/// </summary>
 	public void SetPlayerInfo(string nick, long inhand_chip, long inhand_snapshot, long total_bet_amount, int play_status, string last_action, long bet_amount, string phase, int prev_betting_seat, string game_type)
 	{
-		if( _isMe == false )
+		if( !_isMe )
 		{
 			_nick.SetActive(true);
 		}
@@ -819,10 +819,7 @@ public class Player : MonoBehaviour
 	/// </summary>
 	public void CheckShowBet(string phase, int prev_betting_seat, string last_action, long bet_amount)
 	{
-		if( phase.Equals("end_match") )
-		{
-		}
-		else
+		if( !phase.Equals("end_match") )
 		{
 			bool needAnim = prev_betting_seat == _seat;
 			ShowBet(last_action, bet_amount, phase, needAnim);
