@@ -63,7 +63,7 @@ public class Player : MonoBehaviour
 	public class Job
 	{
 		public Api.GameInfo gameInfo;
-		public Api.TablePlayer p;
+		public Api.TablePlayer player;
 		public AnimType animType;
 		public long value = 0;
 		public bool skipAnim;
@@ -125,7 +125,7 @@ public class Player : MonoBehaviour
 
 		Job job = new Job();
 		job.gameInfo = gameInfo;
-		job.p = p;
+		job.player = p;
 		job.animType = animType;
 		job.value = value;
 		job.skipAnim = skipAnim;
@@ -169,9 +169,9 @@ public class Player : MonoBehaviour
 		{
 			Job job = _joblist[0];
 
-			if( job.p != null )
+			if( job.player != null )
 			{
-				SetPlayer(job.gameInfo, job.p);
+				SetPlayer(job.gameInfo, job.player);
 			}
 
 			// bet_log holds this round's bet steps. The last entry is the newest bet (amt), and
@@ -182,7 +182,7 @@ public class Player : MonoBehaviour
 			{
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -195,7 +195,7 @@ public class Player : MonoBehaviour
 						}
 					}
 				}
-				yield return StartBetAnimation(0.2f, 0,0, job.p.last_bet_action, amt, floor_amt, 0, string.Empty);
+				yield return StartBetAnimation(0.2f, 0,0, job.player.last_bet_action, amt, floor_amt, 0, string.Empty);
 			}
 			else if( job.animType == AnimType.CHECK )
 			{
@@ -229,7 +229,7 @@ public class Player : MonoBehaviour
 			{
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -259,7 +259,7 @@ public class Player : MonoBehaviour
 			{
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -279,7 +279,7 @@ public class Player : MonoBehaviour
 					pot_total += job.gameInfo.pots[i].bet_amount;
 				}
 
-				yield return StartCoroutine(StartBetAnimation(0.2f, 0,0.3f, job.p.last_bet_action, amt, floor_amt, 0, string.Empty));
+				yield return StartCoroutine(StartBetAnimation(0.2f, 0,0.3f, job.player.last_bet_action, amt, floor_amt, 0, string.Empty));
 				yield return StartGatherAnimation(0.4f, 0.2f, amt, floor_amt, pot_total, job.needSound);
 			}
 			else if( job.animType == AnimType.GATHER_FOLD )
@@ -289,7 +289,7 @@ public class Player : MonoBehaviour
 
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -315,7 +315,7 @@ public class Player : MonoBehaviour
 			{
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -353,9 +353,9 @@ public class Player : MonoBehaviour
 				}
 
 				string last_bet_action = string.Empty;
-				if( job.p != null )
+				if( job.player != null )
 				{
-					last_bet_action = job.p.last_bet_action;
+					last_bet_action = job.player.last_bet_action;
 				}
 
 				StartCoroutine(StartBetAnimation(0.2f, 0.2f,0, last_bet_action, 0,0,0, string.Empty));
@@ -367,7 +367,7 @@ public class Player : MonoBehaviour
 			else if( job.animType == AnimType.SHUFFLE_SB )
 			{
 				_isShufflePlaying = true;
-				StartCoroutine(StartBetAnimation(0.2f, 0,0.2f, job.p.last_bet_action, job.p.bet_amount, 0,0, string.Empty));
+				StartCoroutine(StartBetAnimation(0.2f, 0,0.2f, job.player.last_bet_action, job.player.bet_amount, 0,0, string.Empty));
 
 				int total = 0;
 				for(int i = 0;i < job.gameInfo.players.Count;i++)
@@ -383,7 +383,7 @@ public class Player : MonoBehaviour
 			else if( job.animType == AnimType.SHUFFLE_BB )
 			{
 				_isShufflePlaying = true;
-				StartCoroutine(StartBetAnimation(0.2f, 0.2f, 0, job.p.last_bet_action, job.p.bet_amount, 0,0, string.Empty));
+				StartCoroutine(StartBetAnimation(0.2f, 0.2f, 0, job.player.last_bet_action, job.player.bet_amount, 0,0, string.Empty));
 
 				int total = 0;
 				for(int i = 0;i < job.gameInfo.players.Count;i++)
@@ -402,7 +402,7 @@ public class Player : MonoBehaviour
 
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -1305,11 +1305,11 @@ public class Player : MonoBehaviour
 		// The throw slots are laid out round by round. The first card uses slot idx and the second
 		// uses idx + total. With 4 players, seat 2 uses slots 2 and 6. The card-throw array must
 		// hold at least 2 × total entries.
-		int cardStackIndex = idx + (total*i);
-		Game._instance._cardThrows[cardStackIndex].SetActive(true);
+		int cardThrowIndex = idx + (total*i);
+		Game._instance._cardThrows[cardThrowIndex].SetActive(true);
 
 		yield return new WaitForEndOfFrame();
-		Game._instance.CardThrow(v, cardStackIndex, isLeft, duration);
+		Game._instance.CardThrow(v, cardThrowIndex, isLeft, duration);
 	}
 
 	private System.Collections.IEnumerator StartShowBack(int i, float duration)
@@ -1592,9 +1592,9 @@ public class Player : MonoBehaviour
 			{
 				go.GetComponent<UISprite>().color = color;
 			}
-			foreach (UISprite su in _mycardRotatedInside)
+			foreach (UISprite sprite in _mycardRotatedInside)
 			{
-				su.color = color;
+				sprite.color = color;
 			}
 		}
 	}
@@ -2025,11 +2025,11 @@ public class Player : MonoBehaviour
 		}
 	}
 
-	private System.Collections.IEnumerator StartLoadPhoto(int user_id, int i)
+	private System.Collections.IEnumerator StartLoadPhoto(int user_id, int default_img)
 	{
 		_playerPref._photo.mainTexture = null;
 
-		WWW www = new WWW(PlayerManager.GetDefaultImgPath(i));
+		WWW www = new WWW(PlayerManager.GetDefaultImgPath(default_img));
 		yield return www;
 		
 		if(string.IsNullOrEmpty(www.error))
@@ -2042,7 +2042,7 @@ public class Player : MonoBehaviour
 			}
 
 			_playerPref._photo.mainTexture = www.texture;
-			_playerPref._prev_default_img = i;
+			_playerPref._prev_default_img = default_img;
 			_playerPref._prev_photo_url = string.Empty;
 		}
 	}
