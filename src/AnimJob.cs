@@ -133,7 +133,7 @@ public class AnimJob : MonoBehaviour {
 		GetComponent<TweenRotation> ().ResetToBeginning ();
 		float duration = 0.4f;
 		float gap = 0.4f;
-		float delay = 0.4f + (gap * (float)_card_no);
+		float delay = 0.4f + (gap * _card_no);
 
 		GetComponent<TweenRotation> ().duration = duration;
 		GetComponent<TweenRotation> ().delay = delay;

@@ -148,7 +148,7 @@ public class PlayerPref : MonoBehaviour
 			
 			// A max of 0 makes this ratio infinite or NaN; the clamp below only trims values above
 			// 1.
-			float ratio = (float)_timer / (float)_max_timer;
+			float ratio = (float)_timer / _max_timer;
 
 			if(ratio > 1f)
 			{
@@ -320,7 +320,7 @@ public class PlayerPref : MonoBehaviour
 
 	public void ShowTimer()
 	{
-		float ratio = (float)_timer / (float)_max_timer;
+		float ratio = (float)_timer / _max_timer;
 
 		SetGaugeColor(ratio);
 		
