@@ -159,12 +159,12 @@ public class BuyIntoGame : MonoBehaviour
             return;
 
         int steps = _slider.numberOfSteps;
-        int s = (int)(_slider.value * steps);
+        int step = (int)(_slider.value * steps);
 
       
         if (o.name.Equals("Plus"))
         {
-            if (s < (steps - 1))
+            if (step < (steps - 1))
             {
                 _slider.value += 1.0f / (steps);
             }
@@ -175,7 +175,7 @@ public class BuyIntoGame : MonoBehaviour
         }
 		else if (o.name.Equals("Minus"))
         {
-            if (s > 0)
+            if (step > 0)
             {
                 _slider.value -= 1.0f / (steps);
             }
