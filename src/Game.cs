@@ -414,13 +414,13 @@ public class Game : MonoBehaviour {
 		}
 
 		for( int k=0; k<info.pot_results.Count; k++ ) {
-			Api.PotResult r = info.pot_results[k];
+			Api.PotResult pot = info.pot_results[k];
 			Player.AnimType type = Player.AnimType.WINNER;
 			if( info.pot_results.Count > 1 ) {
 				type = (k == 0) ? Player.AnimType.WINNER_MAIN : Player.AnimType.WINNER_SIDE;
 			}
-			for( int w=0; w<r.winners.Length; w++ ) {
-				GetSeat(r.winners[w]).SetPlayerJob(info, null, type, r.won_chip_each, false, k == 0 && w == 0);
+			for( int w=0; w<pot.winners.Length; w++ ) {
+				GetSeat(pot.winners[w]).SetPlayerJob(info, null, type, pot.won_chip_each, false, k == 0 && w == 0);
 			}
 		}
 
@@ -433,17 +433,17 @@ public class Game : MonoBehaviour {
 	/// Once the seats have turned their hands and paid the pots, lights the winners' cards in the
 	/// made hand and dims the rest of the board.
 	/// </summary>
-	IEnumerator StartShowDownGlow( Api.PotResult r ) {
+	IEnumerator StartShowDownGlow( Api.PotResult pot ) {
 		while( IsAnimating() ) {
 			yield return null;
 		}
 
-		for( int w=0; w<r.winners.Length; w++ ) {
-			GetSeat(r.winners[w]).SetGlow(r.made_hand, r.kicker);
+		for( int w=0; w<pot.winners.Length; w++ ) {
+			GetSeat(pot.winners[w]).SetGlow(pot.made_hand, pot.kicker);
 		}
 		for( int i=0; i<_shownCards; i++ ) {
-			bool inHand = (r.kicker != null && r.kicker.rank == _cards[i]._card.rank && r.kicker.suit == _cards[i]._card.suit);
-			foreach( Api.Card c in r.made_hand ) {
+			bool inHand = (pot.kicker != null && pot.kicker.rank == _cards[i]._card.rank && pot.kicker.suit == _cards[i]._card.suit);
+			foreach( Api.Card c in pot.made_hand ) {
 				inHand = inHand || (c.rank == _cards[i]._card.rank && c.suit == _cards[i]._card.suit);
 			}
 			_cards[i].SetJob(inHand ? AnimJob.AnimType.GLOW : AnimJob.AnimType.BLACK);
@@ -672,18 +672,18 @@ public class Game : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// i is the street just turned (0 flop, 1 turn). Shows the best hand from a straight up that one
+	/// street is the street just turned (0 flop, 1 turn). Shows the best hand from a straight up that one
 	/// more card could make, with the ranks or the suit that make it.
 	/// </summary>
-	public void CheckPossible( int i ) {
+	public void CheckPossible( int street ) {
 		Api.TablePlayer me = GetMe(_info);
 		_possible.gameObject.SetActive(false);
-		if( !InHand(me) || _info.community_cards.Count < 3 + i ) {
+		if( !InHand(me) || _info.community_cards.Count < 3 + street ) {
 			return;
 		}
 
 		List<Api.Card> known = new List<Api.Card>(me.hands);
-		known.AddRange(_info.community_cards.GetRange(0, 3 + i));
+		known.AddRange(_info.community_cards.GetRange(0, 3 + street));
 		int kicker;
 		List<Api.Card> made;
 		int cur = Evaluate(known, out made, out kicker);
@@ -847,8 +847,8 @@ public class Game : MonoBehaviour {
 		return null;
 	}
 
-	public void DealerAction( string a ) {
-		_dealerAni.namePrefix = "dealer_" + a + "_";
+	public void DealerAction( string action ) {
+		_dealerAni.namePrefix = "dealer_" + action + "_";
 		_dealerAni.frameIndex = 0;
 	}
 
