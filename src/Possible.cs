@@ -19,9 +19,9 @@ public class Possible : MonoBehaviour
 	public TweenPosition _tp;
 
 	/// <summary>
-	/// str is a hand name key; any1 and any2 are ranks, or for FLUSH a one-letter suit code.
+	/// hand is a hand name key; any1 and any2 are ranks, or for FLUSH a one-letter suit code.
 	/// </summary>
-	public void Show(string str, string any1, string any2 = "")
+	public void Show(string hand, string any1, string any2 = "")
 	{
 		SoundManager.Instance.PlaySound(SoundManager.Snd.POP_SOUND, 0.001f);
 
@@ -31,7 +31,7 @@ public class Possible : MonoBehaviour
 		_anyCenter.text = StringDataManager.GetString("INGAME", "ANY");
 		_anyRight.text = StringDataManager.GetString("INGAME", "ANY");
 
-		_made.text = PokerUtil.GetMade(str);
+		_made.text = PokerUtil.GetMade(hand);
 
 		// Korean hand names fit on one line; other languages may wrap to two.
 		if(StringDataManager.GetLang().Equals("kor"))
@@ -48,7 +48,7 @@ public class Possible : MonoBehaviour
 		_anyRight.gameObject.SetActive(false);
 		_iconCenter.gameObject.SetActive(false);
 
-		if(str.Equals("FULLHOUSE"))
+		if(hand.Equals("FULLHOUSE"))
 		{
 			_anyLeft.gameObject.SetActive(true);
 			_anyRight.gameObject.SetActive(true);
@@ -56,14 +56,14 @@ public class Possible : MonoBehaviour
 			_numberLeft.text = any1;
 			_numberRight.text = any2;
 		}
-		else if(str.Equals("FOUR OF A KIND"))
+		else if(hand.Equals("FOUR OF A KIND"))
 		{
 			_anyCenter.gameObject.SetActive(true);
 			_numberCenter.gameObject.SetActive(true);
 
 			_numberCenter.text = any1;
 		}
-		else if(str.Equals("FLUSH"))
+		else if(hand.Equals("FLUSH"))
 		{
 			_anyCenter.gameObject.SetActive(true);
 			_numberCenter.gameObject.SetActive(false);
@@ -87,7 +87,7 @@ public class Possible : MonoBehaviour
 				_iconCenter.spriteName = "possible_spade";
 			}
 		}
-		else if(str.Equals("STRAIGHT"))
+		else if(hand.Equals("STRAIGHT"))
 		{
 			// Empty any2 means one rank completes the straight, shown centred; two values fill
 			// left and right slots.
