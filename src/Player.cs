@@ -63,7 +63,7 @@ public class Player : MonoBehaviour
 	public class Job
 	{
 		public Api.GameInfo gameInfo;
-		public Api.TablePlayer p;
+		public Api.TablePlayer player;
 		public AnimType animType;
 		public long value = 0;
 		public bool skipAnim;
@@ -89,7 +89,7 @@ public class Player : MonoBehaviour
 
 		_joblist = new List<Job>();
 
-		if( _isMe == false )
+		if( !_isMe )
 		{
 			_sprCardsStart = new Vector3[2];
 			for(int i = 0;i < 2;i++)
@@ -125,7 +125,7 @@ public class Player : MonoBehaviour
 
 		Job job = new Job();
 		job.gameInfo = gameInfo;
-		job.p = p;
+		job.player = p;
 		job.animType = animType;
 		job.value = value;
 		job.skipAnim = skipAnim;
@@ -136,7 +136,7 @@ public class Player : MonoBehaviour
 		// A runner is started only when none is active and the component still exists. The Unity
 		// object cast makes a destroyed component compare equal to null. A job queued while the
 		// seat is inactive stays in the list until a later call finds the seat active.
-		if( _isJobWorking == false && (UnityEngine.Object)this != (UnityEngine.Object)null)
+		if( !_isJobWorking && (UnityEngine.Object)this != (UnityEngine.Object)null)
 		{
 			// The local seat checks its own activity, while other seats check their parent.
 			// StartCoroutine on an inactive object would fail, so the job is just left queued.
@@ -169,9 +169,9 @@ public class Player : MonoBehaviour
 		{
 			Job job = _joblist[0];
 
-			if( job.p != null )
+			if( job.player != null )
 			{
-				SetPlayer(job.gameInfo, job.p);
+				SetPlayer(job.gameInfo, job.player);
 			}
 
 			// bet_log holds this round's bet steps. The last entry is the newest bet (amt), and
@@ -182,7 +182,7 @@ public class Player : MonoBehaviour
 			{
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -195,7 +195,7 @@ public class Player : MonoBehaviour
 						}
 					}
 				}
-				yield return StartBetAnimation(0.2f, 0,0, job.p.last_bet_action, amt, floor_amt, 0, string.Empty);
+				yield return StartBetAnimation(0.2f, 0,0, job.player.last_bet_action, amt, floor_amt, 0, string.Empty);
 			}
 			else if( job.animType == AnimType.CHECK )
 			{
@@ -229,7 +229,7 @@ public class Player : MonoBehaviour
 			{
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -259,7 +259,7 @@ public class Player : MonoBehaviour
 			{
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -279,7 +279,7 @@ public class Player : MonoBehaviour
 					pot_total += job.gameInfo.pots[i].bet_amount;
 				}
 
-				yield return StartCoroutine(StartBetAnimation(0.2f, 0,0.3f, job.p.last_bet_action, amt, floor_amt, 0, string.Empty));
+				yield return StartCoroutine(StartBetAnimation(0.2f, 0,0.3f, job.player.last_bet_action, amt, floor_amt, 0, string.Empty));
 				yield return StartGatherAnimation(0.4f, 0.2f, amt, floor_amt, pot_total, job.needSound);
 			}
 			else if( job.animType == AnimType.GATHER_FOLD )
@@ -289,7 +289,7 @@ public class Player : MonoBehaviour
 
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -315,7 +315,7 @@ public class Player : MonoBehaviour
 			{
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -353,9 +353,9 @@ public class Player : MonoBehaviour
 				}
 
 				string last_bet_action = string.Empty;
-				if( job.p != null )
+				if( job.player != null )
 				{
-					last_bet_action = job.p.last_bet_action;
+					last_bet_action = job.player.last_bet_action;
 				}
 
 				StartCoroutine(StartBetAnimation(0.2f, 0.2f,0, last_bet_action, 0,0,0, string.Empty));
@@ -367,7 +367,7 @@ public class Player : MonoBehaviour
 			else if( job.animType == AnimType.SHUFFLE_SB )
 			{
 				_isShufflePlaying = true;
-				StartCoroutine(StartBetAnimation(0.2f, 0,0.2f, job.p.last_bet_action, job.p.bet_amount, 0,0, string.Empty));
+				StartCoroutine(StartBetAnimation(0.2f, 0,0.2f, job.player.last_bet_action, job.player.bet_amount, 0,0, string.Empty));
 
 				int total = 0;
 				for(int i = 0;i < job.gameInfo.players.Count;i++)
@@ -383,7 +383,7 @@ public class Player : MonoBehaviour
 			else if( job.animType == AnimType.SHUFFLE_BB )
 			{
 				_isShufflePlaying = true;
-				StartCoroutine(StartBetAnimation(0.2f, 0.2f, 0, job.p.last_bet_action, job.p.bet_amount, 0,0, string.Empty));
+				StartCoroutine(StartBetAnimation(0.2f, 0.2f, 0, job.player.last_bet_action, job.player.bet_amount, 0,0, string.Empty));
 
 				int total = 0;
 				for(int i = 0;i < job.gameInfo.players.Count;i++)
@@ -402,7 +402,7 @@ public class Player : MonoBehaviour
 
 				long amt = 0;
 				long floor_amt = 0;
-				long[] bet_log = job.p.bet_log;
+				long[] bet_log = job.player.bet_log;
 				if( bet_log != null && bet_log.Length > 0 )
 				{
 					amt = bet_log[bet_log.Length - 1];
@@ -497,7 +497,7 @@ public class Player : MonoBehaviour
 	/// </summary>
 	public void SetPlayer (Api.GameInfo gameInfo, Api.TablePlayer p)
 	{
-		if( _isInit == false )
+		if( !_isInit )
 		{
 			Init();
 		}
@@ -573,7 +573,7 @@ public class Player : MonoBehaviour
 	/// </summary>
 	public void SetPlayerInfo(string nick, long inhand_chip, long inhand_snapshot, long total_bet_amount, int play_status, string last_action, long bet_amount, string phase, int prev_betting_seat, string game_type)
 	{
-		if( _isMe == false )
+		if( !_isMe )
 		{
 			_nick.SetActive(true);
 		}
@@ -819,10 +819,7 @@ public class Player : MonoBehaviour
 	/// </summary>
 	public void CheckShowBet(string phase, int prev_betting_seat, string last_action, long bet_amount)
 	{
-		if( phase.Equals("end_match") )
-		{
-		}
-		else
+		if( !phase.Equals("end_match") )
 		{
 			bool needAnim = prev_betting_seat == _seat;
 			ShowBet(last_action, bet_amount, phase, needAnim);
@@ -847,7 +844,7 @@ public class Player : MonoBehaviour
 
 	public void HideBet(float wait)
 	{
-		if( (UnityEngine.Object)gameObject != (UnityEngine.Object)null && gameObject.activeInHierarchy )
+		if( gameObject != null && gameObject.activeInHierarchy )
 		{
 			StartCoroutine( StartHideBet(wait) );
 		}
@@ -1103,7 +1100,7 @@ public class Player : MonoBehaviour
 		}
 		else
 		{
-			if( (UnityEngine.Object)this != (UnityEngine.Object)null )
+			if( this != null )
 			{
 				StartCoroutine( StartBetAnimation(0.2f, 0.2f,0, type, amt, floor_amt, call_amt, phase, true) );
 			}
@@ -1308,11 +1305,11 @@ public class Player : MonoBehaviour
 		// The throw slots are laid out round by round. The first card uses slot idx and the second
 		// uses idx + total. With 4 players, seat 2 uses slots 2 and 6. The card-throw array must
 		// hold at least 2 × total entries.
-		int cardStackIndex = idx + (total*i);
-		Game._instance._cardThrows[cardStackIndex].SetActive(true);
+		int cardThrowIndex = idx + (total*i);
+		Game._instance._cardThrows[cardThrowIndex].SetActive(true);
 
 		yield return new WaitForEndOfFrame();
-		Game._instance.CardThrow(v, cardStackIndex, isLeft, duration);
+		Game._instance.CardThrow(v, cardThrowIndex, isLeft, duration);
 	}
 
 	private System.Collections.IEnumerator StartShowBack(int i, float duration)
@@ -1595,9 +1592,9 @@ public class Player : MonoBehaviour
 			{
 				go.GetComponent<UISprite>().color = color;
 			}
-			foreach (UISprite su in _mycardRotatedInside)
+			foreach (UISprite sprite in _mycardRotatedInside)
 			{
-				su.color = color;
+				sprite.color = color;
 			}
 		}
 	}
@@ -2010,7 +2007,7 @@ public class Player : MonoBehaviour
 		{
 			if( _playerPref._photo.mainTexture == null || string.IsNullOrEmpty(_playerPref._prev_photo_url) || !photo_url.Equals(_playerPref._prev_photo_url) )
 			{
-				if( (UnityEngine.Object)gameObject != (UnityEngine.Object)null && gameObject.activeInHierarchy )
+				if( gameObject != null && gameObject.activeInHierarchy )
 				{
 					StartCoroutine( StartLoadUrlImg(user_id, photo_url, default_img) );
 				}
@@ -2020,7 +2017,7 @@ public class Player : MonoBehaviour
 		{
 			if( _playerPref._photo.mainTexture == null || default_img != _playerPref._prev_default_img )
 			{
-				if( (UnityEngine.Object)gameObject != (UnityEngine.Object)null && gameObject.activeInHierarchy )
+				if( gameObject != null && gameObject.activeInHierarchy )
 				{
 					StartCoroutine( StartLoadPhoto(user_id, default_img) );
 				}
@@ -2028,11 +2025,11 @@ public class Player : MonoBehaviour
 		}
 	}
 
-	private System.Collections.IEnumerator StartLoadPhoto(int user_id, int i)
+	private System.Collections.IEnumerator StartLoadPhoto(int user_id, int default_img)
 	{
 		_playerPref._photo.mainTexture = null;
 
-		WWW www = new WWW(PlayerManager.GetDefaultImgPath(i));
+		WWW www = new WWW(PlayerManager.GetDefaultImgPath(default_img));
 		yield return www;
 		
 		if(string.IsNullOrEmpty(www.error))
@@ -2045,7 +2042,7 @@ public class Player : MonoBehaviour
 			}
 
 			_playerPref._photo.mainTexture = www.texture;
-			_playerPref._prev_default_img = i;
+			_playerPref._prev_default_img = default_img;
 			_playerPref._prev_photo_url = string.Empty;
 		}
 	}
@@ -2228,7 +2225,7 @@ public class Player : MonoBehaviour
 
 	public void HideBubble()
 	{
-		if( (UnityEngine.Object)_playerPref != (UnityEngine.Object)null )
+		if( _playerPref != null )
 		{
 			_playerPref._bubble.SetActive(false);
 		}
