@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Find a room (job 4): FindRoom with the server's rooms (six of each type, then an add, an update and a
+/// <summary>Find a room: FindRoom with the server's rooms (six of each type, then an add, an update and a
 /// delete), a seat tap to the table; then the pickers, no rooms, exit; and the card recycling rules.</summary>
 public class FindRoomTests
 {

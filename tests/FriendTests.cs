@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Job 6: scene "Friend" from a guest sign-in, against the stand-in servers on loopback.</summary>
+/// <summary>Scene "Friend" from a guest sign-in, against the stand-in servers on loopback.</summary>
 public class FriendTests
 {
 	static string Scene => SceneManager.GetActiveScene().name;

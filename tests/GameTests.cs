@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The table (job 5): one hand through Game and its seats, then the rules the table rests on.</summary>
+/// <summary>The table: one hand through Game and its seats, then the rules the table rests on.</summary>
 public class GameTests
 {
 	const int ME = 1;

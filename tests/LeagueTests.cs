@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>League (job 9): the ranks in LeaguePopup and in scene "League" from the server's league (25 ranks, pages
+/// <summary>League: the ranks in LeaguePopup and in scene "League" from the server's league (25 ranks, pages
 /// of 20), the next-page rule the rows follow, and the tap to the profile.</summary>
 public class LeagueTests
 {

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 1-3 from scene "Loading" against the stand-in servers on loopback.</summary>
+/// <summary>From scene "Loading" against the stand-in servers on loopback.</summary>
 public class LoadingTests
 {
 	static StandIn.Servers Servers => ServerFixture.Servers;

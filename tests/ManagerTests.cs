@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: the double-tap guard, the text table.</summary>
+/// <summary>The rules the game rests on: the double-tap guard, the text table.</summary>
 public class ManagerTests
 {
 	[Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Job 7: what the game server pushes, shown by NoticeManager in the lobby and at the table.</summary>
+/// <summary>What the game server pushes, shown by NoticeManager in the lobby and at the table.</summary>
 public class NoticeTests
 {
 	static StandIn.Servers Servers => ServerFixture.Servers;

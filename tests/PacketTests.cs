@@ -6,7 +6,7 @@ using System.Reflection;
 using Sfs2X.Entities.Data;
 using Xunit;
 
-// Job 12: every packet writes its members under the keys its reading constructor uses, in the
+// Every packet writes its members under the keys its reading constructor uses, in the
 // JSON format the servers and the client share.
 public class PacketTests
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 13: the sounds follow the Settings switches (DBManager), and the waiting spinner's delay and timeout.</summary>
+/// <summary>The sounds follow the Settings switches (DBManager), and the waiting spinner's delay and timeout.</summary>
 public class SoundWaitingTests
 {
 	static AudioClip Clip(SoundManager.Snd snd) => SoundManager.Instance._audioClips[(int)snd];

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The daily spin (job 8): scene "SpinScene" from the lobby, the wheel and Congratulation, then the rules the
+/// <summary>The daily spin: scene "SpinScene" from the lobby, the wheel and Congratulation, then the rules the
 /// spin rests on (spins left, diamonds, the wheel's stop).</summary>
 public class SpinTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The web pages (job 10): the lobby's news page and the commands a page sends; the store purchase (job 11).</summary>
+/// <summary>The web pages: the lobby's news page and the commands a page sends; the store purchase.</summary>
 public class WebStoreTests
 {
 	/// <summary>A new account in the lobby, which opens the news page.</summary>
