@@ -80,7 +80,7 @@ namespace Sfs2X.Entities.Data
 				return null;
 			if (v is T[])
 				return (T[])v;
-			IList list = v is SFSArray ? (IList)((SFSArray)v)._items : v as IList;
+			IList list = v is SFSArray ? ((SFSArray)v)._items : v as IList;
 			if (list == null)
 				return null;
 			T[] res = new T[list.Count];
