@@ -46,9 +46,9 @@ namespace StandIn
 			string line;
 			while (Console.IsInputRedirected && (line = Console.ReadLine()) != null)
 			{
-				string[] w = line.Split(' ', 3);
-				if (w.Length < 2 || w[0] != "push") continue;
-				try { s.Game.Push(w[1], (w.Length == 3 ? w[2] : File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "push", w[1] + ".json"))).Replace("$auth", s.Auth.BaseUrl)); }
+				string[] words = line.Split(' ', 3);
+				if (words.Length < 2 || words[0] != "push") continue;
+				try { s.Game.Push(words[1], (words.Length == 3 ? words[2] : File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data", "push", words[1] + ".json"))).Replace("$auth", s.Auth.BaseUrl)); }
 				catch (Exception e) { Console.WriteLine(e.Message); }
 			}
 			Thread.Sleep(Timeout.Infinite);
