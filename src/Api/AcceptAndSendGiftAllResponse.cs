@@ -72,11 +72,11 @@ namespace Api
             _packObj.PutSFSArray(key, sfsArr);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "AcceptAndSendGiftAll";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

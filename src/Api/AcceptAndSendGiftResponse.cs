@@ -49,11 +49,11 @@ namespace Api
             }
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "AcceptAndSendGift";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -24,11 +24,11 @@ namespace Api
             _putStrMem("new_nick", new_nick);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "ChangeNick";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -57,11 +57,11 @@ namespace Api
             _packObj.PutSFSArray(key, sfsArr);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "DepoBoxList";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -33,11 +33,11 @@ namespace Api
             _putLongMem("last_msg_idx", last_msg_idx);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "FriendMsgList";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

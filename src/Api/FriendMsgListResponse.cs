@@ -63,11 +63,11 @@ namespace Api
             _packObj.PutSFSArray(key, sfsArr);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "FriendMsgList";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -23,11 +23,11 @@ namespace Api
             _putStrMem("msg", msg);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "InGameChat";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -23,11 +23,11 @@ namespace Api
             _putIntMem("friend_user_id", friend_user_id);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "JoinFriendRoom";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

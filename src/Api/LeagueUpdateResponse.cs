@@ -47,11 +47,11 @@ namespace Api
             _putLongMem("depo_id", depo_id);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "LeagueUpdate";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -20,11 +20,11 @@ namespace Api
         protected override void loadUp() {
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "LeaveRoom";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

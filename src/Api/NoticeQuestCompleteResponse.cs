@@ -31,11 +31,11 @@ namespace Api
             }
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "NoticeQuestComplete";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

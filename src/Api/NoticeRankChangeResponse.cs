@@ -27,11 +27,11 @@ namespace Api
             _putIntMem("new_rank", new_rank);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "NoticeRankChange";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -61,11 +61,11 @@ namespace Api
             _packObj.PutSFSArray(key, sfsArr);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "QuestList";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -23,11 +23,11 @@ namespace Api
             _putStrMem("referral_code", referral_code);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "RegisterReferral";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -52,11 +52,11 @@ namespace Api
             }
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "RegisterReferral";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -23,11 +23,11 @@ namespace Api
             _putStrMem("quest_id", quest_id);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "ResetQuest";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -52,11 +52,11 @@ namespace Api
             _putIntMem("reset_count_left", reset_count_left);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "ResetQuest";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

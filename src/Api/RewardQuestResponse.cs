@@ -58,11 +58,11 @@ namespace Api
             }
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "RewardQuest";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -26,11 +26,11 @@ namespace Api
             _putStrMem("msg", msg);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "SendFriendMsg";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

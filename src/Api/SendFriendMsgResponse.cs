@@ -48,11 +48,11 @@ namespace Api
             }
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "SendFriendMsg";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

@@ -24,11 +24,11 @@ namespace Api
             _putIntArrMem("friend_user_ids", friend_user_ids);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "SendGift";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

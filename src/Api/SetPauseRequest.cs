@@ -29,11 +29,11 @@ namespace Api
             _putBoolMem("need_gameinfo", need_gameinfo);
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "SetPause";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

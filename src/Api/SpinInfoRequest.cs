@@ -19,11 +19,11 @@ namespace Api
         protected override void loadUp() {
         }
 
-        public static new string getCmd() {
+        public static string getCmd() {
             return "SpinInfo";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }

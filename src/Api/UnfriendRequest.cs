@@ -27,11 +27,11 @@ namespace Api
         /// <summary>
         /// The same string as UnfriendResponse, so both directions of one exchange share a command.
         /// </summary>
-        public static new string getCmd() {
+        public static string getCmd() {
             return "Unfriend";
         }
 
-        public new string Cmd() {
+        public string Cmd() {
             return getCmd();
         } 
     }
