@@ -133,10 +133,10 @@ public class Player : MonoBehaviour
 
 		_joblist.Add( job );
 
-		// A runner is started only when none is active and the component still exists. The Unity
-		// object cast makes a destroyed component compare equal to null. A job queued while the
-		// seat is inactive stays in the list until a later call finds the seat active.
-		if( !_isJobWorking && (UnityEngine.Object)this != (UnityEngine.Object)null)
+		// A runner is started only when none is active and the component still exists (a destroyed
+		// component compares equal to null). A job queued while the seat is inactive stays in the
+		// list until a later call finds the seat active.
+		if( !_isJobWorking && this != null)
 		{
 			// The local seat checks its own activity, while other seats check their parent.
 			// StartCoroutine on an inactive object would fail, so the job is just left queued.
